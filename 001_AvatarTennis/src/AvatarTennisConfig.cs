@@ -33,9 +33,9 @@ namespace AvatarTennis
             generalConfig = new GeneralConfigSection(0.8f, 0.5f);
             AddItem(generalConfig);
 
-            // The camera type is stored as an int, defaulting to Perspective. The enum's numeric
+            // The camera type is stored as an int, defaulting to Court. The enum's numeric
             // values must stay stable for saved files to read back.
-            AddItem(ConfigParameter.CreateIntParameter(CAMERA, (int)GameCamera.CameraType.Perspective));
+            AddItem(ConfigParameter.CreateIntParameter(CAMERA, (int)GameCamera.CameraType.Court));
 
         }
 

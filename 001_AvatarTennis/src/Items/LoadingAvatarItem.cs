@@ -8,12 +8,11 @@ using Microsoft.Xna.Framework;
 using Quasar;
 using Quasar.GameUtils.Template;
 using Quasar.Global;
-using Quasar.Global.Layout2D;
+using static Quasar.Global.Layout2D;
 using Quasar.Meshes;
 using Quasar.Meshes.Text;
 using Quasar.Shaders;
 using Quasar.Textures;
-using Quasar.Xml.Model;
 
 namespace AvatarTennis.Items
 {
@@ -28,7 +27,7 @@ namespace AvatarTennis.Items
 		
 		public LoadingAvatarItem()
 		{
-			StageParameters stageParameters = StageLoader.Instance.StageParameters;
+			StageParameters stageParameters = AvatarTennis.Logic.Stage.StageLoader.Instance.StageParameters;
 			
 			StadiumDefinition stadiumDef = stageParameters.Stadium;
 			
@@ -47,7 +46,7 @@ namespace AvatarTennis.Items
 				
 				// X
 				playerPos = new Vector2(
-					(selection.Team == Team.First ? -1 : 1) * Engine.GUIWidth * 0.3f, 0
+					(selection.Team == Team.Home ? -1 : 1) * Engine.GUIWidth * 0.3f, 0
 				);
 				
 				// Y
@@ -86,12 +85,12 @@ namespace AvatarTennis.Items
 				// down, so it sits under the partner's name.
 				if (matchType == MatchType.Doubles && selection.DoublesPlayer == DoublesPlayer.Second)
 					squareLayout.position += new Vector2( 
-						(selection.Team == Team.First ? 1 : -1) * Engine.GUIWidth * 0.05f,
+						(selection.Team == Team.Home ? 1 : -1) * Engine.GUIWidth * 0.05f,
 						-Engine.GUIHeight * 0.1f);
 
 				TextBoxMesh textBox = new TextBoxMesh(GameTemplate.TitleFont, new TextBoxDrawProperties(
-					squareLayout, selection.Team == Team.First ? HorizontalAlignment.LEFT
-					: HorizontalAlignment.RIGHT, VerticalAlignment.MIDDLE), 32, false);
+					squareLayout, selection.Team == Team.Home ? HorizontalAlignment.Left
+					: HorizontalAlignment.Right, VerticalAlignment.Middle), 32, false);
 				textBox.Text = selection.PlayerName;
 				AIPlayerSelection aiSelection = selection as AIPlayerSelection;
 				if (aiSelection != null)
@@ -108,7 +107,7 @@ namespace AvatarTennis.Items
 			vsItem = new RenderItem();
 			{
 				TextMesh vs = new TextMesh(GameTemplate.TitleFont, new TextDrawProperties(
-					new Vector2(0), HorizontalAlignment.CENTER), 6, false);
+					new Vector2(0), HorizontalAlignment.Center), 6, false);
 				vs.Scale = 1.5f;
 				vs.Text = "VS";
 				vsItem.addMesh(vs);
@@ -148,8 +147,8 @@ namespace AvatarTennis.Items
 				new TextBoxDrawProperties(			                                      
 			                                      textLayout,
 			                                      0.8f,
-			                                      HorizontalAlignment.CENTER,
-			                                      VerticalAlignment.TOP),
+			                                      HorizontalAlignment.Center,
+			                                      VerticalAlignment.Top),
 				name.Length);
 			textBox.Text = name;
 			textBox.Alpha = 1;

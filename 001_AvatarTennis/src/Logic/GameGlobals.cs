@@ -29,6 +29,7 @@ namespace AvatarTennis.Logic
         public const float SpinSpeedEffect = -0.1f;
         public const float SpinGravityEffect = -0.1f;
         public const float Gravity = -9.82f;
+        public const float Deg2Rad = MathHelper.Pi / 180f;
 
         public const int WaitingCelebrationTime = 1000;
         public const int ScoreCelebrationTime = 2500;
@@ -256,9 +257,9 @@ namespace AvatarTennis.Logic
                     // 12.5.
                     speed = Math.Max(16.666666f, speed * GameMath.Clamp(0.5f, 1f, 1f + aimedTarget.Y * 0.35f));
                     break;
-                // Shot types not listed use the Forward tuning.
+                // Shot types not listed use the TopSpin tuning.
                 default:
-                case ShotType.Forward:
+                case ShotType.TopSpin:
                     minPower = 13.888889f;
                     maxPower = GameMath.Interpolate(25f, 38.88889f, playerPower);
                     minSpin = 0;

@@ -5,7 +5,8 @@ using AvatarTennis.Items.Game;
 using Microsoft.Xna.Framework;
 using AvatarTennis.Logic.Definition;
 using AvatarTennis.Logic;
-using Quasar.Global.Timer;
+using Quasar.Global;
+using Quasar.Elements;
 
 namespace AvatarTennis.Scenes
 {

@@ -51,7 +51,7 @@ namespace AvatarTennis.Sections
             // All points are refunded first and then spent again to match the control's values, so
             // the result does not depend on earlier allocations.
             data.CareerData.Player.RecoverAllSkillPoints();
-            for (int i = 0; i < (int)SkillCategories.Amount; i++)
+            for (int i = 0; i < (int)SkillCategories.Count; i++)
             {
                 // For each category, UseSkillPoint is called once per level shown in the control.
                 for (int a = 0;a < skills.GetSkillValue((SkillCategories)i ); a++)
@@ -61,7 +61,7 @@ namespace AvatarTennis.Sections
             }
             // The allocation is saved straight away; Cancel also saves, so there is no path that
             // discards changes.
-            data.CareerData.Save();
+            data.CareerData.Save(false);
         }
         void skills_OnSelect()
         {

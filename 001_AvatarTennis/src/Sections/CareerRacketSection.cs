@@ -3,7 +3,6 @@ using System;
 using AvatarTennis.Logic;
 using AvatarTennis.Logic.Definition;
 using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Input;
 using Quasar.GameUtils.Sections;
 using Quasar.GUI;
 using Quasar.Input;
@@ -13,7 +12,6 @@ using AvatarTennis.Template.Controls;
 using Quasar.GUI.Controls;
 using Quasar.GameUtils.Storage;
 using Microsoft.Xna.Framework.Net;
-using Quasar.GameUtils.Renderer;
 using Quasar.Language;
 using Quasar.GameUtils.Logic.Mode;
 using AvatarTennis.Logic.Mode.Tennis;
@@ -28,7 +26,7 @@ namespace AvatarTennis.Sections
         RacketSelector selector;
 
         public CareerRacketSection()
-            : base((int)AvatarTennisGame.SectionIDs.CareerRacket, new Layout("", LanguageManager.Texts["RACKETS"], ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.CareerRacketSelection, new Layout("", LanguageManager.Texts["RACKETS"], ExtendedGameTemplate.Template))
         {
             selector = new RacketSelector(Layout);
             selector.OnSelect += new Action<bool>(skills_OnSelect);
@@ -63,7 +61,7 @@ namespace AvatarTennis.Sections
 
         void Back()
         {
-            BaseGame.Instance.NextGameSectionId = (int)AvatarTennisGame.SectionIDs.CareerUpgrade;
+            BaseGame.Instance.NextGameSectionId = ExtendedGameState.Career;
         }
 
         public bool LayoutCancel(Layout layout, PlayerIndex whoPressed)

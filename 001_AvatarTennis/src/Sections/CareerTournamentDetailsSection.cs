@@ -1,6 +1,5 @@
 using System;
 
-using Quasar.Payment;
 using Quasar.GameUtils.Game;
 using Quasar.GameUtils.Sections;
 using Quasar.GUI;
@@ -8,14 +7,13 @@ using Quasar.Input;
 using AvatarTennis.Logic.Mode.Tennis;
 using Quasar.Language;
 using AvatarTennis.Logic.Definition;
-using AvatarTennis.Logic.Enums;
+using static AvatarTennis.Logic.Enums;
 using AvatarTennis.Logic;
 using Microsoft.Xna.Framework;
 using AvatarTennis.Template;
 using Quasar.GUI.Controls;
 using AvatarTennis.Template.Controls;
 using Microsoft.Xna.Framework.Net;
-using Quasar.GameUtils.Renderer;
 using Quasar.GameUtils.Logic.Mode;
 
 namespace AvatarTennis.Sections
@@ -29,7 +27,7 @@ namespace AvatarTennis.Sections
         TournamentEvent tournament;
 
         public CareerTournamentDetailsSection(TournamentEvent tournament)
-            : base((int)AvatarTennisGame.SectionIDs.CareerTournamentDetails, new Layout("", "TOURNAMENT_DETAILS".Translate(), ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.CareerTournamentDetails, new Layout("", "TOURNAMENT_DETAILS".Translate(), ExtendedGameTemplate.Template))
         {
             this.tournament = tournament;
 
@@ -43,7 +41,7 @@ namespace AvatarTennis.Sections
             details.AddLine("MATCHES".Translate(), tournament.Matches.ToString());
             // Always shown as 2 games per set, whatever the tournament holds.
             details.AddLine("GAMES_PER_SET".Translate(), 2.ToString());
-            details.AddLine("DIFFICULTY".Translate(), tournament.AIDifficulty.GetAIDifficultyText());
+            details.AddLine("DIFFICULTY".Translate(), Enums.GetAIDifficultyText(tournament.AIDifficulty));
             details.AddLine("REWARD".Translate(), tournament.PrizeRankPoints.ToString() + ' ' + "RANK_POINTS".Translate());
 
             ButtonInstructions instructions = new ButtonInstructions(Layout);
@@ -61,7 +59,7 @@ namespace AvatarTennis.Sections
             // builds the match from that data.
             persistent.PrepareTournament(tournament);
             persistent.PrepareNextRound();
-            BaseGame.Instance.NextGameSectionId = (int)AvatarTennisGame.SectionIDs.StageLoading;
+            BaseGame.Instance.NextGameSectionId = ExtendedGameState.Loading;
         }
 
         private void OnCancel()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Quasar;
-using Quasar.Config;
 using Quasar.GameUtils.OtherGames;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Template;
@@ -12,11 +11,8 @@ using Quasar.GameUtils.Game;
 using Quasar.GameUtils.Player;
 using Quasar.GUI;
 using Quasar.GUI.Controls;
-using Quasar.GUI.Menu;
-using Quasar.GUI.Shapes;
 using Quasar.Input;
 using Quasar.Language;
-using Quasar.Localization;
 using AvatarTennis.Template;
 
 namespace AvatarTennis.Sections
@@ -51,8 +47,8 @@ namespace AvatarTennis.Sections
             this.Layout.AddControl(selector);
 
             var instructions = new ButtonInstructions(this.Layout);
-            instructions.AddInstructions(InputManager.MenuInputCodes.ACCEPT, LanguageExtender.Translate("OK"));
-            instructions.AddInstructions(InputManager.MenuInputCodes.BACK, LanguageExtender.Translate("BACK"));
+            instructions.AddInstructions(InputManager.MenuInputCodes.Accept, LanguageExtender.Translate("OK"));
+            instructions.AddInstructions(InputManager.MenuInputCodes.Back, LanguageExtender.Translate("BACK"));
             this.Layout.AddControl(instructions);
 
             // Back on the layout and cancel on the selector both lead to section 0, so either

@@ -8,67 +8,36 @@ using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Quasar;
-using Quasar.Templates;
-using Quasar.Content;
 using Quasar.Scenes;
-using Quasar.Subsystems;
-using Quasar.Subsystems.Controls;
 using Quasar.Meshes;
 using Quasar.Elements;
-using Quasar.Effects;
-using Quasar.Effects.Particles;
-using Quasar.Network;
-using Quasar.Volatile;
-using Quasar.Templates.XBLSplitscreenGC;
 using Quasar.Meshes.Text;
-using Quasar.Global.Exceptions;
 using Quasar.Language;
 using Quasar.GUI;
-using Quasar.Animations;
 using Quasar.Global;
-using Quasar.Global.Layout2D;
+using static Quasar.Global.Layout2D;
 using Quasar.GameUtils.GUI;
-using Quasar.GameUtils.Profile;
 using Quasar.GameUtils.Template;
 using Quasar.GameUtils.Template.Controls;
 using Quasar.GameUtils.Game;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Logic.Mode;
 
-using JitterGameUtils;
-using JitterGameUtils.GUI;
-using JitterGameUtils.XBLIG.Killtimer;
-using JitterGameUtils.Startups;
 
 using Quasar.Xml;
 
 
 
-using QuasarGameUtils.Game.ObjectInfo;
-using QuasarGameUtils.Multiplayer;
-using QuasarGameUtils.Timers;
 using Microsoft.Xna.Framework.Input.Touch;
-using Quasar.CameraLogic;
-using Quasar.Meshes.Shapes;
-using Quasar.VertexDeclaration;
-using Quasar.Graphics;
 using Quasar.GameUtils.Audio;
 using Quasar.GameUtils.XBLIG.CrossPromotion;
-using Quasar.GameUtils.XBLIG.CrowdPromotion;
 using AvatarTennis.Template;
 using AvatarTennis.Logic;
-using AvatarTennis.Logic.Score;
 using AvatarTennis.Logic.Definition;
 using AvatarTennis.Logic.Stage;
 
 
-using AvatarTennis.Logic.CPU;
-using AvatarTennis.Logic.Ball;
-using AvatarTennis.Logic.Game;
-using AvatarTennis.Logic.Mode.Tennis.Career;
 using AvatarTennis.Logic.Mode.Tennis;
-using AvatarTennis.Logic.Versus;
-using Quasar.GameUtils.Tutorial.PostTutorial;
 using AvatarTennis.Items;
 using AvatarTennis.Template.Controls;
 
@@ -76,7 +45,7 @@ namespace AvatarTennis.Sections
 {
     class LoadingSection : GUISection
     {
-        private StageLoader loader;
+        private AvatarTennis.Template.Controls.StageLoader loader;
 
         private Scene loadingScene;
 
@@ -84,7 +53,7 @@ namespace AvatarTennis.Sections
         public LoadingSection()
             : base(13, new Layout("", "", ExtendedGameTemplate.Template))
         {
-            loader = new StageLoader(Layout);
+            loader = new AvatarTennis.Template.Controls.StageLoader(Layout);
             loader.LoadFinished += OnFinishLoad;
             loader.LoadError += OnLoadError;
             Layout.AddControl(loader);

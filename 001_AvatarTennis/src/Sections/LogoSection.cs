@@ -10,7 +10,6 @@ using Quasar.GameUtils.Storage;
 using Quasar.GameUtils.Template;
 using Quasar.GameUtils.Template.Controls;
 using Quasar.GameUtils.XBLIG.Avatar;
-using Quasar.GameUtils.XBLIG.Storage;
 using Quasar.GUI;
 using Quasar.GUI.Controls;
 using Quasar.Input;
@@ -20,16 +19,10 @@ using Quasar.Meshes.Text;
 using Quasar.Scenes;
 using Quasar.Textures;
 using Quasar;
-using Quasar.Filters;
-using Quasar.Graphics;
-using Quasar.GameUtils.Template.CutScenes;
 using Quasar.Global;
 using Microsoft.Xna.Framework.GamerServices;
-using Quasar.Core;
 using Microsoft.Xna.Framework;
-using Quasar.Helpers;
 using AvatarTennis.Logic.Mode.Tennis;
-using Quasar.Messengers;
 
 namespace AvatarTennis.Sections
 {

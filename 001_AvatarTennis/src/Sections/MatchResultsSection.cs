@@ -1,7 +1,6 @@
 using AvatarTennis.Logic;
 using AvatarTennis.Logic.Mode;
 using AvatarTennis.Logic.Mode.Tennis;
-using AvatarTennis.Logic.Players;
 using AvatarTennis.Template;
 using AvatarTennis.Template.Controls;
 using Microsoft.Xna.Framework;
@@ -14,17 +13,10 @@ using Quasar.GUI;
 using Quasar.GUI.Controls;
 using Quasar.Language;
 using Quasar.GameUtils.Sections;
-using Quasar.GUI.Template.Controls;
 using Quasar.Input;
 using Quasar.GameUtils.Game;
-using Quasar.GUI.Controls.Icons;
-using Quasar.GUI.Template.Controls.Icons;
-using Quasar.GUI.Layouts;
-using Quasar.GUI.Layouts.Controls;
-using Quasar.GUI.Layouts.Layout;
 using Quasar.GameUtils.Logic.Mode;
 using AvatarTennis.Logic.Stage;
-using Quasar.GameUtils.Logic;
 using Quasar.GameUtils.Audio;
 
 namespace AvatarTennis.Sections
@@ -36,7 +28,7 @@ namespace AvatarTennis.Sections
     class MatchResultsSection : GUISection
     {
         public MatchResultsSection()
-            : base(GameSectionID.MatchResults, new Layout("", LanguageManager.Texts["MATCH_RESULTS_TITLE"], ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.MatchResults, new Layout("", LanguageManager.Texts["MATCH_RESULTS_TITLE"], ExtendedGameTemplate.Template))
         {
             var pgd = GameManager.PersistentData as TennisPersistentGameData;
             var gd = GameManager.CurrentGame as TennisGameData;
@@ -96,7 +88,7 @@ namespace AvatarTennis.Sections
             switch (pgd.GameMode)
             {
                 case GameMode.Exhibition:
-                    BaseGame.Instance.NextGameSectionId = GameSectionID.MainMenu;
+                    BaseGame.Instance.NextGameSectionId = BaseGame.MainMenuSectionId;
                     break;
                 case GameMode.CareerTournament:
                     if (pgd.TournamentProgress.TournamentFinished)
@@ -108,7 +100,7 @@ namespace AvatarTennis.Sections
                         // The tournament goes on straight into the next match, with no stop at a
                         // menu.
                         pgd.PrepareNextRound();
-                        BaseGame.Instance.NextGameSectionId = GameSectionID.InGame;
+                        BaseGame.Instance.NextGameSectionId = ExtendedGameState.Loading;
                     }
                     break;
                 case GameMode.CareerTraining:
@@ -126,7 +118,7 @@ namespace AvatarTennis.Sections
             {
                 // Goes straight to InGame with no ClearRound or PrepareNextRound, so the same
                 // match setup is played again.
-                BaseGame.Instance.NextGameSectionId = GameSectionID.InGame;
+                BaseGame.Instance.NextGameSectionId = ExtendedGameState.Loading;
             }
         }
         public override void MainLoop()

@@ -8,11 +8,8 @@ using AvatarTennis.Template.Controls;
 using Quasar.GameUtils.Audio;
 using Quasar.GameUtils.Game;
 using Quasar.GameUtils.Sections;
-using Quasar.GameUtils.Sections.Shared;
 using Quasar.GameUtils.Template;
 using Quasar.GameUtils.XBLIG.Avatar;
-using Quasar.GameUtils.XBLIG.Shell;
-using Quasar.GameUtils.XBLIG.Shell.Selectors;
 using Quasar.GUI.Controls;
 using Quasar.GUI.Controls.GroupControls;
 using Quasar.Input;
@@ -43,12 +40,12 @@ namespace AvatarTennis.Sections
             Layout.AddControl(selector);
 
             ButtonInstructions instructions = new ButtonInstructions(Layout);
-            instructions.AddInstructions(InputManager.MenuInputCodes.MenuSelect, "JOIN/SELECT".Translate());
+            instructions.AddInstructions(InputManager.MenuInputCodes.Select, "JOIN/SELECT".Translate());
             instructions.AddInstructions(InputManager.MenuInputCodes.MenuSecondaryNext, InputManager.MenuInputCodes.MenuSecondaryPrevious, "RACKET".Translate());
             instructions.AddInstructions(InputManager.MenuInputCodes.MenuSecondaryUp, "SIGN_IN".Translate());
             instructions.AddInstructions(InputManager.MenuInputCodes.MenuSecondaryDown, "USE_OWN_AVATAR".Translate());
             instructions.AddInstructions(InputManager.MenuInputCodes.MenuSelectorNext, InputManager.MenuInputCodes.MenuSelectorPrevious, "DIFFICULTY".Translate());
-            instructions.AddInstructions(InputManager.MenuInputCodes.MenuCancel, "BACK".Translate());
+            instructions.AddInstructions(InputManager.MenuInputCodes.Cancel, "BACK".Translate());
 
             Layout.AddControl(instructions);
 

@@ -2,9 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Quasar;
 using AvatarTennis.Logic.Stage;
-using AvatarTennis.Logic.GameObjects;
 using AvatarTennis.Logic.Mode.Tennis;
-using AvatarTennis.Logic.Description;
 using Jitter.Dynamics;
 using Jitter.LinearMath;
 using Jitter.Collision.Shapes;
@@ -12,7 +10,6 @@ using Jitter.Collision;
 using Jitter;
 using Quasar.Input;
 using Quasar.Xml;
-using AvatarTennis.Logic.Test;
 using Microsoft.Xna.Framework.Graphics;
 using Quasar.Shaders;
 using Quasar.Global;
@@ -24,17 +21,12 @@ using Quasar.GUI.Controls.GroupControls;
 using Quasar.GUI.Controls;
 using Microsoft.Xna.Framework.Input;
 using Quasar.Render.Passes;
-using Quasar.Shell;
-using Quasar.Spatiality;
-using Quasar.Xml.Animation;
 using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Input;
 using Quasar.GameUtils.Player;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Audio;
-using Quasar.Grids;
+using Quasar.Audios;
 using Quasar.GameUtils.Logic.Mode;
-using Quasar.GUI.Controls.GroupControls.Skin;
 using Avatar = Quasar.GameUtils.XBLIG.Avatar.Avatar;
 
 namespace AvatarTennis.Sections
@@ -209,7 +201,7 @@ namespace AvatarTennis.Sections
 
         public override void MainLoop()
         {
-            Player.SetPresence(GamerPresenceMode.ConfiguringSettings);
+            Quasar.GameUtils.Player.Player.SetPresence(GamerPresenceMode.ConfiguringSettings);
             base.MainLoop();
         }
 

@@ -14,15 +14,9 @@ using Quasar.GUI.Controls;
 using Quasar.Input;
 using Quasar.Language;
 using Quasar.GameUtils.Sections;
-using Quasar.GUI.Template.Controls;
 using Quasar.GameUtils.Audio;
-using AvatarTennis.Logic.Players;
 using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Xbox;
 using Quasar.GameUtils.Player;
-using Quasar.GameUtils.Logic;
-using Quasar.GUI.Template.Controls.Icons;
-using Quasar.GUI.Controls.Icons;
 using Quasar.GameUtils.Logic.Mode;
 using AvatarTennis.Logic;
 namespace AvatarTennis.Sections
@@ -38,7 +32,7 @@ namespace AvatarTennis.Sections
         private PlayerIndex playerIndex;
 
         public StadiumSelectSection(Microsoft.Xna.Framework.PlayerIndex index)
-            : base(GameSectionID.WorldSelect, new Layout("", LanguageManager.Texts["WORLDSELECT_TITLE"], ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.StadiumSelect, new Layout("", LanguageManager.Texts["WORLDSELECT_TITLE"], ExtendedGameTemplate.Template))
         {
             playerIndex = index;
 
@@ -88,7 +82,7 @@ namespace AvatarTennis.Sections
                 // round is prepared.
                 pgd.ExhibitionSetup.Stadium = StadiumDefinitionManager.Instance.GetDefinition(si - 1);
                 GameManager.PrepareNextRound();
-                BaseGame.Instance.NextGameSectionId = GameSectionID.InGame;
+                BaseGame.Instance.NextGameSectionId = ExtendedGameState.Loading;
             }
         }
 

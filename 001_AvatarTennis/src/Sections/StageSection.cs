@@ -3,7 +3,6 @@ using System;
 using Quasar.GameUtils.Sections;
 using Quasar.GUI;
 using Quasar.Input;
-using Quasar.Sections;
 using Microsoft.Xna.Framework;
 using AvatarTennis.Scenes;
 using AvatarTennis.Logic.Stage;
@@ -15,12 +14,13 @@ using Quasar.Scenes;
 using Quasar.Global;
 using Quasar.GameUtils.Game;
 using Quasar.Language;
-using AvatarTennis.Logic.Enums;
+using static AvatarTennis.Logic.Enums;
 using Quasar.GameUtils.Storage;
 using AvatarTennis.Template.Controls;
 using Quasar.GameUtils.Audio;
 using Quasar.GameUtils.Logic.Mode;
 using AvatarTennis.Logic.Mode.Tennis;
+using AvatarTennis.Logic.Mode;
 using Quasar.Render.Sorters;
 
 namespace AvatarTennis.Sections
@@ -49,7 +49,7 @@ namespace AvatarTennis.Sections
         bool wasInPlayableState = false;
 
         public StageSection(Stage stage)
-            : base((int)AvatarTennisGame.SectionIDs.Stage)
+            : base(ExtendedGameState.Playing)
         {
             // Saving is turned off for the whole match and turned back on in Dispose.
             StorageManager.Instance.SaveEnabled = false;
@@ -126,7 +126,7 @@ namespace AvatarTennis.Sections
 
         void Retry()
         {
-            Quasar.GameUtils.Game.BaseGame.Instance.NextGameSectionId = (int)AvatarTennisGame.SectionIDs.StageLoading;
+            Quasar.GameUtils.Game.BaseGame.Instance.NextGameSectionId = ExtendedGameState.Loading;
         }
 
         bool OnResume(Layout layout, PlayerIndex whoPressed)
@@ -197,12 +197,12 @@ namespace AvatarTennis.Sections
             InputManager.ClearForcedPlayerIndex();
 
             GameManager.CurrentGame.FinishStage();
-            // Arcade games return to the main menu and every other mode returns to the career
+            // Exhibition games return to the main menu and every other mode returns to the career
             // screen. Persistent data must be tennis data, otherwise the cast gives null and this
             // throws.
             switch ((GameManager.PersistentData as TennisPersistentGameData).GameMode)
             {
-                case GameMode.Arcade:
+                case GameMode.Exhibition:
                     BaseGame.Instance.NextGameSection = new MainMenuSection();
                     break;
                 default:

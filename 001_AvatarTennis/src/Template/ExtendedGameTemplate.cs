@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Quasar.GUI;
 using Quasar.Audios;
 using Quasar.Global;
-using Quasar.GameUtils.Rendering.Elements;
 using Quasar.GUI.Controls;
 using Quasar.Language;
 using Quasar.GameUtils.Template;

@@ -10,9 +10,7 @@ using Quasar.GameUtils.Template;
 using Microsoft.Xna.Framework.GamerServices;
 using Quasar.GameUtils.XBLIG.Avatar;
 using Quasar.Meshes;
-using Quasar.Meshes.Primitives;
 using Microsoft.Xna.Framework.Input;
-using Quasar.Assets.Models;
 
 namespace AvatarTennis.Template
 {

@@ -6,7 +6,6 @@ using Quasar.Meshes.SkinnedBodies;
 using Quasar.Global;
 using Quasar.GameUtils.Game;
 using Quasar.GameUtils.XBLIG.Game;
-using Quasar.Content;
 
 namespace Quasar.GameUtils.XBLIG.Avatar
 {

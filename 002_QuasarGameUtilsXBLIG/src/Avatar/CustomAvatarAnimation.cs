@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework.GamerServices;
 
 using Quasar.Meshes.SkinnedBodies;
-using Quasar.Config;
 using Quasar.Global;
 
 namespace Quasar.GameUtils.XBLIG.Avatar

@@ -2,7 +2,6 @@ using System;
 using Quasar.GameUtils.Scores;
 using System.IO;
 using Quasar.Global;
-using Quasar.Graphics.Effects;
 using Microsoft.Xna.Framework.GamerServices;
 
 using Exception = System.Exception;

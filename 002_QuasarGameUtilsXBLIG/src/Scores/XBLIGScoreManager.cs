@@ -6,10 +6,6 @@ using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Quasar.Global;
-using Quasar.Graphics.Images;
-using Quasar.Graphics.Renderers;
-using Quasar.GameUtils.Imaging.Renderers;
-using Quasar.Global.Timer;
 
 using Exception = System.Exception;
 using Quasar.Utils;

@@ -11,7 +11,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Quasar.Coroutine;
 using Quasar.Global;
 using Quasar.Input;
-using Quasar.Lights;
 using Quasar.Meshes.Text;
 using Quasar.Particles;
 using Quasar.Render.Passes;

@@ -6,8 +6,6 @@ using AvatarTennis.Logic.Stage;
 using AvatarTennis.Logic;
 using Quasar.Elements.Cameras;
 using Quasar.Global;
-using AvatarTennis.Logic.Scorers;
-using Quasar.GameUtils.Input;
 
 namespace AvatarTennis.Items.Game
 {

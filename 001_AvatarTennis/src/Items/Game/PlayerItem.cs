@@ -14,8 +14,6 @@ using Quasar.Behaviors;
 using Quasar.Textures;
 using Quasar.Particles;
 using AvatarTennis.Logic;
-using Quasar.GameUtils.XBLIG.Controller;
-using AvatarTennis.Logic.Players;
 using Quasar.Xml;
 
 namespace AvatarTennis.Items.Game
@@ -182,11 +180,11 @@ namespace AvatarTennis.Items.Game
                 case ShotType.Serve:
                     anim = serveAnim;
                     break;
-                case ShotType.Normal:
+                case ShotType.TopSpin:
                 case ShotType.Lob:
                 case ShotType.Almost:
                 default:
-                    // Normal, Lob, Almost and any unlisted shot type share the forehand or
+                    // TopSpin, Lob, Almost and any unlisted shot type share the forehand or
                     // backhand charge; only serve and smash have their own.
                     anim = isBackHand ? backhandChargeAnim : forehandChargeAnim;
                     break;
@@ -221,7 +219,7 @@ namespace AvatarTennis.Items.Game
                     // hit effects. Only the swing animation is skipped, because serveAnim is
                     // already running from the ChargingServe state.
                     return; //Animation is played in ChargeServe stage
-                case ShotType.Normal:
+                case ShotType.TopSpin:
                 case ShotType.Lob:
                 default:
                     anim = isBackHand ? backhandAnim : forehandAnim;

@@ -6,7 +6,6 @@ using Quasar.Global;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Quasar.GameUtils.Template;
-using Quasar.GameUtils.XBLIG.Persistence;
 using Quasar.GameUtils.XBLIG.CrossPromotion;
 
 namespace AvatarTennis.Logic.Definition

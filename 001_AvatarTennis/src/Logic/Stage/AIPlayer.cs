@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Quasar;
-using Quasar.Audio;
-using Quasar.Animation;
 using Quasar.Elements;
 using Quasar.Global;
 using Microsoft.Xna.Framework;

@@ -2,12 +2,10 @@ using System;
 using Jitter;
 using Jitter.Collision.Shapes;
 using Jitter.Dynamics;
-using Jitter.Dynamics.Constraints;
 using Jitter.LinearMath;
 using Jitter.Collision.Shapes;
 using Quasar.GameUtils.Jitter;
 using Microsoft.Xna.Framework;
-using Quasar.Config;
 namespace AvatarTennis.Logic.Stage
 {
     /// <summary>
@@ -97,7 +95,7 @@ namespace AvatarTennis.Logic.Stage
                     // gravity, because the solver has already changed it.
                     speedBeforeBounce = this.prevSpeed + new JVector(0, -9.82f, 0) * timestep;
                     // Snaps the ball onto the net plane at Z = 0, one radius above height 0.95.
-                    this.Position = new JVector(this.Position.X, Ball.RADIUS + 0.950f, 0);
+                    this.Position = new JVector(this.Position.X, GameGlobals.BallRadius + 0.950f, 0);
                     // Keeps 20% of the horizontal speed and sets a fixed upward 2 so the ball
                     // drops over the tape.
                     this.LinearVelocity = new JVector(speedBeforeBounce.X * 0.2f, 2f, speedBeforeBounce.Z * 0.2f);
@@ -142,7 +140,7 @@ namespace AvatarTennis.Logic.Stage
                                                                speedBeforeBounce.Z * GameGlobals.GroundFriction(stage.Court.Surface));
                             // Lifts the ball 0.05 above one radius to clear the ground before the
                             // next step.
-                            this.Position = new JVector(this.Position.X, Ball.RADIUS + 0.05f, this.Position.Z);
+                            this.Position = new JVector(this.Position.X, GameGlobals.BallRadius + 0.05f, this.Position.Z);
                             bounced = true;
                         }
                         if (OnBounce != null)

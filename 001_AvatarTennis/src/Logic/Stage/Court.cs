@@ -1,7 +1,6 @@
 using Jitter.Dynamics;
 using Jitter.LinearMath;
 using Jitter.Collision.Shapes;
-using Quasar.Graphics.Renderers;
 using Quasar.GameUtils.Jitter;
 using AvatarTennis.Logic.Definition;
 

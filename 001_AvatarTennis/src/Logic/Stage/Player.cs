@@ -282,7 +282,7 @@ namespace AvatarTennis.Logic.Stage
 
         public virtual void ResetPosition(CourtSide side, LateralSide lateral,DoublesPlayer doublesPosition)
         {
-            Vector2 pos = (doublesPosition == DoublesPlayer.One) ? GameGlobals.ServicePlayerPosition : GameGlobals.ServicePlayerDoublesPosition;
+            Vector2 pos = (doublesPosition == DoublesPlayer.First) ? GameGlobals.ServicePlayerPosition : GameGlobals.ServicePlayerDoublesPosition;
             // Lateral and court side set the signs of the service spot. Top is mirrored in X as
             // well, so Right means the player's own right on each side.
             position = new Vector2( ((lateral == LateralSide.Right) ? 1 : -1) * pos.X, ((side == CourtSide.Bottom) ? 1 : -1) * pos.Y);

@@ -3,7 +3,6 @@ using Jitter.Collision.Shapes;
 using Jitter.Dynamics;
 using Jitter.LinearMath;
 using Quasar.GameUtils.Jitter;
-using Quasar.Config;
 using Microsoft.Xna.Framework;
 using Quasar;
 namespace AvatarTennis.Logic.Stage

@@ -26,9 +26,9 @@ namespace AvatarTennis.Logic.Stage
         /// <param name="racket">Racket to use</param>
         public PlayerModifiedSkills(PlayerSkills skills, RacketDefinition racket)
         {
-            skillLevels = new int[(int)SkillCategories.Amount];
+            skillLevels = new int[(int)SkillCategories.Count];
 
-            for (int i = 0; i < (int)SkillCategories.Amount; i++)
+            for (int i = 0; i < (int)SkillCategories.Count; i++)
             {
                 skillLevels[i] = skills.GetLevel((SkillCategories)i);
             }
@@ -45,9 +45,9 @@ namespace AvatarTennis.Logic.Stage
         /// <param name="skills">Input skill points</param>
         public PlayerModifiedSkills(PlayerSkills skills)
         {
-            skillLevels = new int[(int)SkillCategories.Amount];
+            skillLevels = new int[(int)SkillCategories.Count];
 
-            for (int i = 0; i < (int)SkillCategories.Amount; i++)
+            for (int i = 0; i < (int)SkillCategories.Count; i++)
             {
                 skillLevels[i] = skills.GetLevel((SkillCategories)i);
             }

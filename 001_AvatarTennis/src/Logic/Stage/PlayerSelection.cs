@@ -141,7 +141,7 @@ namespace AvatarTennis.Logic.Stage
         public override string PlayerName
         {
             // Looked up on every read, so it follows the profile signed in on that controller.
-            get { return Player.GetPlayerName(playerIndex); }
+            get { return Quasar.GameUtils.Player.Player.GetPlayerName(playerIndex); }
         }
     }
 

@@ -1,11 +1,7 @@
 using System;
-using AvatarTennis.Logic.Activity;
-using Jitter360.LinearMath;
 using Microsoft.Xna.Framework;
-using Quasar.GameUtils.Definition;
 using Quasar.Global;
 using Quasar.Meshes;
-using Quasar.Physics.Constraint;
 using Quasar.GameUtils.Meshes;
 using Quasar.GameUtils.Config;
 
@@ -130,7 +126,7 @@ namespace AvatarTennis.Logic.Stage
                     else
                     {
                         // The doubles alleys count as out in singles.
-                        var isOutOfBounds = (area == CourtArea.OSA || (area == CourtArea.DoublesArea && matchType == MatchType.Singles));
+                        var isOutOfBounds = (area == CourtArea.OutOfBounds || (area == CourtArea.DoublesArea && matchType == MatchType.Singles));
                         if (isOutOfBounds)
                         {
                             // Out after one good bounce means the receiver missed, so the hitter
@@ -257,8 +253,8 @@ namespace AvatarTennis.Logic.Stage
 
         void CallPoint(CourtSide pointWinner, Player pointWinnerPlayer, Player pointLoserPlayer)
         {
-            // FirstService when the serving side won the point, otherwise SecondService.
-            ServiceSide pointServiceSide = pointWinner == servingSide ? ServiceSide.FirstService : ServiceSide.SecondService;
+            // Service when the serving side won the point, otherwise Returner.
+            ServiceSide pointServiceSide = pointWinner == servingSide ? ServiceSide.Service : ServiceSide.Returner;
 
             this.pointWinnerPlayer = pointWinnerPlayer;
             this.pointLoserPlayer = pointLoserPlayer;

@@ -5,8 +5,6 @@ using System.Linq;
 using Quasar.GameUtils.Logic.Mode;
 using Quasar.Global;
 using Jitter;
-using AvatarTennis.Logic.Global;
-using Quasar.Global.Log;
 using Jitter.Collision;
 using Jitter.Dynamics;
 using SRandom = System.Random;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using AvatarTennis.Logic.Mode.Tennis;
 using Quasar.GameUtils.Logic.Mode;
-using Quasar.Assets.Models;
 using AvatarTennis.Logic.Definition;
 
 namespace AvatarTennis.Logic.Stage

@@ -9,7 +9,6 @@ using Quasar.Meshes;
 using Quasar.Meshes.Text;
 using Quasar.Render.Passes;
 using Quasar.Shaders;
-using Quasar.Surfaces;
 using Quasar.Textures;
 using Quasar.GameUtils.Game;
 using Quasar.GameUtils.XBLIG.Avatar;

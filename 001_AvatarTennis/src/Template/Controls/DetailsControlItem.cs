@@ -8,7 +8,6 @@ using Quasar.Meshes;
 using Quasar.Meshes.Text;
 using Quasar.Render.Passes;
 using Quasar.Shaders;
-using Quasar.Surfaces;
 using Quasar.Textures;
 using Quasar.GameUtils.Game;
 using Quasar.GameUtils.XBLIG.Avatar;
@@ -20,14 +19,9 @@ using AvatarTennis.Logic.Stage;
 using AvatarTennis.Logic.Definition;
 using Quasar;
 using Microsoft.Xna.Framework.Input;
-using Quasar.GameUtils.Game.StandardRenders;
-using AvatarTennis.GameUtils.Template;
 using Quasar.GameUtils.Template;
-using AvatarTennis.Logic.Description;
 using Quasar.GameUtils.Player;
 using Quasar.Input;
-using AvatarTennis.GameUtils.Render;
-using Quasar.GameUtils.Render;
 using Avatar = Quasar.GameUtils.XBLIG.Avatar.Avatar;
 
 namespace AvatarTennis.Template.Controls
@@ -129,7 +123,7 @@ namespace AvatarTennis.Template.Controls
                 var title = control.GetLineTitle(i);
                 if (title != null)
                 {
-                    TextBoxMesh titleText = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(lineData, Quasar.Meshes.Text.HorizontalAlignment.Centered, Quasar.Meshes.Text.VerticalAlignment.Top), 40, false);
+                    TextBoxMesh titleText = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(lineData, Quasar.Meshes.Text.HorizontalAlignment.Center, Quasar.Meshes.Text.VerticalAlignment.Top), 40, false);
                     titleText.Text = title;
                     lineItem.addMesh(titleText);
                     // Alpha starts at 0 so nothing shows before DoUpdate begins the fade.
@@ -139,7 +133,7 @@ namespace AvatarTennis.Template.Controls
                 var value = control.GetLineValue(i);
                 if (value != null)
                 {
-                    TextBoxMesh valueText = new TextBoxMesh(BitmapFontManager.Fonts["StandardSelected"], new TextBoxDrawProperties(lineData, Quasar.Meshes.Text.HorizontalAlignment.Centered, Quasar.Meshes.Text.VerticalAlignment.Top), 40, false);
+                    TextBoxMesh valueText = new TextBoxMesh(BitmapFontManager.Fonts["StandardSelected"], new TextBoxDrawProperties(lineData, Quasar.Meshes.Text.HorizontalAlignment.Center, Quasar.Meshes.Text.VerticalAlignment.Top), 40, false);
                     valueText.Diffuse = Vector3.UnitX;
                     valueText.Text = control.GetLineValue(i);
                     valueText.Alpha = 0;

@@ -12,8 +12,6 @@ namespace AvatarTennis.Template.Controls
     using Quasar.GUI;
     using Quasar.GUI.Controls;
     using Quasar.Input;
-    using Quasar.Input.Touch;
-    using Quasar.Input.TouchInside;
     using QGL = Quasar.GameUtils.Logic;
     using QP = Quasar.GameUtils.Game.PlatformInterface;
 
@@ -151,7 +149,7 @@ namespace AvatarTennis.Template.Controls
             {
                 // This can go negative once the countdown passes. Update then fires OnAccept on
                 // every frame while allPlayersReady stays true.
-                return COUNTDOWN - (int)Global.Timer.DefaultTimer.TimeSince(this.countdownStart);
+                return COUNTDOWN - (int)Timer.DefaultTimer.TimeSince(this.countdownStart);
             }
         }
 
@@ -185,7 +183,7 @@ namespace AvatarTennis.Template.Controls
 
         public PlayerSelector(Layout layout, PlayerIndex mainPlayer) : base(layout)
         {
-            this.Size = new Vector2(Global.Engine.GUIWidth * 0.9f, Global.Engine.GUIHeight * 0.6f);
+            this.Size = new Vector2(Engine.GUIWidth * 0.9f, Engine.GUIHeight * 0.6f);
             this.mainPlayer = mainPlayer;
             this.players = new List<PlayerSelectData>(4);
             TennisPersistentGameData data = QGL.Mode.GameManager.PersistentData as TennisPersistentGameData;
@@ -237,7 +235,7 @@ namespace AvatarTennis.Template.Controls
             UpdateLocalPlayers();
             CheckActivePlayers();
 
-            if (allPlayersReady && Global.Timer.DefaultTimer.TimeSince(this.countdownStart) > COUNTDOWN)
+            if (allPlayersReady && Timer.DefaultTimer.TimeSince(this.countdownStart) > COUNTDOWN)
             {
                 if (this.OnAccept != null) this.OnAccept();
             }
@@ -424,7 +422,7 @@ namespace AvatarTennis.Template.Controls
                 this.allPlayersReady = true;
                 // The countdown restarts each time the last slot becomes selected. Any later clear
                 // sets allPlayersReady to false.
-                this.countdownStart = Global.Timer.DefaultTimer.TotalTime;
+                this.countdownStart = Timer.DefaultTimer.TotalTime;
             }
         }
 

@@ -17,7 +17,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Quasar.GameUtils.Logic.Mode;
 using Quasar.Xml;
-using Quasar.Global.Layout2D;
+using static Quasar.Global.Layout2D;
 using AvatarTennis.Items;
 using Microsoft.Xna.Framework.Input;
 

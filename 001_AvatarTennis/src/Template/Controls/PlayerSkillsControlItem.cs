@@ -3,7 +3,7 @@ using AvatarTennis.Logic.Mode.Tennis;
 using Microsoft.Xna.Framework;
 using Quasar;
 using Quasar.Global;
-using Quasar.Global.Layout2D;
+using static Quasar.Global.Layout2D;
 using Quasar.Meshes;
 using Quasar.Meshes.Text;
 using Quasar.Shaders;
@@ -12,7 +12,6 @@ using Quasar.GameUtils.Template;
 using Quasar.Language;
 using Quasar.Textures;
 using Quasar.Xml;
-using Quasar.Xml.Model;
 using Quasar.GUI;
 using System.Collections.Generic;
 using Quasar.GameUtils.Logic.Mode;
@@ -111,8 +110,8 @@ namespace AvatarTennis.Template.Controls
 			TextBoxMesh remainingText = new TextBoxMesh(
 				font,
 				new TextBoxDrawProperties(remainingLayout,
-				                          HorizontalAlignment.LEFT,
-				                          VerticalAlignment.MIDDLE),
+				                          HorizontalAlignment.Left,
+				                          VerticalAlignment.Middle),
 				50);
 			string remainingWord = "REMAINING_POINTS".Translate();
 			remainingText.Text = remainingWord;
@@ -121,8 +120,8 @@ namespace AvatarTennis.Template.Controls
 			remainingValue = new TextBoxMesh(
 				BitmapFontManager.Fonts["StandardSelected"],
 				new TextBoxDrawProperties(remainingLayout,
-				                          HorizontalAlignment.LEFT,
-				                          VerticalAlignment.MIDDLE), 3, true);
+				                          HorizontalAlignment.Left,
+				                          VerticalAlignment.Middle), 3, true);
 			// Placed just past the label, 14 units after the measured width of the translated
 			// word.
 			remainingValue.Offset += new Vector2(font.MeasureString(remainingWord) + 14, 0);

@@ -11,71 +11,36 @@ using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
 using Quasar;
-using Quasar.Templates;
-using Quasar.Content;
 using Quasar.Scenes;
-using Quasar.Subsystems;
-using Quasar.Subsystems.Controls;
 using Quasar.Meshes;
 using Quasar.Elements;
-using Quasar.Effects;
-using Quasar.Effects.Particles;
-using Quasar.Network;
-using Quasar.Volatile;
-using Quasar.Templates.XBLSplitscreenGC;
 using Quasar.Meshes.Text;
-using Quasar.Global.Exceptions;
 using Quasar.Language;
 using Quasar.GUI;
-using Quasar.Animations;
 using Quasar.Global;
-using Quasar.Global.Layout2D;
+using static Quasar.Global.Layout2D;
 using Quasar.GameUtils.GUI;
-using Quasar.GameUtils.Profile;
 using Quasar.GameUtils.Template;
 using Quasar.GameUtils.Template.Controls;
 using Quasar.Textures;
 using Quasar.Shaders;
 
-using JitterGameUtils;
-using JitterGameUtils.GUI;
-using JitterGameUtils.XBLIG.Killtimer;
-using JitterGameUtils.Startups;
 
 using Quasar.Xml;
 
 
 
-using QuasarGameUtils.Game.ObjectInfo;
-using QuasarGameUtils.Multiplayer;
-using QuasarGameUtils.Timers;
 using Microsoft.Xna.Framework.Input.Touch;
-using Quasar.CameraLogic;
-using Quasar.Meshes.Shapes;
-using Quasar.VertexDeclaration;
-using Quasar.Graphics;
 using Quasar.GameUtils.Audio;
 using Quasar.GameUtils.XBLIG.CrossPromotion;
-using Quasar.GameUtils.XBLIG.CrowdPromotion;
 using AvatarTennis.Template;
 using AvatarTennis.Logic;
-using AvatarTennis.Logic.Score;
 using AvatarTennis.Logic.Definition;
 using AvatarTennis.Logic.Stage;
 
 
-using AvatarTennis.Logic.CPU;
-using AvatarTennis.Logic.Ball;
-using AvatarTennis.Logic.Game;
-using AvatarTennis.Logic.Mode.Tennis.Career;
 using AvatarTennis.Logic.Mode.Tennis;
-using AvatarTennis.Logic.Versus;
-using Quasar.GameUtils.Tutorial.PostTutorial;
 using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Audio.ExtendedVoiceCommands;
-using Quasar.Meshes.Buffers;
-using Quasar.GameUtils.Game.LevelLoading;
-using Quasar.GameUtils.Language;
 using Quasar.GameUtils.Logic.Mode;
 
 namespace AvatarTennis.Template.Controls

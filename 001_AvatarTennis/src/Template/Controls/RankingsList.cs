@@ -4,7 +4,6 @@ using Quasar.GUI;
 using Quasar.GUI.Controls;
 using Quasar.Utils;
 using L = Quasar.GUI.Layout;
-using UI = AvatarTennis.Template.UI;
 using AvatarTennis.Logic.Mode.Tennis;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;

@@ -21,11 +21,8 @@ using AvatarTennis.Logic.Definition;
 using AvatarTennis.Logic;
 using Quasar.GameUtils.Player;
 using AvatarTennis.Template;
-using Quasar.GameUtils.Logic.Definition;
 using Quasar.GameUtils.Audio;
-using AvatarTennis.Logic.Activity;
 using AvatarTennis.Template.Controls;
-using Quasar.GameUtils.Logic;
 using AvatarTennis.Logic.Stage;
 namespace AvatarTennis.Template.Controls
 {

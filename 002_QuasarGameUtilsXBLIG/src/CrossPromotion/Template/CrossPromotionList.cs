@@ -8,7 +8,6 @@ using Quasar.Language;
 using Microsoft.Xna.Framework.Input;
 using Quasar.GameUtils.Game;
 using Quasar.GUI.Controls;
-using Quasar.GUI.Controls.Style;
 
 namespace Quasar.GameUtils.XBLIG.CrossPromotion.Template
 {

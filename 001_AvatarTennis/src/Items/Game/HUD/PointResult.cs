@@ -14,7 +14,6 @@ using Quasar.Global;
 using AvatarTennis.Logic.Definition;
 using Quasar.Elements;
 using Quasar.Shaders;
-using Quasar.Lights;
 using Microsoft.Xna.Framework.Graphics;
 using Quasar.Particles;
 using Quasar.Render.Passes;
@@ -93,7 +92,7 @@ namespace AvatarTennis.Items.Game.HUD
             // Scores are read server first, as tennis calls them, e.g. server 3 points and
             // receiver 1 reads as the server's score then the receiver's.
             int myScore = stage.MatchLogic.GetGameScore(stage.MatchLogic.GameServingTeam);
-            int otherScore = stage.MatchLogic.GetGameScore(stage.MatchLogic.GameServingTeam.OppositeTeam());
+            int otherScore = stage.MatchLogic.GetGameScore(Enums.OppositeTeam(stage.MatchLogic.GameServingTeam));
 
             StringBuilder sb = new StringBuilder();
             // Outside a tie-break scores map to tennis states; in a tie-break the raw point counts

@@ -73,7 +73,7 @@ namespace AvatarTennis.Items.Game.HUD
         /// </summary>
         public RefereeVoice()
         {
-            // Both arrays are indexed by casting ScoreState, so the values Love, _15, _30, _40 and
+            // Both arrays are indexed by casting ScoreState, so the values _0, _15, _30, _40 and
             // Advantage must all fall within 0 to 4.
             serverScore = new SimpleAudio[5];
             serverScoreLength = new int[serverScore.Length];
@@ -81,11 +81,11 @@ namespace AvatarTennis.Items.Game.HUD
             SoundEffect effect;
 
             effect = SoundEffectManager.SoundEffects["Referee/LoveIn"];
-            serverScore[(int)ScoreState.Love] = new SimpleAudio(effect);
+            serverScore[(int)ScoreState._0] = new SimpleAudio(effect);
             // The clip length in milliseconds becomes the pause before the receiver's call. A clip
             // of 800 ms makes the receiver's part start 800 ms later.
-            serverScoreLength[(int)ScoreState.Love] = (int)effect.Duration.TotalMilliseconds;
-            receiverScore[(int)ScoreState.Love] = new SimpleAudio(SoundEffectManager.SoundEffects["Referee/LoveOut"]);
+            serverScoreLength[(int)ScoreState._0] = (int)effect.Duration.TotalMilliseconds;
+            receiverScore[(int)ScoreState._0] = new SimpleAudio(SoundEffectManager.SoundEffects["Referee/LoveOut"]);
 
             effect = SoundEffectManager.SoundEffects["Referee/15In"];
             serverScore[(int)ScoreState._15] = new SimpleAudio(effect);

@@ -1,4 +1,3 @@
-using Avatar = Microsoft.Xna.Framework.GamerServices.Avatar;
 using Quasar.Global;
 
 namespace AvatarTennis.Logic.Mode.Tennis

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using Quasar.GameUtils.Logic;
 using Quasar.GameUtils.Logic.Mode;
 using Quasar.Global;
 using Quasar.Utils;

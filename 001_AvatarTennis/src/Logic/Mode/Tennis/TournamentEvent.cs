@@ -1,6 +1,5 @@
 using System.Xml.Linq;
 using System.Collections.Generic;
-using Quasar.GameUtils.Content;
 using Quasar.GameUtils.Logic.Mode;
 using AvatarTennis.Logic.Definition;
 using Quasar.Global;

@@ -1,0 +1,8 @@
+// SKELETON (generated from the inventory; to be filled in)
+namespace Quasar.GUI.Controls
+{
+    public enum GroupHorizontalLayoutMode
+    {
+        Center,
+    }
+}

@@ -1,0 +1,9 @@
+// SKELETON (generated from the inventory; to be filled in)
+namespace Quasar.GameUtils.Logic.Mode
+{
+    public interface IPersistentGameData
+    {
+        void ClearRound();
+        void Update();
+    }
+}

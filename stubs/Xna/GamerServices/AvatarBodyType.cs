@@ -1,0 +1,9 @@
+// SKELETON (generated from the inventory; to be filled in)
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    public enum AvatarBodyType
+    {
+        Female,
+        Male,
+    }
+}

@@ -1,0 +1,12 @@
+// SKELETON (generated from the inventory; to be filled in)
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    public struct AvatarExpression
+    {
+        public AvatarEye LeftEye { get; set; }
+        public AvatarEyebrow LeftEyebrow { get; set; }
+        public AvatarMouth Mouth { get; set; }
+        public AvatarEye RightEye { get; set; }
+        public AvatarEyebrow RightEyebrow { get; set; }
+    }
+}
