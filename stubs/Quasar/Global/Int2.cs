@@ -1,13 +1,20 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's pair of ints.
 namespace Quasar.Global
 {
     public struct Int2
     {
-        public Int2(int xy) { throw new NotImplementedException(); }
-        public Int2(int x, int y) { throw new NotImplementedException(); }
         public int X;
         public int Y;
+
+        public Int2(int xy)
+        {
+            X = Y = xy;
+        }
+
+        public Int2(int x, int y)
+        {
+            X = x;
+            Y = y;
+        }
     }
 }
