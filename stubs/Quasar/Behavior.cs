@@ -1,10 +1,10 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's behavior: work attached to an element, run at each of its updates.
 namespace Quasar
 {
     public abstract class Behavior
     {
-        public virtual void DoUpdate(Element element) { throw new NotImplementedException(); }
+        public virtual void DoUpdate(Element element)
+        {
+        }
     }
 }

@@ -42,7 +42,7 @@ namespace AvatarTennis.Sections
             light.UpdateRotationFromTranslation();
             scene.addLight(light);
             avatar = new Avatar();
-            avatarAnimation = Engine.ContentManager.Load<CustomAvatarAnimation>("Animations/idle");
+            avatarAnimation = Engine.ContentManager.Load<CustomAvatarAnimation>("Animations/Idle");
             // The idle animation is started before the avatar is wrapped in the render item.
             avatar.StartAnimation(avatarAnimation, true, false);
 

@@ -99,9 +99,10 @@ namespace AvatarTennis.Sections
         public override void Dispose()
         {
             // The loaded section is disposed here only once loading has stopped, on success or on
-            // error. Any failure while disposing it is swallowed so the section's own disposal
-            // still runs.
-            if (loader.LoadState == ELoadState.Ready || loader.LoadState == ELoadState.Error)
+            // error, and only when it is not the section now running (the match handed over). Any
+            // failure while disposing it is swallowed so the section's own disposal still runs.
+            if ((loader.LoadState == ELoadState.Ready || loader.LoadState == ELoadState.Error)
+                && BaseGame.Instance.CurrentGameSection != loader.LoadedSection)
             {
                 try
                 {

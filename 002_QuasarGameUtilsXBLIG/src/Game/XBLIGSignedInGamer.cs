@@ -1,80 +1,41 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-using System.Collections;
+// Missing class of the library, written for this build: the platform gamer of a profile signed in on a pad.
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
-using System.Xml.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Content;
-using Jitter;
-using Jitter.Collision;
-using Jitter.Collision.Shapes;
-using Jitter.Dynamics;
-using Jitter.LinearMath;
 using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
-using Quasar;
-using Quasar.Audios;
-using Quasar.Behaviors;
-using Quasar.ContentPipeline;
-using Quasar.Coroutine;
-using Quasar.Elements;
-using Quasar.Elements.Cameras;
-using Quasar.GUI;
-using Quasar.GUI.Controls;
-using Quasar.GUI.Controls.GroupControls;
-using Quasar.GUI.Elements;
-using Quasar.GameUtils.Audio;
-using Quasar.GameUtils.Config;
-using Quasar.GameUtils.GUI;
 using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Jitter;
-using Quasar.GameUtils.Logic.Mode;
-using Quasar.GameUtils.Meshes;
-using Quasar.GameUtils.Network;
-using Quasar.GameUtils.OtherGames;
-using Quasar.GameUtils.Player;
-using Quasar.GameUtils.Scores;
-using Quasar.GameUtils.Sections;
-using Quasar.GameUtils.Storage;
-using Quasar.GameUtils.Tasks;
-using Quasar.GameUtils.Template;
-using Quasar.GameUtils.Template.Controls;
-using Quasar.GameUtils.XBLIG.Avatar;
-using Quasar.GameUtils.XBLIG.CrossPromotion;
-using Quasar.GameUtils.XBLIG.CrossPromotion.Template;
-using Quasar.GameUtils.XBLIG.Network;
-using Quasar.Global;
-using Quasar.Input;
-using Quasar.Language;
-using Quasar.Material;
-using Quasar.Meshes;
-using Quasar.Meshes.SkinnedBodies;
-using Quasar.Meshes.Text;
-using Quasar.Particles;
-using Quasar.Render;
-using Quasar.Render.Passes;
-using Quasar.Render.Sorters;
-using Quasar.Scenes;
-using Quasar.Shaders;
-using Quasar.Textures;
-using Quasar.Trails;
-using Quasar.Utils;
-using Quasar.Xml;
 
 namespace Quasar.GameUtils.XBLIG.Game
 {
-    public class XBLIGSignedInGamer : Quasar.GameUtils.XBLIG.Game.XBLIGGamer, Quasar.GameUtils.Game.ISignedInGamer
+    /// <summary>
+    /// Specialization of XBLIGGamer for a signed-in gamer: its pad, its online state and its friends.
+    /// </summary>
+    public class XBLIGSignedInGamer : XBLIGGamer, ISignedInGamer
     {
-        public XBLIGSignedInGamer(SignedInGamer gamer) : base(gamer) { throw new NotImplementedException(); }
-        public bool IsSignedInToService { get; }
-        public PlayerIndex PlayerIndex { get; }
-        public SignedInGamer SignedInGamer { get; }
-        public IEnumerable<IFriendGamer> GetFriends() { throw new NotImplementedException(); }
+        public XBLIGSignedInGamer(SignedInGamer gamer) : base(gamer) { }
+
+        public bool IsSignedInToService
+        {
+            get { return SignedInGamer.IsSignedInToLive; }
+        }
+
+        public PlayerIndex PlayerIndex
+        {
+            get { return SignedInGamer.PlayerIndex; }
+        }
+
+        public SignedInGamer SignedInGamer
+        {
+            get { return (SignedInGamer)Gamer; }
+        }
+
+        public IEnumerable<IFriendGamer> GetFriends()
+        {
+            List<IFriendGamer> friends = new List<IFriendGamer>();
+
+            foreach (FriendGamer friend in SignedInGamer.GetFriends())
+                friends.Add(new XBLIGFriendGamer(friend));
+
+            return friends;
+        }
     }
 }

@@ -1,11 +1,21 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's sound of one effect that several starts may overlap (silent, so the
+// pool size changes nothing).
 using Microsoft.Xna.Framework.Audio;
 
 namespace Quasar.Audios
 {
     public class PooledAudio : Quasar.Audios.Audio
     {
-        public PooledAudio(SoundEffect effect, int poolSize) { throw new NotImplementedException(); }
+        private readonly SoundEffect effect;
+
+        public PooledAudio(SoundEffect effect, int poolSize)
+        {
+            this.effect = effect;
+        }
+
+        internal override SoundEffect NextEffect()
+        {
+            return effect;
+        }
     }
 }

@@ -1,11 +1,20 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's sound of one effect (silent).
 using Microsoft.Xna.Framework.Audio;
 
 namespace Quasar.Audios
 {
     public class SimpleAudio : Quasar.Audios.Audio
     {
-        public SimpleAudio(SoundEffect effect) { throw new NotImplementedException(); }
+        private readonly SoundEffect effect;
+
+        public SimpleAudio(SoundEffect effect)
+        {
+            this.effect = effect;
+        }
+
+        internal override SoundEffect NextEffect()
+        {
+            return effect;
+        }
     }
 }

@@ -1,10 +1,24 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's layout scene: the 2D scene that shows a layout through its template.
 namespace Quasar.GUI
 {
     public class LayoutScene : Quasar.Scenes.Scene2D
     {
-        public LayoutScene(Layout layout) { throw new NotImplementedException(); }
+        private readonly Layout layout;
+        private readonly GUITemplate template;
+        private readonly LayoutElement element;
+
+        public LayoutScene(Layout layout)
+        {
+            this.layout = layout;
+            template = TemplateManager.Templates.Get(layout.TemplateName);
+            element = template.BuildElement(layout);
+            Add(element);
+        }
+
+        public override void Update()
+        {
+            element.Sync(layout, template);
+            base.Update();
+        }
     }
 }

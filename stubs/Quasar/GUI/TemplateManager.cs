@@ -1,8 +1,13 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's template manager: where the game registers its GUI templates.
 namespace Quasar.GUI
 {
     public static class TemplateManager
     {
-        public static TemplateCollection Templates { get; }
+        private static readonly TemplateCollection templates = new TemplateCollection();
+
+        public static TemplateCollection Templates
+        {
+            get { return templates; }
+        }
     }
 }

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's number-text options (GameMath.AppendNumber).
 namespace Quasar.Global
 {
     public enum AppendNumberOptions

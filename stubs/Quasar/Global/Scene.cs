@@ -1,20 +1,87 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's scene: the elements, lights and camera of one view, updated each frame.
+// Rendering draws nothing; it only lets visible render items run their render step.
 using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Quasar.Elements;
 
 namespace Quasar.Global
 {
-    public class Scene : System.IDisposable
+    public class Scene : IDisposable
     {
+        private readonly List<Element> elements = new List<Element>();
+        private readonly List<Light> lights = new List<Light>();
+
         public Vector3 AmbientLight { get; set; }
+
         public Camera Camera { get; set; }
-        public bool Enabled { get; set; }
-        public void Add(Element element) { throw new NotImplementedException(); }
-        public virtual void Dispose() { throw new NotImplementedException(); }
-        public void Remove(Element element) { throw new NotImplementedException(); }
-        public virtual void Render() { throw new NotImplementedException(); }
-        public virtual void Update() { throw new NotImplementedException(); }
-        public void addLight(Light light) { throw new NotImplementedException(); }
+
+        public bool Enabled { get; set; } = true;
+
+        internal List<Element> Elements
+        {
+            get { return elements; }
+        }
+
+        public void Add(Element element)
+        {
+            elements.Add(element);
+        }
+
+        public void Remove(Element element)
+        {
+            elements.Remove(element);
+        }
+
+        public void addLight(Light light)
+        {
+            lights.Add(light);
+        }
+
+        public virtual void Update()
+        {
+            foreach (Element element in elements.ToArray())
+            {
+                element.Update();
+            }
+        }
+
+        public virtual void Render()
+        {
+            foreach (Element element in elements.ToArray())
+            {
+                Render(element);
+            }
+        }
+
+        public virtual void Dispose()
+        {
+            foreach (Element element in elements.ToArray())
+            {
+                element.Dispose();
+            }
+
+            elements.Clear();
+            lights.Clear();
+        }
+
+        private static void Render(Element element)
+        {
+            if (!element.Visible)
+            {
+                return;
+            }
+
+            RenderItem item = element as RenderItem;
+            if (item != null)
+            {
+                item.Render();
+            }
+
+            foreach (Element child in element.Children.ToArray())
+            {
+                Render(child);
+            }
+        }
     }
 }

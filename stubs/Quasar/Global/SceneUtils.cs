@@ -1,10 +1,21 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's scene helpers.
 namespace Quasar.Global
 {
     public static class SceneUtils
     {
-        public static void SetAlphaRecursive(Element element, float alpha) { throw new NotImplementedException(); }
+        /// <summary>Sets the alpha of the element's render items and of all below them.</summary>
+        public static void SetAlphaRecursive(Element element, float alpha)
+        {
+            RenderItem item = element as RenderItem;
+            if (item != null)
+            {
+                item.Alpha = alpha;
+            }
+
+            foreach (Element child in element.Children)
+            {
+                SetAlphaRecursive(child, alpha);
+            }
+        }
     }
 }

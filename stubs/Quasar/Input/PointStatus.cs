@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the state of a pointing device; only passed through by the code.
 namespace Quasar.Input
 {
     public enum PointStatus

@@ -1,10 +1,18 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's text lookup: a key's text in the language file, or the key itself when
+// it has none (the empty key included).
 namespace Quasar.Language
 {
     public static class LanguageExtender
     {
-        public static string Translate(this string key) { throw new NotImplementedException(); }
+        public static string Translate(this string key)
+        {
+            string text;
+            if (key != null && LanguageManager.Texts.TryGetValue(key, out text))
+            {
+                return text;
+            }
+
+            return key;
+        }
     }
 }

@@ -1,10 +1,36 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's language manager: the texts of Content/English.txt, read once.
+// Lines are KEY=Text; '#' lines and blank lines are skipped; \n in a text is a line break.
 using System.Collections.Generic;
+using System.IO;
+using Quasar.Global;
 
 namespace Quasar.Language
 {
     public static class LanguageManager
     {
-        public static Dictionary<string, string> Texts { get; }
+        private static readonly Dictionary<string, string> texts = Load();
+
+        public static Dictionary<string, string> Texts
+        {
+            get { return texts; }
+        }
+
+        private static Dictionary<string, string> Load()
+        {
+            Dictionary<string, string> result = new Dictionary<string, string>();
+            string path = Path.Combine(Engine.ContentManager.RootDirectory, "English.txt");
+            foreach (string line in File.ReadAllLines(path))
+            {
+                int separator = line.IndexOf('=');
+                if (line.TrimStart().StartsWith("#") || separator <= 0)
+                {
+                    continue;
+                }
+
+                result[line.Substring(0, separator).Trim()] = line.Substring(separator + 1).Replace("\\n", "\n");
+            }
+
+            return result;
+        }
     }
 }

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's render priorities (the order in which materials would be drawn).
 namespace Quasar.Material
 {
     public enum Priority

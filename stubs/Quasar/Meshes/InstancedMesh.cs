@@ -1,14 +1,24 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's instanced model mesh: a placeholder that draws no instances.
 using Microsoft.Xna.Framework;
 
 namespace Quasar.Meshes
 {
     public class InstancedMesh : Quasar.Meshes.Mesh
     {
-        public InstancedMesh(string modelName, int maxInstances) { throw new NotImplementedException(); }
-        public void AddInstance(Matrix world, bool visible) { throw new NotImplementedException(); }
-        public void ClearInstances() { throw new NotImplementedException(); }
-        public void UpdateData() { throw new NotImplementedException(); }
+        public InstancedMesh(string modelName, int maxInstances)
+        {
+        }
+
+        public void AddInstance(Matrix world, bool visible)
+        {
+        }
+
+        public void ClearInstances()
+        {
+        }
+
+        public void UpdateData()
+        {
+        }
     }
 }

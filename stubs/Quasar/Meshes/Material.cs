@@ -1,5 +1,6 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's material: render settings and a list of float shader parameters,
+// kept as set.
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Quasar.Material;
 
@@ -7,12 +8,31 @@ namespace Quasar.Meshes
 {
     public class Material
     {
+        private readonly List<float> floatParameters = new List<float>();
+
         public float AlphaTest { get; set; }
-        public Vector4 DiffuseWithAlpha { get; set; }
+
+        public Vector4 DiffuseWithAlpha { get; set; } = Vector4.One;
+
         public Priority RenderPriority { get; set; }
-        public void AddFloatParameter(float value) { throw new NotImplementedException(); }
-        public float GetFloatParameter(int index) { throw new NotImplementedException(); }
-        public void SetFloatParameter(int index, float value) { throw new NotImplementedException(); }
-        public void SetForcedAlpha(bool forced) { throw new NotImplementedException(); }
+
+        public void AddFloatParameter(float value)
+        {
+            floatParameters.Add(value);
+        }
+
+        public float GetFloatParameter(int index)
+        {
+            return floatParameters[index];
+        }
+
+        public void SetFloatParameter(int index, float value)
+        {
+            floatParameters[index] = value;
+        }
+
+        public void SetForcedAlpha(bool forced)
+        {
+        }
     }
 }

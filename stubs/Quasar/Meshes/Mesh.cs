@@ -1,4 +1,5 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's mesh: drawing state (colours, alpha, texture, shader, one material)
+// kept for the game to read back; nothing is drawn.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Quasar.Shaders;
@@ -7,12 +8,32 @@ namespace Quasar.Meshes
 {
     public abstract class Mesh
     {
-        public float Alpha { get; set; }
+        private readonly Material material = new Material();
+
+        public float Alpha { get; set; } = 1f;
+
         public Vector3 Ambient { get; set; }
-        public Vector3 Diffuse { get; set; }
-        public Material FirstMaterial { get; }
-        public Material Material { get; }
+
+        public Vector3 Diffuse { get; set; } = Vector3.One;
+
+        public Material FirstMaterial
+        {
+            get { return material; }
+        }
+
+        public Material Material
+        {
+            get { return material; }
+        }
+
         public Shader Shader { get; set; }
+
         public Texture2D Texture { get; set; }
+
+        /// <summary>The text a text mesh shows; null for other meshes.</summary>
+        internal virtual string ShownText
+        {
+            get { return null; }
+        }
     }
 }

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's particle: one billboard of a particle mesh.
 using Microsoft.Xna.Framework;
 
 namespace Quasar.Meshes

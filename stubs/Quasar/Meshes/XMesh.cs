@@ -1,10 +1,10 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's model mesh: a placeholder for any model name; nothing is drawn.
 namespace Quasar.Meshes
 {
     public class XMesh : Quasar.Meshes.Mesh
     {
-        public XMesh(string modelName) { throw new NotImplementedException(); }
+        public XMesh(string modelName)
+        {
+        }
     }
 }

@@ -1,5 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's particle system: an element that emits nothing, for any effect name.
 using Microsoft.Xna.Framework;
 using Quasar.Global;
 
@@ -7,10 +6,21 @@ namespace Quasar.Particles
 {
     public class ParticleSystem : Quasar.Element
     {
-        public bool EnableEmitters { get; set; }
-        public Timer Timer { get; set; }
-        public void Burst() { throw new NotImplementedException(); }
-        public void Burst(Vector3 position) { throw new NotImplementedException(); }
-        public static ParticleSystem Load(string name) { throw new NotImplementedException(); }
+        public bool EnableEmitters { get; set; } = true;
+
+        public Timer Timer { get; set; } = Timer.DefaultTimer;
+
+        public void Burst()
+        {
+        }
+
+        public void Burst(Vector3 position)
+        {
+        }
+
+        public static ParticleSystem Load(string name)
+        {
+            return new ParticleSystem();
+        }
     }
 }

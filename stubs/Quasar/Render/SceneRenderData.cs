@@ -1,5 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's render source: a scene and the viewport it would be drawn into.
 using Microsoft.Xna.Framework.Graphics;
 using Quasar.Global;
 
@@ -7,7 +6,13 @@ namespace Quasar.Render
 {
     public class SceneRenderData
     {
-        public SceneRenderData(Scene scene) { throw new NotImplementedException(); }
+        public SceneRenderData(Scene scene)
+        {
+            Scene = scene;
+        }
+
+        internal Scene Scene { get; }
+
         public Viewport Viewport { get; set; }
     }
 }

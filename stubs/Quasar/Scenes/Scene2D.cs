@@ -1,10 +1,90 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's 2D scene: GUI-sized space (origin at the centre, y up) seen by an
+// orthographic camera. Outside the GUI's layout scene, the texts its visible items show go to
+// standard output as "HUD: <text>", a line when an item first shows or its text changes.
+using System;
+using System.Collections.Generic;
+using Microsoft.Xna.Framework;
 using Quasar.Elements;
+using Quasar.Global;
+using Quasar.GUI;
+using Quasar.Meshes;
 
 namespace Quasar.Scenes
 {
     public class Scene2D : Quasar.Global.Scene
     {
-        public Camera Camera2D { get; }
+        private readonly Camera camera2D = new Camera2DElement();
+
+        public Camera Camera2D
+        {
+            get { return camera2D; }
+        }
+
+        public override void Update()
+        {
+            base.Update();
+
+            if (this is LayoutScene)
+            {
+                return;
+            }
+
+            foreach (Element element in Elements.ToArray())
+            {
+                PrintTexts(element, true);
+            }
+        }
+
+        private static void PrintTexts(Element element, bool shown)
+        {
+            shown &= element.Visible;
+
+            RenderItem item = element as RenderItem;
+            if (item != null)
+            {
+                string text = shown ? ShownText(item) : null;
+                if (text != null && text != item.HudText)
+                {
+                    // A line break inside a text becomes a space, so each text stays on one line.
+                    Console.WriteLine("HUD: " + text.Replace("\r\n", " ").Replace('\n', ' '));
+                }
+
+                item.HudText = text;
+            }
+
+            foreach (Element child in element.Children.ToArray())
+            {
+                PrintTexts(child, shown);
+            }
+        }
+
+        /// <summary>The item's non-empty texts in the order of its meshes, or null.</summary>
+        private static string ShownText(RenderItem item)
+        {
+            List<string> texts = new List<string>();
+            foreach (Mesh mesh in item.Meshes)
+            {
+                string text = mesh.ShownText;
+                if (!string.IsNullOrEmpty(text))
+                {
+                    texts.Add(text);
+                }
+            }
+
+            return texts.Count > 0 ? string.Join(" | ", texts) : null;
+        }
+
+        private class Camera2DElement : Camera
+        {
+            internal override Matrix View
+            {
+                get { return Matrix.Identity; }
+            }
+
+            internal override Matrix Projection
+            {
+                get { return Matrix.CreateOrthographic(Engine.GUIWidth, Engine.GUIHeight, -1000f, 1000f); }
+            }
+        }
     }
 }

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's shader: an empty placeholder; nothing is drawn.
 namespace Quasar.Shaders
 {
     public class Shader

@@ -1,10 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System.Collections.Generic;
+// Stand-in for the engine's shader manager: a placeholder shader for any name.
+using Quasar.Textures;
 
 namespace Quasar.Shaders
 {
     public static class ShaderManager
     {
-        public static Dictionary<string, Shader> Shaders { get; }
+        private static readonly PlaceholderDictionary<Shader> shaders = new PlaceholderDictionary<Shader>(name => new Shader());
+
+        public static PlaceholderDictionary<Shader> Shaders
+        {
+            get { return shaders; }
+        }
     }
 }

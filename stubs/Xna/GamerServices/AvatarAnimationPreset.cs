@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's built-in avatar animations (the ones the game names; they play as a rest pose here).
 namespace Microsoft.Xna.Framework.GamerServices
 {
     public enum AvatarAnimationPreset

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's avatar body types.
 namespace Microsoft.Xna.Framework.GamerServices
 {
     public enum AvatarBodyType

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's avatar bones (the ones the game asks for).
 namespace Microsoft.Xna.Framework.GamerServices
 {
     public enum AvatarBone

@@ -1,16 +1,55 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's avatar description. Descriptions from data keep their bytes as given (the game's
+// are blank placeholders); the stand-in reads nothing from them, and every avatar has one height.
 using System;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
     public class AvatarDescription
     {
-        public AvatarDescription(byte[] data) { throw new NotImplementedException(); }
+        private const float StandardHeight = 1.75f;
+
+        private readonly byte[] data;
+
+        public AvatarDescription(byte[] data)
+        {
+            this.data = data;
+            Height = StandardHeight;
+        }
+
+        private AvatarDescription(AvatarBodyType bodyType)
+        {
+            BodyType = bodyType;
+            Height = StandardHeight;
+        }
+
         public AvatarBodyType BodyType { get; }
+
         public float Height { get; }
-        public static IAsyncResult BeginGetFromGamer(Gamer gamer, AsyncCallback callback, object state) { throw new NotImplementedException(); }
-        public static AvatarDescription CreateRandom() { throw new NotImplementedException(); }
-        public static AvatarDescription CreateRandom(AvatarBodyType bodyType) { throw new NotImplementedException(); }
-        public static AvatarDescription EndGetFromGamer(IAsyncResult result) { throw new NotImplementedException(); }
+
+        /// <summary>Completes at once with the gamer's own avatar.</summary>
+        public static IAsyncResult BeginGetFromGamer(Gamer gamer, AsyncCallback callback, object state)
+        {
+            CompletedAsyncResult result = new CompletedAsyncResult(state, gamer.Avatar);
+
+            if (callback != null)
+                callback(result);
+
+            return result;
+        }
+
+        public static AvatarDescription CreateRandom()
+        {
+            return CreateRandom(Random.Shared.Next(2) == 0 ? AvatarBodyType.Female : AvatarBodyType.Male);
+        }
+
+        public static AvatarDescription CreateRandom(AvatarBodyType bodyType)
+        {
+            return new AvatarDescription(bodyType);
+        }
+
+        public static AvatarDescription EndGetFromGamer(IAsyncResult result)
+        {
+            return (AvatarDescription)((CompletedAsyncResult)result).Result;
+        }
     }
 }

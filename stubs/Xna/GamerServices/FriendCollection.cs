@@ -1,9 +1,9 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's friend list of a signed-in gamer (always empty here).
 using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public class FriendCollection : Microsoft.Xna.Framework.GamerServices.GamerCollection<Microsoft.Xna.Framework.GamerServices.FriendGamer>
+    public class FriendCollection : GamerCollection<FriendGamer>
     {
         public FriendCollection(IList<FriendGamer> list) : base(list) { }
     }

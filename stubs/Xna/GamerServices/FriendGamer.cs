@@ -1,7 +1,7 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's friend gamer. Nobody is signed in to an online service, so there are none.
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public class FriendGamer : Microsoft.Xna.Framework.GamerServices.Gamer
+    public class FriendGamer : Gamer
     {
     }
 }

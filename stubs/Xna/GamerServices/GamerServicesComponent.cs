@@ -1,10 +1,9 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for XNA's gamer services component. The services here answer at once, so it has nothing
+// to pump each frame.
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public class GamerServicesComponent : Microsoft.Xna.Framework.GameComponent
+    public class GamerServicesComponent : GameComponent
     {
-        public GamerServicesComponent(Game game) : base(game) { throw new NotImplementedException(); }
+        public GamerServicesComponent(Game game) : base(game) { }
     }
 }

@@ -1,11 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's sign-in event arguments.
 using System;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public class SignedInEventArgs : System.EventArgs
+    public class SignedInEventArgs : EventArgs
     {
-        public SignedInEventArgs(SignedInGamer gamer) { throw new NotImplementedException(); }
+        public SignedInEventArgs(SignedInGamer gamer)
+        {
+            Gamer = gamer;
+        }
+
         public SignedInGamer Gamer { get; }
     }
 }

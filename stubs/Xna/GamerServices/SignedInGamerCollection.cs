@@ -1,12 +1,25 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for XNA's collection of the gamers signed in on this machine.
 using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public class SignedInGamerCollection : Microsoft.Xna.Framework.GamerServices.GamerCollection<Microsoft.Xna.Framework.GamerServices.SignedInGamer>
+    public class SignedInGamerCollection : GamerCollection<SignedInGamer>
     {
         public SignedInGamerCollection(IList<SignedInGamer> list) : base(list) { }
-        public SignedInGamer this[PlayerIndex index] { get { throw new NotImplementedException(); } }
+
+        /// <summary>The gamer signed in on a pad, or null.</summary>
+        public SignedInGamer this[PlayerIndex index]
+        {
+            get
+            {
+                foreach (SignedInGamer gamer in this)
+                {
+                    if (gamer.PlayerIndex == index)
+                        return gamer;
+                }
+
+                return null;
+            }
+        }
     }
 }

@@ -1,8 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's sign-out event arguments.
+using System;
+
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public class SignedOutEventArgs : System.EventArgs
+    public class SignedOutEventArgs : EventArgs
     {
+        internal SignedOutEventArgs(SignedInGamer gamer)
+        {
+            Gamer = gamer;
+        }
+
         public SignedInGamer Gamer { get; }
     }
 }

@@ -1,12 +1,19 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's list of sessions a search found.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace Microsoft.Xna.Framework.Net
 {
-    public class AvailableNetworkSessionCollection : System.Collections.ObjectModel.ReadOnlyCollection<Microsoft.Xna.Framework.Net.AvailableNetworkSession>, System.IDisposable
+    public class AvailableNetworkSessionCollection : ReadOnlyCollection<AvailableNetworkSession>, IDisposable
     {
-        public AvailableNetworkSessionCollection(IList<AvailableNetworkSession> list) : base(list) { }
-        public void Dispose() { throw new NotImplementedException(); }
+        public AvailableNetworkSessionCollection(IList<AvailableNetworkSession> list)
+            : base(list)
+        {
+        }
+
+        public void Dispose()
+        {
+        }
     }
 }

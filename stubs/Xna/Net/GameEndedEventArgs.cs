@@ -1,7 +1,9 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's game-ended event data.
+using System;
+
 namespace Microsoft.Xna.Framework.Net
 {
-    public class GameEndedEventArgs : System.EventArgs
+    public class GameEndedEventArgs : EventArgs
     {
     }
 }

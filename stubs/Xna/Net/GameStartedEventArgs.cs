@@ -1,7 +1,9 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's game-started event data.
+using System;
+
 namespace Microsoft.Xna.Framework.Net
 {
-    public class GameStartedEventArgs : System.EventArgs
+    public class GameStartedEventArgs : EventArgs
     {
     }
 }

@@ -1,8 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's gamer-joined event data.
+using System;
+
 namespace Microsoft.Xna.Framework.Net
 {
-    public class GamerJoinedEventArgs : System.EventArgs
+    public class GamerJoinedEventArgs : EventArgs
     {
+        internal GamerJoinedEventArgs(NetworkGamer gamer)
+        {
+            Gamer = gamer;
+        }
+
         public NetworkGamer Gamer { get; }
     }
 }

@@ -1,7 +1,9 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's host-changed event data (the host never changes here: a session ends with its host).
+using System;
+
 namespace Microsoft.Xna.Framework.Net
 {
-    public class HostChangedEventArgs : System.EventArgs
+    public class HostChangedEventArgs : EventArgs
     {
         public NetworkGamer NewHost { get; }
     }

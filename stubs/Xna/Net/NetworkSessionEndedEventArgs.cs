@@ -1,8 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's session-ended event data.
+using System;
+
 namespace Microsoft.Xna.Framework.Net
 {
-    public class NetworkSessionEndedEventArgs : System.EventArgs
+    public class NetworkSessionEndedEventArgs : EventArgs
     {
+        internal NetworkSessionEndedEventArgs(NetworkSessionEndReason endReason)
+        {
+            EndReason = endReason;
+        }
+
         public NetworkSessionEndReason EndReason { get; }
     }
 }

@@ -1,7 +1,10 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's network session states.
 namespace Microsoft.Xna.Framework.Net
 {
     public enum NetworkSessionState
     {
+        Lobby,
+        Playing,
+        Ended,
     }
 }

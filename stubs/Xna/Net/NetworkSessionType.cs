@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for XNA's network session types.
 namespace Microsoft.Xna.Framework.Net
 {
     public enum NetworkSessionType

@@ -1,13 +1,32 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for XNA's packet reader: a binary reader over the last packet received into it.
 using System.IO;
 
 namespace Microsoft.Xna.Framework.Net
 {
-    public class PacketReader : System.IO.BinaryReader
+    public class PacketReader : BinaryReader
     {
-        public PacketReader() : base(new MemoryStream()) { throw new NotImplementedException(); }
-        public int Length { get; }
-        public int Position { get; set; }
+        public PacketReader()
+            : base(new MemoryStream())
+        {
+        }
+
+        public int Length
+        {
+            get { return (int)BaseStream.Length; }
+        }
+
+        public int Position
+        {
+            get { return (int)BaseStream.Position; }
+            set { BaseStream.Position = value; }
+        }
+
+        internal void SetData(byte[] data)
+        {
+            MemoryStream stream = (MemoryStream)BaseStream;
+            stream.SetLength(0);
+            stream.Write(data, 0, data.Length);
+            stream.Position = 0;
+        }
     }
 }

@@ -346,8 +346,8 @@ namespace AvatarTennis.Logic.Stage
             if (matchType == MatchType.Doubles)
                 servingPlayer = (serveIndex % 4 < 2) ? DoublesPlayer.First : DoublesPlayer.Second;
 
-            // Ends change after every second game (2nd, 4th, ...) of the match.
-            if (totalGamesPlayed % 2 == 0)
+            // Ends change after every odd game (1st, 3rd, ...) of the match.
+            if (totalGamesPlayed % 2 == 1)
             {
                 ChangeSides();
             }

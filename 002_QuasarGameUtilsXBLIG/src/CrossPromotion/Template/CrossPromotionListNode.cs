@@ -1,76 +1,69 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using System.Text;
-using System.Xml.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Audio;
-using Microsoft.Xna.Framework.Content;
-using Jitter;
-using Jitter.Collision;
-using Jitter.Collision.Shapes;
-using Jitter.Dynamics;
-using Jitter.LinearMath;
-using Microsoft.Xna.Framework.GamerServices;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
-using Quasar;
-using Quasar.Audios;
-using Quasar.Behaviors;
-using Quasar.ContentPipeline;
-using Quasar.Coroutine;
-using Quasar.Elements;
-using Quasar.Elements.Cameras;
-using Quasar.GUI;
-using Quasar.GUI.Controls;
-using Quasar.GUI.Controls.GroupControls;
-using Quasar.GUI.Elements;
-using Quasar.GameUtils.Audio;
-using Quasar.GameUtils.Config;
-using Quasar.GameUtils.GUI;
-using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Jitter;
-using Quasar.GameUtils.Logic.Mode;
-using Quasar.GameUtils.Meshes;
-using Quasar.GameUtils.Network;
-using Quasar.GameUtils.OtherGames;
-using Quasar.GameUtils.Player;
-using Quasar.GameUtils.Scores;
-using Quasar.GameUtils.Sections;
-using Quasar.GameUtils.Storage;
-using Quasar.GameUtils.Tasks;
 using Quasar.GameUtils.Template;
-using Quasar.GameUtils.Template.Controls;
-using Quasar.GameUtils.XBLIG.Avatar;
-using Quasar.GameUtils.XBLIG.CrossPromotion;
-using Quasar.GameUtils.XBLIG.Game;
-using Quasar.GameUtils.XBLIG.Network;
 using Quasar.Global;
-using Quasar.Input;
 using Quasar.Language;
-using Quasar.Material;
-using Quasar.Meshes;
-using Quasar.Meshes.SkinnedBodies;
 using Quasar.Meshes.Text;
-using Quasar.Particles;
-using Quasar.Render;
-using Quasar.Render.Passes;
-using Quasar.Render.Sorters;
-using Quasar.Scenes;
-using Quasar.Shaders;
-using Quasar.Textures;
-using Quasar.Trails;
-using Quasar.Utils;
-using Quasar.Xml;
 
 namespace Quasar.GameUtils.XBLIG.CrossPromotion.Template
 {
-    public class CrossPromotionListNode : Quasar.Global.RenderItem
+    /// <summary>
+    /// The element of a CrossPromotionList: one line per partner game of the current page (its
+    /// name and whether it is unlocked), then the player's own code for this game when there is
+    /// one. The lines are rebuilt whenever the list changes.
+    /// </summary>
+    public class CrossPromotionListNode : RenderItem
     {
-        public CrossPromotionListNode(CrossPromotionList list) { throw new NotImplementedException(); }
+        CrossPromotionList list;
+        TextMesh[] lines;
+        TextMesh codeLine;
+
+        public CrossPromotionListNode(CrossPromotionList list)
+        {
+            this.list = list;
+
+            // One line per item a page can hold, spread over the list's height from the top.
+            lines = new TextMesh[list.ItemsPerPage];
+            float lineHeight = list.Size.Y / (list.ItemsPerPage + 1);
+            for (int i = 0; i < lines.Length; i++)
+            {
+                lines[i] = new TextMesh(GameTemplate.StandardFont, new TextDrawProperties(HorizontalAlignment.Center));
+                lines[i].Offset = list.Position + new Vector2(0f, list.Size.Y * 0.5f - lineHeight * (i + 0.5f));
+                addMesh(lines[i]);
+            }
+
+            codeLine = new TextMesh(GameTemplate.StandardFont, new TextDrawProperties(HorizontalAlignment.Center));
+            codeLine.Offset = list.Position + new Vector2(0f, list.Size.Y * -0.5f + lineHeight * 0.5f);
+            addMesh(codeLine);
+
+            list.OnChange += Refresh;
+            Refresh();
+        }
+
+        void Refresh()
+        {
+            var items = list.GetCurrentItems();
+            for (int i = 0; i < lines.Length; i++)
+            {
+                lines[i].Text = i < items.Count
+                    ? items[i].Game.Name + ": " + LanguageExtender.Translate(items[i].Unlocked ? "CROSS_PROMOTION_UNLOCKED" : "CROSS_PROMOTION_LOCKED")
+                    : string.Empty;
+            }
+
+            string code;
+            codeLine.Text = list.GetCurrentCode(out code) && !string.IsNullOrEmpty(code)
+                ? string.Format(LanguageExtender.Translate("CROSS_PROMOTION_YOUR_CODE_{0}"), code)
+                : string.Empty;
+        }
+
+        public override void Dispose()
+        {
+            if (list != null)
+            {
+                list.OnChange -= Refresh;
+                list = null;
+            }
+
+            base.Dispose();
+        }
     }
 }

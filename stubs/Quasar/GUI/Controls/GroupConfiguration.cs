@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's group configuration: how a group with a given id looks and moves.
 using Microsoft.Xna.Framework;
 
 namespace Quasar.GUI.Controls
@@ -7,7 +7,10 @@ namespace Quasar.GUI.Controls
     {
         public Vector2 ControlSize { get; set; }
         public GroupHorizontalLayoutMode HorizontalMode { get; set; }
+
+        /// <summary>Whether moving on from the last entry goes to the first (and back).</summary>
         public bool Loop { get; set; }
+
         public float Margin { get; set; }
         public GroupNavigateMode NavigateMode { get; set; }
         public Vector2 Position { get; set; }

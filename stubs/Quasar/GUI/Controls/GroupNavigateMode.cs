@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's way of moving between a group's entries.
 namespace Quasar.GUI.Controls
 {
     public enum GroupNavigateMode

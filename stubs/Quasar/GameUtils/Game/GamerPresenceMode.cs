@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's rich-presence modes (the ones the game sets).
 namespace Quasar.GameUtils.Game
 {
     public enum GamerPresenceMode

@@ -1,7 +1,7 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's friend gamer.
 namespace Quasar.GameUtils.Game
 {
-    public interface IFriendGamer : Quasar.GameUtils.Game.IGamer
+    public interface IFriendGamer : IGamer
     {
     }
 }

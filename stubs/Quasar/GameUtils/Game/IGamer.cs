@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's gamer: any profile a platform knows.
 namespace Quasar.GameUtils.Game
 {
     public interface IGamer

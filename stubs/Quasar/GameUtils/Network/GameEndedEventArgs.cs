@@ -1,7 +1,9 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's game-ended event data of a session.
+using System;
+
 namespace Quasar.GameUtils.Network
 {
-    public class GameEndedEventArgs : System.EventArgs
+    public class GameEndedEventArgs : EventArgs
     {
     }
 }

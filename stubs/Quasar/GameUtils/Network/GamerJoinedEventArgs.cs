@@ -1,10 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's gamer-joined event data of a session.
 using System;
 
 namespace Quasar.GameUtils.Network
 {
-    public class GamerJoinedEventArgs : System.EventArgs
+    public class GamerJoinedEventArgs : EventArgs
     {
-        public GamerJoinedEventArgs(INetworkGamer gamer) { throw new NotImplementedException(); }
+        public GamerJoinedEventArgs(INetworkGamer gamer)
+        {
+            Gamer = gamer;
+        }
+
+        public INetworkGamer Gamer { get; }
     }
 }

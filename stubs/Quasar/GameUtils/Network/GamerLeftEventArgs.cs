@@ -1,10 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's gamer-left event data of a session.
 using System;
 
 namespace Quasar.GameUtils.Network
 {
-    public class GamerLeftEventArgs : System.EventArgs
+    public class GamerLeftEventArgs : EventArgs
     {
-        public GamerLeftEventArgs(INetworkGamer gamer) { throw new NotImplementedException(); }
+        public GamerLeftEventArgs(INetworkGamer gamer)
+        {
+            Gamer = gamer;
+        }
+
+        public INetworkGamer Gamer { get; }
     }
 }

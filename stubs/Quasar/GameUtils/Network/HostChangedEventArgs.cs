@@ -1,10 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's host-changed event data of a session.
 using System;
 
 namespace Quasar.GameUtils.Network
 {
-    public class HostChangedEventArgs : System.EventArgs
+    public class HostChangedEventArgs : EventArgs
     {
-        public HostChangedEventArgs(INetworkGamer newHost) { throw new NotImplementedException(); }
+        public HostChangedEventArgs(INetworkGamer newHost)
+        {
+            NewHost = newHost;
+        }
+
+        public INetworkGamer NewHost { get; }
     }
 }

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's found session (one that a session search returned).
 namespace Quasar.GameUtils.Network
 {
     public interface IAvailableSession

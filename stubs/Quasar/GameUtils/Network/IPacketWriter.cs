@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's packet writer of a session.
 namespace Quasar.GameUtils.Network
 {
     public interface IPacketWriter

@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's session properties (the values a session search matches).
 namespace Quasar.GameUtils.Network
 {
     public interface ISessionProperties

@@ -1,39 +1,76 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's network session: what a platform's session offers (its gamers, state and
+// packets), filled in by the platform's subclass, which reports the session's events through On*.
 using System;
 using System.Text;
 
 namespace Quasar.GameUtils.Network
 {
-    public abstract class Session : System.IDisposable
+    public abstract class Session : IDisposable
     {
         protected ISessionProperties sessionProperties;
-        public virtual int AllGamersCount { get; }
-        public virtual bool AllowHostMigration { get; set; }
-        public virtual bool AllowJoinInProgress { get; set; }
-        public virtual INetworkGamer Host { get; }
-        public virtual bool IsDisposed { get; }
-        public virtual bool IsEveryoneReady { get; }
-        public virtual bool IsHost { get; }
-        public virtual int LocalGamersCount { get; }
-        public virtual int MaxGamers { get; }
-        public virtual SessionState SessionState { get; }
-        public virtual float SimulatedLatency { get; set; }
-        public virtual float SimulatedPacketLoss { get; set; }
-        public virtual IPacketReader CreatePacketReader() { throw new NotImplementedException(); }
-        public virtual IPacketWriter CreatePacketWriter() { throw new NotImplementedException(); }
-        public virtual void Dispose() { throw new NotImplementedException(); }
-        public virtual void EndGame() { throw new NotImplementedException(); }
-        public virtual INetworkGamer FindGamerById(byte id) { throw new NotImplementedException(); }
-        public virtual INetworkGamer GetGamer(int index) { throw new NotImplementedException(); }
-        public virtual void GetHostAddress(StringBuilder builder) { throw new NotImplementedException(); }
-        public virtual ILocalNetworkGamer GetLocalGamer(int index) { throw new NotImplementedException(); }
-        protected void OnGameEnded(GameEndedEventArgs e) { throw new NotImplementedException(); }
-        protected void OnGameStarted(GameStartedEventArgs e) { throw new NotImplementedException(); }
-        protected void OnGamerJoined(GamerJoinedEventArgs e) { throw new NotImplementedException(); }
-        protected void OnGamerLeft(GamerLeftEventArgs e) { throw new NotImplementedException(); }
-        protected void OnHostChanged(HostChangedEventArgs e) { throw new NotImplementedException(); }
-        protected void OnSessionEnded(SessionEndedEventArgs e) { throw new NotImplementedException(); }
-        public virtual void StartGame() { throw new NotImplementedException(); }
-        public virtual void Update() { throw new NotImplementedException(); }
+
+        public event EventHandler<GameEndedEventArgs> GameEnded;
+        public event EventHandler<GameStartedEventArgs> GameStarted;
+        public event EventHandler<GamerJoinedEventArgs> GamerJoined;
+        public event EventHandler<GamerLeftEventArgs> GamerLeft;
+        public event EventHandler<HostChangedEventArgs> HostChanged;
+        public event EventHandler<SessionEndedEventArgs> SessionEnded;
+
+        public abstract int AllGamersCount { get; }
+        public abstract bool AllowHostMigration { get; set; }
+        public abstract bool AllowJoinInProgress { get; set; }
+        public abstract INetworkGamer Host { get; }
+        public abstract bool IsDisposed { get; }
+        public abstract bool IsEveryoneReady { get; }
+        public abstract bool IsHost { get; }
+        public abstract int LocalGamersCount { get; }
+        public abstract int MaxGamers { get; }
+        public abstract SessionState SessionState { get; }
+        public abstract float SimulatedLatency { get; set; }
+        public abstract float SimulatedPacketLoss { get; set; }
+
+        public abstract IPacketReader CreatePacketReader();
+        public abstract IPacketWriter CreatePacketWriter();
+        public abstract void EndGame();
+        public abstract INetworkGamer FindGamerById(byte id);
+        public abstract INetworkGamer GetGamer(int index);
+        public abstract void GetHostAddress(StringBuilder builder);
+        public abstract ILocalNetworkGamer GetLocalGamer(int index);
+        public abstract void StartGame();
+        public abstract void Update();
+
+        public virtual void Dispose()
+        {
+        }
+
+        protected void OnGameEnded(GameEndedEventArgs e)
+        {
+            GameEnded?.Invoke(this, e);
+        }
+
+        protected void OnGameStarted(GameStartedEventArgs e)
+        {
+            GameStarted?.Invoke(this, e);
+        }
+
+        protected void OnGamerJoined(GamerJoinedEventArgs e)
+        {
+            GamerJoined?.Invoke(this, e);
+        }
+
+        protected void OnGamerLeft(GamerLeftEventArgs e)
+        {
+            GamerLeft?.Invoke(this, e);
+        }
+
+        protected void OnHostChanged(HostChangedEventArgs e)
+        {
+            HostChanged?.Invoke(this, e);
+        }
+
+        protected void OnSessionEnded(SessionEndedEventArgs e)
+        {
+            SessionEnded?.Invoke(this, e);
+        }
     }
 }

@@ -1,7 +1,8 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's reasons a session ends.
 namespace Quasar.GameUtils.Network
 {
     public enum SessionEndReason
     {
+        HostEndedSession,
     }
 }

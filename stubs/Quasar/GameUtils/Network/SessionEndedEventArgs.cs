@@ -1,10 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's event data when a session ends.
 using System;
 
 namespace Quasar.GameUtils.Network
 {
-    public class SessionEndedEventArgs : System.EventArgs
+    public class SessionEndedEventArgs : EventArgs
     {
-        public SessionEndedEventArgs(SessionEndReason reason) { throw new NotImplementedException(); }
+        public SessionEndedEventArgs(SessionEndReason reason)
+        {
+            EndReason = reason;
+        }
+
+        public SessionEndReason EndReason { get; }
     }
 }

@@ -1,7 +1,10 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's session states.
 namespace Quasar.GameUtils.Network
 {
     public enum SessionState
     {
+        Lobby,
+        Playing,
+        Ended,
     }
 }

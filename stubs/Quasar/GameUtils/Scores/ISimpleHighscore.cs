@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's highscore with one number as its score.
 namespace Quasar.GameUtils.Scores
 {
     public interface ISimpleHighscore

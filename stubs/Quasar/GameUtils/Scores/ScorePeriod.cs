@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's highscore periods (Max is their count).
 namespace Quasar.GameUtils.Scores
 {
     public enum ScorePeriod

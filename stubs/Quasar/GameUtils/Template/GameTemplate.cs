@@ -1,5 +1,5 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's game template: the menus' shared look (fonts, colours, sounds) and the
+// elements of the engine's controls; a game derives its own from it.
 using Microsoft.Xna.Framework;
 using Quasar.Audios;
 using Quasar.GUI;
@@ -11,27 +11,75 @@ namespace Quasar.GameUtils.Template
 {
     public abstract class GameTemplate : Quasar.GUI.GUITemplate
     {
-        protected int[] HUDRectangleMargins;
-        protected int[] HUDRectanglePatternSize;
+        /// <summary>Left, top, right and bottom margins of the HUD rectangles.</summary>
+        protected int[] HUDRectangleMargins = new int[4];
+
+        /// <summary>Width and height of the HUD rectangles' pattern.</summary>
+        protected int[] HUDRectanglePatternSize = new int[2];
+
         public static PooledAudio cancelAudio;
-        protected string interactAudioName;
         public static PooledAudio interactionAudio;
         public static PooledAudio moveAudio;
         public static PooledAudio selectorAudio;
-        protected string selectorAudioName;
-        public static string standardFont;
-        public static string titleFont;
+
+        /// <summary>The sound names a derived template plays on a press and on a selector change.</summary>
+        protected string interactAudioName = "MenuSelect";
+        protected string selectorAudioName = "MenuSelector";
+
+        public static string standardFont = "Standard";
+        public static string titleFont = "Title";
+
         public static Vector3 DialogTitleColor { get; set; }
         public static Vector3 DialogTitleColorDisabled { get; set; }
-        public static Quasar.Audios.Audio InteractionAudio { get; }
-        public static Quasar.Audios.Audio LayoutCancelAudio { get; }
-        public static Quasar.Audios.Audio MoveAudio { get; }
-        public static Quasar.Audios.Audio SelectorAudio { get; }
-        public static BitmapFont StandardFont { get; }
-        public static Vector3 TitleColor { get; }
-        public static BitmapFont TitleFont { get; }
-        public virtual Element CreateControl(Control control) { throw new NotImplementedException(); }
-        protected virtual void CreateElement(Layout layout, LayoutElement element) { throw new NotImplementedException(); }
-        public virtual GroupControlElement CreateGroupControl(GroupControl control, Group group) { throw new NotImplementedException(); }
+
+        public static Quasar.Audios.Audio InteractionAudio
+        {
+            get { return interactionAudio; }
+        }
+
+        public static Quasar.Audios.Audio LayoutCancelAudio
+        {
+            get { return cancelAudio; }
+        }
+
+        public static Quasar.Audios.Audio MoveAudio
+        {
+            get { return moveAudio; }
+        }
+
+        public static Quasar.Audios.Audio SelectorAudio
+        {
+            get { return selectorAudio; }
+        }
+
+        public static BitmapFont StandardFont
+        {
+            get { return BitmapFontManager.Fonts[standardFont]; }
+        }
+
+        public static Vector3 TitleColor
+        {
+            get { return Vector3.One; }
+        }
+
+        public static BitmapFont TitleFont
+        {
+            get { return BitmapFontManager.Fonts[titleFont]; }
+        }
+
+        public override Element CreateControl(Control control)
+        {
+            return base.CreateControl(control);
+        }
+
+        protected override void CreateElement(Layout layout, LayoutElement element)
+        {
+            base.CreateElement(layout, element);
+        }
+
+        public override GroupControlElement CreateGroupControl(GroupControl control, Group group)
+        {
+            return base.CreateGroupControl(control, group);
+        }
     }
 }

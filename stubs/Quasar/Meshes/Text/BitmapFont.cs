@@ -1,11 +1,26 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's bitmap font: a placeholder with no glyphs, measured as a fixed-width
+// font of the placeholder's line height.
 namespace Quasar.Meshes.Text
 {
     public class BitmapFont
     {
-        public BitmapFontInfo FontInfo { get; }
-        public int MeasureString(string text) { throw new NotImplementedException(); }
+        private const int LineHeight = 32;
+
+        private readonly BitmapFontInfo fontInfo = new BitmapFontInfo(LineHeight);
+
+        internal BitmapFont()
+        {
+        }
+
+        public BitmapFontInfo FontInfo
+        {
+            get { return fontInfo; }
+        }
+
+        /// <summary>Width in pixels: half the line height a character.</summary>
+        public int MeasureString(string text)
+        {
+            return text.Length * LineHeight / 2;
+        }
     }
 }

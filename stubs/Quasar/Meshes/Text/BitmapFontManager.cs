@@ -1,10 +1,15 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System.Collections.Generic;
+// Stand-in for the engine's font manager: a placeholder font for any name.
+using Quasar.Textures;
 
 namespace Quasar.Meshes.Text
 {
     public static class BitmapFontManager
     {
-        public static Dictionary<string, BitmapFont> Fonts { get; }
+        private static readonly PlaceholderDictionary<BitmapFont> fonts = new PlaceholderDictionary<BitmapFont>(name => new BitmapFont());
+
+        public static PlaceholderDictionary<BitmapFont> Fonts
+        {
+            get { return fonts; }
+        }
     }
 }

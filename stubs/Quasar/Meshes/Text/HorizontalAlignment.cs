@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's horizontal text alignments.
 namespace Quasar.Meshes.Text
 {
     public enum HorizontalAlignment

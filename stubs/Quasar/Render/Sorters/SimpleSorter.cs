@@ -1,8 +1,13 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's draw-order sorter (nothing is drawn, so it sorts nothing).
 namespace Quasar.Render.Sorters
 {
     public class SimpleSorter
     {
-        public static SimpleSorter Instance { get; }
+        private static readonly SimpleSorter instance = new SimpleSorter();
+
+        public static SimpleSorter Instance
+        {
+            get { return instance; }
+        }
     }
 }

@@ -208,9 +208,8 @@ namespace AvatarTennis.Logic.Mode.Tennis
                 }
             }
 
-            // The candidate list and the match count are handed to GameMath.Pick. The filtered
-            // candidates are then passed on as the event's rivals.
-            GameMath.Pick(rivals, matches);
+            // The event's rivals are drawn at random from the candidates, one per match.
+            rivals = GameMath.Pick(rivals, matches);
 
             String name = stadium.Name + " ";
             switch (level)
@@ -610,7 +609,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
                         XElement playerDataXml = doc.Root.Element("Player");
                         this.playerData.FromXml(playerDataXml);
 
-                        this.selectedRacket =
+                        this.SelectedRacket =
                             RacketDefinitionManager.Instance.GetDefinition(
                             doc.Root.GetAttribute("racket"));
                         
@@ -672,6 +671,8 @@ namespace AvatarTennis.Logic.Mode.Tennis
         private void Init()
         {
             this.InitAIPlayers();
+            // A new player, so nothing read from a rejected save is kept.
+            this.playerData = new PlayerData(this.playerIndex);
             this.playerData.Init();
             this.racketUnlockManager.Init();
             this.selectedRacket = RacketDefinitionManager.Instance.DefaultRacket;

@@ -117,11 +117,12 @@ namespace AvatarTennis.Logic.Mode.Tennis
         }
 
         /// <summary>
-        /// Adds to the current list without clearing it and without a duplicate check; ids with no
-        /// matching definition are dropped.
+        /// Replaces the current list with the saved one; ids with no matching definition are
+        /// dropped.
         /// </summary>
         public void ParseXml(XElement xe)
         {
+            unlockedRackets.Clear();
             foreach (var elem in xe.Elements())
             {
                 string id = XDocHelper.GetAttribute(elem, "id");

@@ -39,7 +39,12 @@ namespace AvatarTennis.Logic.Mode.Tennis
 				sortedRankings.Add(aip);
 			}
 			sortedRankings.Add(careerData.Player);
-			SortRankings();
+			// Only the current places are set, so the previous ones read from a save are kept.
+			sortedRankings.Sort(this);
+			for (int i = 0; i < sortedRankings.Count; i++)
+			{
+				sortedRankings[i].CurrentRank = i;
+			}
 		}
 
 		public void SortRankings()

@@ -1,18 +1,56 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's round data: the stage comes from the loader; FinishStage tells the
+// listeners (the persistent data first, as it subscribed when the round was made).
 using System;
 
 namespace Quasar.GameUtils.Logic.Mode
 {
-    public abstract class BaseGameData<TPersistentData,TStage> : Quasar.GameUtils.Logic.Mode.IGameData
+    public abstract class BaseGameData<TPersistentData, TStage> : Quasar.GameUtils.Logic.Mode.IGameData
+        where TStage : IStage
     {
-        protected BaseGameData(TPersistentData persistentData, IStageLoader<TStage> loader) { throw new NotImplementedException(); }
         protected TPersistentData persistentData;
-        public TStage Stage { get; }
-        protected virtual TStage DoLoadStage() { throw new NotImplementedException(); }
+        private readonly IStageLoader<TStage> loader;
+        private TStage stage;
+
+        protected BaseGameData(TPersistentData persistentData, IStageLoader<TStage> loader)
+        {
+            this.persistentData = persistentData;
+            this.loader = loader;
+        }
+
         public event Action<IGameData> OnStageFinished;
-        public IStage LoadStage() { throw new NotImplementedException(); }
-        public void FinishStage() { throw new NotImplementedException(); }
-        public virtual void PrepareNextStage() { throw new NotImplementedException(); }
-        public virtual void StartGame() { throw new NotImplementedException(); }
+
+        public TStage Stage
+        {
+            get { return stage; }
+        }
+
+        protected virtual TStage DoLoadStage()
+        {
+            return loader.LoadStage();
+        }
+
+        public IStage LoadStage()
+        {
+            PrepareNextStage();
+            stage = DoLoadStage();
+            return stage;
+        }
+
+        public void FinishStage()
+        {
+            if (OnStageFinished != null)
+            {
+                OnStageFinished(this);
+            }
+        }
+
+        /// <summary>Called before each stage is loaded.</summary>
+        public virtual void PrepareNextStage()
+        {
+        }
+
+        public virtual void StartGame()
+        {
+        }
     }
 }

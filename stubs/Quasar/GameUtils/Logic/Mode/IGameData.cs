@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's round data: loads the round's stage, starts it and reports its end.
 using System;
 
 namespace Quasar.GameUtils.Logic.Mode
@@ -6,8 +6,11 @@ namespace Quasar.GameUtils.Logic.Mode
     public interface IGameData
     {
         event Action<IGameData> OnStageFinished;
+
         void FinishStage();
+
         IStage LoadStage();
+
         void StartGame();
     }
 }

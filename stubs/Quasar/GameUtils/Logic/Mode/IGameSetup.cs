@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's game setup: who plays, and the persistent data a new game starts with.
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
@@ -7,5 +7,7 @@ namespace Quasar.GameUtils.Logic.Mode
     public interface IGameSetup
     {
         List<PlayerIndex> PlayerIndices { get; }
+
+        IPersistentGameData SetupPersistentData();
     }
 }

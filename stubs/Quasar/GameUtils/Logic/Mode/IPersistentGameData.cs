@@ -1,9 +1,14 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's persistent game data: what lasts across rounds, and the current round.
 namespace Quasar.GameUtils.Logic.Mode
 {
     public interface IPersistentGameData
     {
+        IGameData CurrentGame { get; }
+
+        void PrepareNextRound();
+
         void ClearRound();
+
         void Update();
     }
 }

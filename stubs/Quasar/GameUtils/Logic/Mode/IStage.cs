@@ -1,4 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
+// Stand-in for the engine's stage: what a round is played in.
 namespace Quasar.GameUtils.Logic.Mode
 {
     public interface IStage

@@ -1,18 +1,57 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
-
+// Stand-in for the engine's persistent game data: each PrepareNextRound builds a new round; when
+// that round's stage finishes, RoundEnded runs before anyone else hears of the finish.
 namespace Quasar.GameUtils.Logic.Mode
 {
     public abstract class PersistentGameData<TSetup> : Quasar.GameUtils.Logic.Mode.IPersistentGameData
     {
-        protected PersistentGameData(TSetup setup) { throw new NotImplementedException(); }
         protected TSetup setup;
-        public IGameData CurrentGame { get; }
-        public TSetup Setup { get; }
-        protected virtual IGameData DoPrepareNextRound() { throw new NotImplementedException(); }
-        public void ClearRound() { throw new NotImplementedException(); }
-        public virtual void Update() { throw new NotImplementedException(); }
-        public void PrepareNextRound() { throw new NotImplementedException(); }
-        public virtual void RoundEnded() { throw new NotImplementedException(); }
+        private IGameData currentGame;
+
+        protected PersistentGameData(TSetup setup)
+        {
+            this.setup = setup;
+        }
+
+        public IGameData CurrentGame
+        {
+            get { return currentGame; }
+        }
+
+        public TSetup Setup
+        {
+            get { return setup; }
+        }
+
+        protected abstract IGameData DoPrepareNextRound();
+
+        public void PrepareNextRound()
+        {
+            IGameData game = DoPrepareNextRound();
+            game.OnStageFinished += OnStageFinished;
+            currentGame = game;
+        }
+
+        public void ClearRound()
+        {
+            currentGame = null;
+        }
+
+        /// <summary>Called once a frame by the game.</summary>
+        public virtual void Update()
+        {
+        }
+
+        /// <summary>Called when the current round's stage has finished.</summary>
+        public virtual void RoundEnded()
+        {
+        }
+
+        private void OnStageFinished(IGameData game)
+        {
+            if (game == currentGame)
+            {
+                RoundEnded();
+            }
+        }
     }
 }

@@ -1,5 +1,4 @@
-// SKELETON (generated from the inventory; to be filled in)
-using System;
+// Stand-in for the engine's setup of a game owned by one controller.
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 
@@ -7,9 +6,25 @@ namespace Quasar.GameUtils.Logic.Mode
 {
     public abstract class SinglePlayerSetup<TMode> : Quasar.GameUtils.Logic.Mode.IGameSetup
     {
-        protected SinglePlayerSetup(TMode mode, PlayerIndex playerIndex) { throw new NotImplementedException(); }
-        public PlayerIndex PlayerIndex { get; }
-        public List<PlayerIndex> PlayerIndices { get; }
-        public virtual IPersistentGameData SetupPersistentData() { throw new NotImplementedException(); }
+        private readonly PlayerIndex playerIndex;
+        private readonly List<PlayerIndex> playerIndices;
+
+        protected SinglePlayerSetup(TMode mode, PlayerIndex playerIndex)
+        {
+            this.playerIndex = playerIndex;
+            playerIndices = new List<PlayerIndex> { playerIndex };
+        }
+
+        public PlayerIndex PlayerIndex
+        {
+            get { return playerIndex; }
+        }
+
+        public List<PlayerIndex> PlayerIndices
+        {
+            get { return playerIndices; }
+        }
+
+        public abstract IPersistentGameData SetupPersistentData();
     }
 }
