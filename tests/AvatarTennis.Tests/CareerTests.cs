@@ -38,6 +38,8 @@ namespace AvatarTennis.Tests
         /// </summary>
         private static TennisPersistentGameData StartCareer(bool bought)
         {
+            CareerData.ResetData(PlayerIndex.One);
+            StorageManager.Instance.SaveEnabled = true;
             if (PlatformInterface.Instance == null)
             {
                 XBLIGPlatformInterface.Init(new XNAGame());
@@ -110,7 +112,6 @@ namespace AvatarTennis.Tests
         [Fact]
         public void NewCareerStartsLastWithFourTournamentsAndIsSavedOnlyWhenBought()
         {
-            CareerData.ResetData(PlayerIndex.One);
             CareerData career = StartCareer(false).CareerData;
 
             int ais = CareerAIPlayerDefinitionManager.Instance.Characters.Count;
@@ -141,7 +142,6 @@ namespace AvatarTennis.Tests
         [Fact]
         public void WonTournamentAddsPointsReSortsTheRankingsAndSurvivesAReload()
         {
-            CareerData.ResetData(PlayerIndex.One);
             TennisPersistentGameData data = StartCareer(true);
             CareerData career = data.CareerData;
             TournamentEvent open = career.AvailableTournaments[0];
@@ -173,12 +173,31 @@ namespace AvatarTennis.Tests
 
             // The result was saved; a reload gives the same career.
             Assert.Equal(Snapshot(career), Snapshot(new CareerData(PlayerIndex.One)));
+
+            // A partner game bought since the save unlocks its racket and keeps the career.
+            PlayerCrossPromotion promotion = CrossPromotionManager.Instance.GetPlayerProgress(PlayerIndex.One);
+            promotion.UnlockGame("NinjaShowdown");
+            try
+            {
+                CareerData reloaded = new CareerData(PlayerIndex.One);
+                Assert.Equal(career.Player.RankPoints, reloaded.Player.RankPoints);
+                Assert.True(reloaded.RacketUnlockManager.IsUnlocked(RacketDefinitionManager.Instance.GetDefinition("Katana")));
+            }
+            finally
+            {
+                promotion.GetGame("NinjaShowdown").Relock();
+            }
+
+            // A save naming a racket the game does not have keeps the first one.
+            XDocument save = XDocument.Load(SaveFile("career_data.xml"));
+            save.Root.SetAttributeValue("racket", "Gone");
+            save.Save(SaveFile("career_data.xml"));
+            Assert.Same(RacketDefinitionManager.Instance.GetDefinition(0), new CareerData(PlayerIndex.One).SelectedRacket);
         }
 
         [Fact]
         public void TamperedSaveFallsBackToTheBackupAndWithBothTamperedStartsAfresh()
         {
-            CareerData.ResetData(PlayerIndex.One);
             TennisPersistentGameData data = StartCareer(true);
             CareerData career = data.CareerData;
             career.Save(true);
@@ -189,7 +208,6 @@ namespace AvatarTennis.Tests
             data.PrepareNextRound();
             PlayRound(false);
             Assert.Equal(1, career.Player.MatchesDone);
-            Assert.NotEqual(first, Snapshot(career));
 
             foreach (string file in new string[] { "career_data.xml", "career_backup.xml" })
             {

@@ -57,8 +57,8 @@ namespace AvatarTennis.Tests
             return stage;
         }
 
-        /// <summary>Steps the stage until its game reports the finish; returns the steps taken.</summary>
-        internal static int PlayToEnd(Stage stage, int maxSteps)
+        /// <summary>Steps the stage until its game reports the finish.</summary>
+        internal static void PlayToEnd(Stage stage, int maxSteps)
         {
             bool finished = false;
             GameManager.CurrentGame.OnStageFinished += delegate(IGameData g) { finished = true; };
@@ -70,7 +70,6 @@ namespace AvatarTennis.Tests
             }
 
             Assert.True(finished, "the match did not end in " + maxSteps + " steps");
-            return steps;
         }
 
         /// <summary>

@@ -1,6 +1,4 @@
-// Stand-in for the engine's transform: translation, rotation and scale of an element, as a matrix
-// and in world space (through the parent's transform, if any).
-using System;
+// Stand-in for the engine's transform: translation, rotation and scale, as matrices too.
 using System.Xml.Linq;
 using Microsoft.Xna.Framework;
 

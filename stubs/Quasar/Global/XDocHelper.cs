@@ -1,6 +1,4 @@
-// Stand-in for the engine's XML attribute helpers. Numbers are invariant; vectors and colours are
-// "x,y,z"; string lists are comma-separated. A missing attribute reads as null, false or 0 unless
-// a default is given.
+// Stand-in for the engine's XML attribute helpers: invariant numbers, "x,y,z" vectors, comma lists.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
@@ -8,6 +6,10 @@ using Microsoft.Xna.Framework;
 
 namespace Quasar.Global
 {
+    /// <summary>
+    /// A missing attribute reads as null, false or 0 unless a default is given; a malformed one
+    /// throws.
+    /// </summary>
     public static class XDocHelper
     {
         public static string GetAttribute(this XElement e, string name)

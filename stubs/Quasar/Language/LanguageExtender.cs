@@ -1,5 +1,4 @@
-// Stand-in for the engine's text lookup: a key's text in the language file, or the key itself when
-// it has none (the empty key included).
+// Stand-in for the engine's text lookup: a key's text, or the key itself when it has none.
 namespace Quasar.Language
 {
     public static class LanguageExtender

@@ -1,11 +1,13 @@
 // Stand-in for the engine's language manager: the texts of Content/English.txt, read once.
-// Lines are KEY=Text; '#' lines and blank lines are skipped; \n in a text is a line break.
 using System.Collections.Generic;
 using System.IO;
 using Quasar.Global;
 
 namespace Quasar.Language
 {
+    /// <summary>
+    /// Lines are KEY=Text; '#' lines and blank lines are skipped; \n in a text is a line break.
+    /// </summary>
     public static class LanguageManager
     {
         private static readonly Dictionary<string, string> texts = Load();

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using Microsoft.Xna.Framework;
+using Quasar.GameUtils.Logic.Mode;
 using Quasar.GameUtils.Sections;
 using Quasar.GUI;
 using Quasar.Global;
@@ -123,6 +124,7 @@ namespace Quasar.GameUtils.Game
 
             SwitchSection();
             MainLoop();
+            GameManager.Update(seconds);
 
             foreach (GameSection section in extraSections.ToArray())
                 section.UpdateScenes();

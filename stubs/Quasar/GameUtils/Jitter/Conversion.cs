@@ -1,5 +1,4 @@
-// Stand-in for the engine's Jitter helpers: vector and rotation conversions, and the stadium
-// collision mesh. That mesh's art is missing, so "Walls" is built here as a plain enclosure.
+// Stand-in for the engine's Jitter helpers: conversions and the stadium collision mesh.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -9,6 +8,9 @@ using Jitter.LinearMath;
 
 namespace Quasar.GameUtils.Jitter
 {
+    /// <summary>
+    /// The stadium collision mesh's art is missing, so "Walls" is built here as a plain enclosure.
+    /// </summary>
     public static class Conversion
     {
         /// <summary>Half sizes of the enclosure (x across the court, z along it) and its height.</summary>

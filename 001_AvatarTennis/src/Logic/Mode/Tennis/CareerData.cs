@@ -652,7 +652,12 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
                         int hackCheck = doc.Root.ParseIntAttribute("hack_check");
                         if (this.HackCheck == hackCheck)
+                        {
+                            // Partner games bought since the save grant their rackets once the
+                            // checksum has passed.
+                            this.racketUnlockManager.AddCrossPromotionRackets();
                             return true;
+                        }
                     }
                 }
             }

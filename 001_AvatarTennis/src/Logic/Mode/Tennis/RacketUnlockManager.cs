@@ -86,7 +86,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
             }
         }
 
-        private void AddCrossPromotionRackets()
+        public void AddCrossPromotionRackets()
         {
             foreach (var racket in RacketDefinitionManager.Instance.Rackets)
             {
@@ -132,10 +132,6 @@ namespace AvatarTennis.Logic.Mode.Tennis
                     unlockedRackets.Add(rd);
                 }
             }
-
-            // Re-run after loading so partner games bought since the last save still grant their
-            // rackets.
-            AddCrossPromotionRackets();
         }
 
         #endregion

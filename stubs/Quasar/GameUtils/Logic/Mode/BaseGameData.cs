@@ -1,9 +1,12 @@
-// Stand-in for the engine's round data: the stage comes from the loader; FinishStage tells the
-// listeners (the persistent data first, as it subscribed when the round was made).
+// Stand-in for the engine's round data: the round's stage from the loader, and its finish.
 using System;
 
 namespace Quasar.GameUtils.Logic.Mode
 {
+    /// <summary>
+    /// FinishStage tells the listeners; the persistent data hears first, as it subscribed when the
+    /// round was made.
+    /// </summary>
     public abstract class BaseGameData<TPersistentData, TStage> : Quasar.GameUtils.Logic.Mode.IGameData
         where TStage : IStage
     {
@@ -51,6 +54,14 @@ namespace Quasar.GameUtils.Logic.Mode
 
         public virtual void StartGame()
         {
+        }
+
+        public void UpdateStage()
+        {
+            if (stage != null)
+            {
+                stage.Update();
+            }
         }
     }
 }

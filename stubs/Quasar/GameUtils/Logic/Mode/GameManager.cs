@@ -5,6 +5,10 @@ namespace Quasar.GameUtils.Logic.Mode
     {
         private static IGameSetup currentSetup;
         private static IPersistentGameData persistentData;
+        private static float stageTime;
+
+        /// <summary>A stage step is this long: each Stage.Update clocks the stage by it.</summary>
+        private const float StageStep = 0.035f;
 
         public static IGameData CurrentGame
         {
@@ -30,6 +34,24 @@ namespace Quasar.GameUtils.Logic.Mode
         public static void PrepareNextRound()
         {
             persistentData.PrepareNextRound();
+        }
+
+        /// <summary>Called by the game loop each frame: steps the current round's stage in real time.</summary>
+        internal static void Update(float seconds)
+        {
+            IGameData game = CurrentGame;
+            if (game == null)
+            {
+                stageTime = 0;
+                return;
+            }
+
+            stageTime += seconds;
+            while (stageTime >= StageStep)
+            {
+                stageTime -= StageStep;
+                game.UpdateStage();
+            }
         }
 
         public static void SetSetup(IGameSetup setup)

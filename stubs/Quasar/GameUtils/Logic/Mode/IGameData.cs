@@ -12,5 +12,8 @@ namespace Quasar.GameUtils.Logic.Mode
         IStage LoadStage();
 
         void StartGame();
+
+        /// <summary>Steps the loaded stage once.</summary>
+        void UpdateStage();
     }
 }

@@ -3,5 +3,6 @@ namespace Quasar.GameUtils.Logic.Mode
 {
     public interface IStage
     {
+        void Update();
     }
 }

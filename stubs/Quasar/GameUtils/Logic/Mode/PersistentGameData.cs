@@ -1,7 +1,10 @@
-// Stand-in for the engine's persistent game data: each PrepareNextRound builds a new round; when
-// that round's stage finishes, RoundEnded runs before anyone else hears of the finish.
+// Stand-in for the engine's persistent game data: the rounds of a game and their ends.
 namespace Quasar.GameUtils.Logic.Mode
 {
+    /// <summary>
+    /// Each PrepareNextRound makes a new round; when that round's stage finishes, RoundEnded runs
+    /// before anyone else hears of the finish.
+    /// </summary>
     public abstract class PersistentGameData<TSetup> : Quasar.GameUtils.Logic.Mode.IPersistentGameData
     {
         protected TSetup setup;
