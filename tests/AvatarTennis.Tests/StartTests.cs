@@ -22,40 +22,9 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    /// <summary>
-    /// The game started as Program starts it, its frames run without a window and pad One pressed
-    /// through the input stand-in's state source. The game, the pads and the platform are global,
-    /// so these tests share the platform tests' collection and never run beside them.
-    /// </summary>
     [Collection("Platform")]
-    public class StartTests : IDisposable
+    public class StartTests : GameDriver
     {
-        private const float Frame = 1f / 60f;
-
-        private readonly HashSet<Buttons> held = new HashSet<Buttons>();
-        private readonly StringWriter output = new StringWriter();
-        private readonly TextWriter console = Console.Out;
-        private readonly Func<PlayerIndex, GamePadState> devices = InputManager.StateSource;
-        private readonly AvatarTennisGame game;
-
-        public StartTests()
-        {
-            if (PlatformInterface.Instance == null)
-                XBLIGPlatformInterface.Init(new SimpleXNAGame(1920, 1080, true, true, true, false, false));
-
-            InputManager.StateSource = PadState;
-            Console.SetOut(output);
-            game = new AvatarTennisGame();
-            game.Start();
-        }
-
-        public void Dispose()
-        {
-            Console.SetOut(console);
-            InputManager.StateSource = devices;
-            game.Dispose();
-        }
-
         [Fact]
         public void TheTitleScreenLeadsToTheMainMenuAndBack()
         {
@@ -186,54 +155,6 @@ namespace AvatarTennis.Tests
             Press(Buttons.B);
             RunUntil<ExtrasSection>();
             Assert.Equal(ExtendedGameState.Extras, game.CurrentGameSection.Id);
-        }
-
-        private GamePadState PadState(PlayerIndex index)
-        {
-            if (index != PlayerIndex.One)
-                return new GamePadState();
-
-            Buttons[] buttons = new Buttons[held.Count];
-            held.CopyTo(buttons);
-            return new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, buttons);
-        }
-
-        private void ToMainMenu()
-        {
-            RunUntil<LogoSection>();
-            Press(Buttons.A);
-            RunUntil<MainMenuSection>();
-        }
-
-        /// <summary>One frame with the button held, one with it let go.</summary>
-        private void Press(Buttons button)
-        {
-            held.Add(button);
-            game.Tick(Frame);
-            held.Remove(button);
-            game.Tick(Frame);
-        }
-
-        /// <summary>
-        /// Runs frames until a section of that type is current and no longer fading: at least 10 s
-        /// of game time, and up to 20 s of real time for work on other threads (loading a match).
-        /// </summary>
-        private T RunUntil<T>() where T : GameSection
-        {
-            Stopwatch clock = Stopwatch.StartNew();
-            for (int i = 0; i < 600 || clock.Elapsed.TotalSeconds < 20; i++)
-            {
-                T section = game.CurrentGameSection as T;
-                GUIFadeSection fading = section as GUIFadeSection;
-                if (section != null && (fading == null || !fading.IsFading))
-                    return section;
-
-                game.Tick(Frame);
-                if (i >= 600)
-                    Thread.Sleep(10);
-            }
-
-            throw new Xunit.Sdk.XunitException("No " + typeof(T).Name + "; the section is " + game.CurrentGameSection);
         }
     }
 }

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Xml.Linq;
+using AvatarTennis.Logic.Mode.Tennis;
+using AvatarTennis.Logic.Stage;
+using AvatarTennis.Sections;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Quasar;
+using Quasar.Audios;
+using Quasar.GameUtils.Game;
+using Quasar.GameUtils.Logic.Mode;
+using Quasar.GameUtils.Sections;
+using Quasar.GameUtils.Storage;
+using Quasar.GameUtils.XBLIG.CrossPromotion.Template;
+using Quasar.GameUtils.XBLIG.Game;
+using Quasar.Input;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace AvatarTennis.Tests
+{
+    /// <summary>
+    /// The game started as Program starts it, its frames run without a window and pad One pressed
+    /// through the input stand-in's state source. The tests that derive from it drive the
+    /// sections as a player would.
+    /// </summary>
+    public abstract class GameDriver : IDisposable
+    {
+        protected const float Frame = 1f / 60f;
+
+        protected readonly HashSet<Buttons> held = new HashSet<Buttons>();
+        protected readonly StringWriter output = new StringWriter();
+        private readonly TextWriter console = Console.Out;
+        private readonly Func<PlayerIndex, GamePadState> devices = InputManager.StateSource;
+        private protected readonly AvatarTennisGame game;
+
+        protected GameDriver()
+        {
+            if (PlatformInterface.Instance == null)
+                XBLIGPlatformInterface.Init(new SimpleXNAGame(1920, 1080, true, true, true, false, false));
+
+            InputManager.StateSource = PadState;
+            Console.SetOut(output);
+            game = new AvatarTennisGame();
+            game.Start();
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+            InputManager.StateSource = devices;
+            game.Dispose();
+        }
+
+        private GamePadState PadState(PlayerIndex index)
+        {
+            if (index != PlayerIndex.One)
+                return new GamePadState();
+
+            Buttons[] buttons = new Buttons[held.Count];
+            held.CopyTo(buttons);
+            return new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, buttons);
+        }
+
+        protected void ToMainMenu()
+        {
+            RunUntil<LogoSection>();
+            Press(Buttons.A);
+            RunUntil<MainMenuSection>();
+        }
+
+        /// <summary>One frame with the button held, one with it let go.</summary>
+        protected void Press(Buttons button)
+        {
+            held.Add(button);
+            game.Tick(Frame);
+            held.Remove(button);
+            game.Tick(Frame);
+        }
+
+        /// <summary>
+        /// Runs frames until a section of that type is current and no longer fading: at least 10 s
+        /// of game time, and up to 20 s of real time for work on other threads (loading a match).
+        /// </summary>
+        private protected T RunUntil<T>() where T : GameSection
+        {
+            Stopwatch clock = Stopwatch.StartNew();
+            for (int i = 0; i < 600 || clock.Elapsed.TotalSeconds < 20; i++)
+            {
+                T section = game.CurrentGameSection as T;
+                GUIFadeSection fading = section as GUIFadeSection;
+                if (section != null && (fading == null || !fading.IsFading))
+                    return section;
+
+                game.Tick(Frame);
+                if (i >= 600)
+                    Thread.Sleep(10);
+            }
+
+            throw new Xunit.Sdk.XunitException("No " + typeof(T).Name + "; the section is " + game.CurrentGameSection);
+        }
+    }
+}
