@@ -64,7 +64,8 @@ namespace AvatarTennis.Tests
 
             Buttons[] buttons = new Buttons[held.Count];
             held.CopyTo(buttons);
-            return new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, buttons);
+            return new GamePadState(Vector2.Zero, Vector2.Zero, held.Contains(Buttons.LeftTrigger) ? 1f : 0f,
+                held.Contains(Buttons.RightTrigger) ? 1f : 0f, buttons);
         }
 
         protected void ToMainMenu()

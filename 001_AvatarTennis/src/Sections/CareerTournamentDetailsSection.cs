@@ -37,7 +37,7 @@ namespace AvatarTennis.Sections
             Layout.AddControl(details);
             details.AddLine(tournament.Name);
             // A negative minimum ranking means no ranking is needed, so that line is left out.
-            if (tournament.MinRanking >= 0) details.AddLine("RANKING_REQUIRED".Translate(), tournament.MinRanking.ToString());
+            if (tournament.MinRanking >= 0) details.AddLine("RANKING_REQUIRED".Translate(), (tournament.MinRanking + 1).ToString());
             details.AddLine("MATCHES".Translate(), tournament.Matches.ToString());
             // Always shown as 2 games per set, whatever the tournament holds.
             details.AddLine("GAMES_PER_SET".Translate(), 2.ToString());

@@ -30,7 +30,7 @@ namespace AvatarTennis.Sections
             TennisPersistentGameData p = GameManager.PersistentData as TennisPersistentGameData;
 
             controlDetails.AddLine("NAME".Translate(), p.CareerData.NextTrainingRival.Name);
-            controlDetails.AddLine("RANKING".Translate(), "#" + p.CareerData.NextTrainingRival.CurrentRank);
+            controlDetails.AddLine("RANKING".Translate(), "#" + (p.CareerData.NextTrainingRival.CurrentRank + 1));
 
             ButtonInstructions buttonInstructions = new ButtonInstructions(Layout);
             buttonInstructions.AddInstructions(InputManager.MenuInputCodes.Interact, "OK".Translate());

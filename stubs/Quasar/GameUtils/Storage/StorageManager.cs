@@ -17,9 +17,12 @@ namespace Quasar.GameUtils.Storage
         private readonly Queue<Action> posted = new Queue<Action>();
         private bool saveEnabled = true;
 
-        /// <summary>The game's folder; tests point it elsewhere.</summary>
+        /// <summary>
+        /// The game's folder; tests point it elsewhere. The local application data folder is made if
+        /// missing (else its path is empty and the saves land in the working folder).
+        /// </summary>
         internal static string Folder { get; set; } =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "AvatarTennis");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "AvatarTennis");
 
         public static StorageManager Instance
         {

@@ -1,0 +1,233 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using AvatarTennis.Items.Game;
+using AvatarTennis.Logic.Mode.Tennis;
+using AvatarTennis.Logic.Stage;
+using AvatarTennis.Sections;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Input;
+using Quasar.GameUtils.Game;
+using Quasar.GameUtils.Logic.Mode;
+using Quasar.GameUtils.OtherGames;
+using Quasar.GameUtils.Sections;
+using Quasar.GameUtils.Storage;
+using Quasar.GameUtils.XBLIG.CrossPromotion;
+using Quasar.GameUtils.XBLIG.CrossPromotion.Template;
+using Quasar.Input;
+using Xunit;
+
+namespace AvatarTennis.Tests
+{
+    /// <summary>The title, the main menu and the extras as a player goes through them.</summary>
+    [Collection("Platform")]
+    public class MenuTests : GameDriver
+    {
+        private const string PurchaseError = "Dialog: D'oh! | This profile can't buy content. Sign in with a profile that can make purchases. | OK";
+
+        private string Last
+        {
+            get { return output.ToString().TrimEnd().Split(Environment.NewLine).Last(); }
+        }
+
+        [Fact]
+        public void StartOnAnotherPadSignsItInAndMakesItThePlayer()
+        {
+            Buttons[] two = new Buttons[0];
+            Func<PlayerIndex, GamePadState> padOne = InputManager.StateSource;
+            InputManager.StateSource = i => i == PlayerIndex.Two ? new GamePadState(Vector2.Zero, Vector2.Zero, 0f, 0f, two) : padOne(i);
+            Action startOnTwo = () =>
+            {
+                two = new[] { Buttons.Start };
+                game.Tick(Frame);
+                two = new Buttons[0];
+                game.Tick(Frame);
+            };
+
+            try
+            {
+                RunUntil<LogoSection>();
+                Assert.Null(PlatformInterface.Instance.GetGamer(PlayerIndex.Two));
+
+                // Nobody is on pad Two: its first Start signs a profile in there, the next one starts.
+                startOnTwo();
+                Assert.True(Quasar.GameUtils.Player.Player.IsSignedIn(PlayerIndex.Two));
+                Assert.IsType<LogoSection>(game.CurrentGameSection);
+                startOnTwo();
+                RunUntil<MainMenuSection>();
+                Assert.Equal(new[] { PlayerIndex.Two }, InputManager.PlayerIndices);
+
+                // The menus now listen to pad Two only.
+                Press(Buttons.B);
+                Assert.IsType<MainMenuSection>(game.CurrentGameSection);
+            }
+            finally
+            {
+                InputManager.StateSource = padOne;
+                SignedInGamer.SignOut(PlayerIndex.Two);
+            }
+        }
+
+        [Fact]
+        public void TheTrialMenuOffersThePurchaseWhichNeverCompletes()
+        {
+            ToMainMenu();
+
+            // Notify friends (the tertiary button, Y; X is the secondary one): Player1 is not signed
+            // in to the online service, so nothing happens.
+            string before = output.ToString();
+            Press(Buttons.Y);
+            Press(Buttons.X);
+            Assert.Equal(before, output.ToString());
+            Assert.IsType<MainMenuSection>(game.CurrentGameSection);
+
+            Press(Buttons.DPadRight);
+            Press(Buttons.A);
+            Assert.Equal(PurchaseError, Last);
+            Press(Buttons.A);
+
+            // The greyed Career asks first: No does nothing, Yes tries the purchase.
+            Press(Buttons.DPadRight);
+            Assert.Equal("Focus: Career", Last);
+            Press(Buttons.A);
+            Assert.Equal("Dialog: Trial mode | Career mode is in the full game only. Do you want to unlock the full game now? | Yes/No", Last);
+            Press(Buttons.DPadRight);
+            Press(Buttons.A);
+            Assert.Equal("Focus: No", Last);
+            Press(Buttons.A);
+            Press(Buttons.A);
+            Assert.Equal(PurchaseError, Last);
+            Press(Buttons.A);
+            Assert.True(PlatformInterface.Instance.IsTrial);
+
+            // Bought while the menu is open, it is rebuilt in the full game's order.
+            Guide.SetBought(true);
+            try
+            {
+                game.Tick(Frame);
+                Press(Buttons.DPadRight);
+                Assert.Equal("Focus: Exhibition", Last);
+            }
+            finally
+            {
+                Guide.SetBought(false);
+            }
+        }
+
+        [Fact]
+        public void HowToPlayAndOtherGamesGoBackWhereTheyCameFrom()
+        {
+            ToMainMenu();
+            Press(Buttons.DPadLeft);
+            Press(Buttons.DPadLeft);
+            Press(Buttons.A);
+            RunUntil<HowToPlaySection>();
+            Assert.Equal("Screen: How to play", Last);
+            Press(Buttons.B);
+            RunUntil<MainMenuSection>();
+
+            Press(Buttons.DPadLeft);
+            Press(Buttons.A);
+            RunUntil<ExtrasSection>();
+            Press(Buttons.DPadLeft);
+            Press(Buttons.A);
+            RunUntil<OtherGamesSection>();
+            Assert.Equal("Screen: Other games", Last);
+            Press(Buttons.A);
+            RunUntil<ExtrasSection>();
+            Press(Buttons.B);
+            RunUntil<MainMenuSection>();
+        }
+
+        [Fact]
+        public void BonusContentPagesThePartnerGamesAndBehindTheTrialRefusesACode()
+        {
+            // Two more partner games than the data's three: five make two pages of four.
+            PlayerCrossPromotion progress = CrossPromotionManager.Instance.GetPlayerProgress(PlayerIndex.One);
+            foreach (string name in new[] { "Fourth", "Fifth" })
+            {
+                CrossPromotionGame partner = new CrossPromotionGame();
+                partner.FromXml(new XElement("Game", new XAttribute("id", name), new XAttribute("name", name)));
+                progress.Games.Add(name, new GameUnlockData(partner));
+            }
+
+            Guide.SetBought(true);
+            try
+            {
+                ToMainMenu();
+                Press(Buttons.DPadLeft);
+                Press(Buttons.A);
+                RunUntil<ExtrasSection>();
+                Press(Buttons.DPadRight);
+                Press(Buttons.A);
+                RunUntil<CrossPromotionSection>();
+                Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Avatar Bowling: Locked | Fourth: Locked", Last);
+
+                Press(Buttons.DPadRight);
+                Assert.Equal("HUD: Fifth: Locked", Last);
+                Press(Buttons.DPadRight);
+                Assert.Equal("HUD: Fifth: Locked", Last);
+                Press(Buttons.DPadLeft);
+                Assert.StartsWith("HUD: Ninja Showdown: Locked", Last);
+
+                // The keyboard stand-in hands back the empty default; the closed code scheme refuses it.
+                Press(Buttons.A);
+                Assert.Equal("Dialog: Error | That code is not valid. Check it and try again. | OK", Last);
+                Assert.DoesNotContain(progress.Games.Values, g => g.Unlocked);
+                Press(Buttons.A);
+                Press(Buttons.B);
+                RunUntil<ExtrasSection>();
+            }
+            finally
+            {
+                Guide.SetBought(false);
+            }
+        }
+
+        [Fact]
+        public void TheCameraChosenInAMatchIsKeptInTheConfig()
+        {
+            AvatarTennisConfig.CameraType = GameCamera.CameraType.Court;
+            try
+            {
+                ToMainMenu();
+                Press(Buttons.A);
+                RunUntil<MatchTypeSelectSection>();
+                Press(Buttons.A);
+                RunUntil<PlayerSelectSection>();
+                Press(Buttons.A);
+                Press(Buttons.A);
+                RunUntil<StadiumSelectSection>();
+                Press(Buttons.A);
+                RunUntil<StageSection>();
+
+                // Back (let go) while a point is played, with one local player, goes to the next camera.
+                Stage stage = ((TennisGameData)GameManager.CurrentGame).Stage;
+                for (int i = 0; stage.MatchState != Stage.MatchStates.Playing; i++)
+                {
+                    Assert.True(i < 1000, "no point started");
+                    game.Tick(Frame);
+                }
+
+                Press(Buttons.Back);
+                Assert.Equal(GameCamera.CameraType.Mid, AvatarTennisConfig.CameraType);
+
+                // Closing the game saves it; the next start reads it back.
+                game.Dispose();
+                XElement camera = XDocument.Load(Path.Combine(StorageManager.Folder, "config.xml")).Root
+                    .Elements("Parameter").Single(p => (string)p.Attribute("name") == "Camera");
+                Assert.Equal(1, (int)camera.Attribute("value"));
+                AvatarTennisConfig.CameraType = GameCamera.CameraType.Court;
+                AvatarTennisConfig.LoadConfig();
+                Assert.Equal(GameCamera.CameraType.Mid, AvatarTennisConfig.CameraType);
+            }
+            finally
+            {
+                AvatarTennisConfig.CameraType = GameCamera.CameraType.Court;
+                AvatarTennisConfig.SaveConfig();
+            }
+        }
+    }
+}
