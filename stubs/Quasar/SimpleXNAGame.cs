@@ -29,6 +29,8 @@ namespace Quasar
             graphics.IsFullScreen = fullScreen;
 
             IsFixedTimeStep = fixedStep;
+            // A fixed frame is one stage step long, so the match sees every press of a frame.
+            TargetElapsedTime = TimeSpan.FromSeconds(Quasar.GameUtils.Logic.Mode.GameManager.StageStep);
             IsMouseVisible = mouseVisible;
             Window.AllowUserResizing = resizable;
         }

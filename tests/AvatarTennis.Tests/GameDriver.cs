@@ -31,7 +31,8 @@ namespace AvatarTennis.Tests
     /// </summary>
     public abstract class GameDriver : IDisposable
     {
-        protected const float Frame = 1f / 60f;
+        /// <summary>A frame of the game's loop: one stage step.</summary>
+        protected const float Frame = GameManager.StageStep;
 
         protected readonly HashSet<Buttons> held = new HashSet<Buttons>();
         protected readonly StringWriter output = new StringWriter();

@@ -8,7 +8,7 @@ namespace Quasar.GameUtils.Logic.Mode
         private static float stageTime;
 
         /// <summary>A stage step is this long: each Stage.Update clocks the stage by it.</summary>
-        private const float StageStep = 0.035f;
+        internal const float StageStep = 0.035f;
 
         public static IGameData CurrentGame
         {
