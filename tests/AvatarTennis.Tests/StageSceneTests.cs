@@ -124,6 +124,29 @@ namespace AvatarTennis.Tests
         }
 
         [Fact]
+        public void ALetAsTheMatchsFirstEventClosesInOnTheServer()
+        {
+            using (Match match = new Match())
+            {
+                Stage stage = match.Stage;
+                MatchLogic logic = stage.MatchLogic;
+                match.FrameUntil(() => stage.MatchState == Stage.MatchStates.Playing);
+
+                // The serve clips the net and lands in the cross-court box.
+                CourtSide serverSide = logic.GetSide(logic.ServingTeam);
+                stage.PointLogic.PlayerServeHit(serverSide, null);
+                stage.PointLogic.BallHitNet();
+                stage.PointLogic.BallBounce(logic.ServeLateral == LateralSide.Left ? CourtArea.ServiceRight : CourtArea.ServiceLeft,
+                    Enums.OppositeSide(serverSide));
+                Assert.Equal(Stage.MatchStates.Foul, stage.MatchState);
+
+                match.FrameUntil(() => stage.Timer.TimeSince(stage.ScoreTime) > 1100);
+                Player server = stage.GetPlayer(logic.ServingTeam, logic.ServingPlayer);
+                Assert.Equal(new Vector3(server.Position.X, 1.5f, server.Position.Y), match.StageScene.GameCamera.Target);
+            }
+        }
+
+        [Fact]
         public void TheCrowdShowsOnceItsAvatarsHaveLoaded()
         {
             using (Match match = new Match())

@@ -83,6 +83,8 @@ namespace AvatarTennis.Items.Game
             if (mainPlayer != null) mainPlayer.OnChangeCamera += new Action(mainPlayer_OnChangeCamera);
             stage.MatchLogic.OnPointEnded += new Action<Team, bool>(MatchLogic_OnPointEnded);
             stage.PointLogic.OnFoul += new Action<bool>(PointLogic_OnFoul);
+            // A let is shown as a fault: the close-up goes to the server.
+            stage.PointLogic.OnLet += () => PointLogic_OnFoul(false);
 
             // Set again after the loop so the start position holds before the saved camera type is
             // applied.
