@@ -20,6 +20,9 @@ namespace Quasar
 
         public bool Visible { get; set; } = true;
 
+        /// <summary>Its texts go to standard output as the HUD's do (the game's own GUI controls).</summary>
+        internal bool ShowsTexts { get; set; }
+
         internal List<Element> Children
         {
             get { return children; }

@@ -13,7 +13,12 @@ namespace Quasar.GUI
         {
             IAutoTemplate auto = control as IAutoTemplate;
             if (auto != null)
-                return auto.CreateElement();
+            {
+                // The game's own controls draw their texts themselves: they show like the HUD's.
+                Element own = auto.CreateElement();
+                own.ShowsTexts = true;
+                return own;
+            }
 
             RenderItem item = new RenderItem();
             Group group = control as Group;

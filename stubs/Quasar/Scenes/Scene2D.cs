@@ -1,6 +1,7 @@
 // Stand-in for the engine's 2D scene: GUI-sized space (origin at the centre, y up) seen by an
-// orthographic camera. Outside the GUI's layout scene, the texts its visible items show go to
-// standard output as "HUD: <text>", a line when an item first shows or its text changes.
+// orthographic camera. The texts its visible items show (in the GUI's layout scene, only those of
+// the game's own controls) go to standard output as "HUD: <text>", a line when an item first shows
+// or its text changes.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -24,23 +25,21 @@ namespace Quasar.Scenes
         {
             base.Update();
 
-            if (this is LayoutScene)
-            {
-                return;
-            }
-
+            // In the GUI's layout scene only the game's own controls show their texts here; the
+            // GUI prints its titles, focus and dialogs itself.
             foreach (Element element in Elements.ToArray())
             {
-                PrintTexts(element, true);
+                PrintTexts(element, true, !(this is LayoutScene));
             }
         }
 
-        private static void PrintTexts(Element element, bool shown)
+        private static void PrintTexts(Element element, bool shown, bool print)
         {
             shown &= element.Visible;
+            print |= element.ShowsTexts;
 
             RenderItem item = element as RenderItem;
-            if (item != null)
+            if (item != null && print)
             {
                 string text = shown ? ShownText(item) : null;
                 if (text != null && text != item.HudText)
@@ -54,7 +53,7 @@ namespace Quasar.Scenes
 
             foreach (Element child in element.Children.ToArray())
             {
-                PrintTexts(child, shown);
+                PrintTexts(child, shown, print);
             }
         }
 

@@ -5,27 +5,23 @@ using Quasar.GUI;
 using Quasar.GUI.Controls;
 using Quasar.Input;
 using Quasar.Language;
-using Quasar.Scenes;
 
 namespace Quasar.GameUtils.XBLIG.CrossPromotion.Template
 {
     /// <summary>
     /// The bonus-content screen: the partner games with the player's unlocks, four a page
-    /// (CrossPromotionList); A enters a code, B goes back to the return section. The list's lines
-    /// show in a scene of their own, as the HUD's texts do.
+    /// (CrossPromotionList); A enters a code, B goes back to the return section.
     /// </summary>
     public class CrossPromotionSection : GUISection
     {
         int returnSectionId;
-        CrossPromotionList list;
-        Scene2D listScene;
 
         public CrossPromotionSection(PlayerIndex player, int sectionId, int returnSectionId, string templateName)
             : base(sectionId, new Layout("CrossPromotion", LanguageExtender.Translate("CROSS_PROMOTION_TITLE"), templateName))
         {
             this.returnSectionId = returnSectionId;
 
-            list = new CrossPromotionList(4, Layout, player);
+            CrossPromotionList list = new CrossPromotionList(4, Layout, player);
             // The list reads B itself; leaving is always allowed.
             list.OnCancel += () => true;
             list.OnCancelled += Back;
@@ -35,25 +31,6 @@ namespace Quasar.GameUtils.XBLIG.CrossPromotion.Template
             instructions.AddInstructions(InputManager.MenuInputCodes.Accept, LanguageExtender.Translate("CROSS_PROMOTION_ENTER_CODE_TITLE"));
             instructions.AddInstructions(InputManager.MenuInputCodes.Cancel, LanguageExtender.Translate("BACK"));
             Layout.AddControl(instructions);
-        }
-
-        protected override void initScenes()
-        {
-            base.initScenes();
-            listScene = new Scene2D();
-            listScene.Add(new CrossPromotionListNode(list));
-            AddScene(listScene);
-        }
-
-        public override void Dispose()
-        {
-            if (listScene != null)
-            {
-                listScene.Dispose();
-                listScene = null;
-            }
-
-            base.Dispose();
         }
 
         void Back()
