@@ -1,22 +1,16 @@
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using System.Xml.Linq;
 using AvatarTennis.Logic.Mode.Tennis;
 using AvatarTennis.Logic.Stage;
 using AvatarTennis.Sections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using Quasar;
 using Quasar.Audios;
-using Quasar.GameUtils.Game;
 using Quasar.GameUtils.Logic.Mode;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Storage;
 using Quasar.GameUtils.XBLIG.CrossPromotion.Template;
-using Quasar.GameUtils.XBLIG.Game;
 using Quasar.Input;
 using Xunit;
 
