@@ -270,6 +270,7 @@ namespace AvatarTennis.Tests
             Func<string> levels = () => string.Join(" ", Enumerable.Range(0, 5).Select(i => skills.GetSkillValue((SkillCategories)i))) + " / " + skills.RemainingPoints;
             Press(Buttons.DPadRight, Buttons.DPadRight, Buttons.DPadDown, Buttons.A, Buttons.A);
             Assert.Equal("2 1 0 0 0 / 0", levels());
+            Assert.EndsWith("HUD: Points left: | 0" + NL + "HUD: power | 1" + NL, Text);
             Press(Buttons.DPadLeft, Buttons.DPadLeft);
             Assert.Equal("2 0 0 0 0 / 1", levels());
             Press(Buttons.B);
@@ -293,7 +294,9 @@ namespace AvatarTennis.Tests
             CareerData career = ToCareer();
             career.RacketUnlockManager.CheckRank(49); // as a tournament ending at rank #50 does
             Open<CareerRacketSection>("Rackets");
-            Press(Buttons.DPadRight, Buttons.DPadRight, Buttons.A);
+            Press(Buttons.DPadRight);
+            Assert.EndsWith("HUD: Featherlight | speed | +8 | power | -3" + NL, Text);
+            Press(Buttons.DPadRight, Buttons.A);
             Assert.EndsWith("Dialog: Racket locked | Reach rank #40 in the career to unlock this racket. | OK" + NL, Text);
             Press(Buttons.A, Buttons.DPadDown, Buttons.DPadDown, Buttons.DPadDown, Buttons.A);
             Assert.EndsWith("Dialog: Racket locked | Enter a code from Avatar Farm Online in Extras > Bonus content to unlock this racket. | OK" + NL, Text);

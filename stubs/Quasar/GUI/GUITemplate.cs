@@ -13,12 +13,7 @@ namespace Quasar.GUI
         {
             IAutoTemplate auto = control as IAutoTemplate;
             if (auto != null)
-            {
-                // The game's own controls draw their texts themselves: they show like the HUD's.
-                Element own = auto.CreateElement();
-                own.ShowsTexts = true;
-                return own;
-            }
+                return auto.CreateElement();
 
             RenderItem item = new RenderItem();
             Group group = control as Group;

@@ -19,6 +19,9 @@ namespace Quasar.GUI
 
         internal void AddControlElement(Control control, Element element)
         {
+            // The game's own controls draw their texts themselves, whichever template made their
+            // element: they show like the HUD's.
+            element.ShowsTexts = control.GetType().Assembly != typeof(Control).Assembly;
             controlElements.Add(control, element);
             addChild(element);
         }

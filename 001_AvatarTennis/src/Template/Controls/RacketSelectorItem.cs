@@ -353,9 +353,7 @@ namespace AvatarTennis.Template.Controls
                         }
                         else if (skillValue < 0)
                         {
-                            // AppendNumber below also writes the value, so a negative value may
-                            // show its sign twice.
-                            skillValues[k].StringBuilder.Append('-');
+                            // AppendNumber below writes the minus sign itself.
                             skillValues[k].Diffuse = Vector3.UnitX;
                         }
 
