@@ -75,12 +75,11 @@ namespace AvatarTennis.Tests
         {
             ToMainMenu();
 
-            // Notify friends (the tertiary button, Y; X is the secondary one): Player1 is not signed
-            // in to the online service, so nothing happens.
-            string before = output.ToString();
+            // Notify friends (the tertiary button, Y; X, the secondary one, does nothing here): the
+            // console's message screen gets the notify text.
             Press(Buttons.Y);
             Press(Buttons.X);
-            Assert.Equal(before, output.ToString());
+            Assert.Equal("Message to friends: I'm playing Avatar Tennis. Come and play a match with me!", Last);
             Assert.IsType<MainMenuSection>(game.CurrentGameSection);
 
             Press(Buttons.DPadRight);

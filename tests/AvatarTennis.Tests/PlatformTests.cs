@@ -65,11 +65,9 @@ namespace AvatarTennis.Tests
                 // Player1 was signed in before the platform existed.
                 Assert.Equal("Player1", ((XBLIGSignedInGamer)platform.GetGamer(PlayerIndex.One)).Gamer.Gamertag);
 
-                // No online profile can sign in, and nobody can message friends.
-                platform.ShowSignIn(1, true);
-                Assert.Null(platform.GetGamer(PlayerIndex.Two));
-                Assert.False(platform.CanSendMessages(PlayerIndex.One));
-                Assert.False(platform.SendToFriends(PlayerIndex.One, "Come and play"));
+                // Nobody on pad Two can message friends until a profile signs in there.
+                Assert.False(platform.CanSendMessages(PlayerIndex.Two));
+                Assert.False(platform.SendToFriends(PlayerIndex.Two, "Come and play"));
 
                 platform.ShowSignIn(1, false);
                 XBLIGSignedInGamer two = (XBLIGSignedInGamer)platform.GetGamer(PlayerIndex.Two);

@@ -1,6 +1,7 @@
-// Stand-in for XNA's guide. It never shows: sign-in signs a local profile in at once, the keyboard
-// hands back its default text at once, and there are no messages or gamer cards. The game is always
-// a trial and the marketplace never completes a purchase; only a test may set the game as bought.
+// Stand-in for XNA's guide. It never shows: sign-in signs a profile in at once, the keyboard hands
+// back its default text at once, a message to friends goes to standard output as the message screen
+// would show it, and there are no gamer cards. The game is always a trial and the marketplace never
+// completes a purchase; only a test may set the game as bought.
 using System;
 using System.Collections.Generic;
 
@@ -39,6 +40,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static void ShowComposeMessage(PlayerIndex player, string text, IEnumerable<Gamer> recipients)
         {
+            Console.WriteLine("Message to friends: " + text);
         }
 
         public static void ShowGamerCard(PlayerIndex player, Gamer gamer)
@@ -49,11 +51,10 @@ namespace Microsoft.Xna.Framework.GamerServices
         {
         }
 
-        /// <summary>No profile can sign in to an online service, so an online-only sign-in does nothing.</summary>
+        /// <summary>Every profile is an online one, so an online-only sign-in signs one in too.</summary>
         public static void ShowSignIn(int paneCount, bool onlineOnly)
         {
-            if (!onlineOnly)
-                SignedInGamer.SignInNextFreePad();
+            SignedInGamer.SignInNextFreePad();
         }
 
         /// <summary>Test hook: sets the game as bought (true) or back to a trial (false).</summary>

@@ -1,6 +1,6 @@
 // Stand-in for XNA's signed-in gamer: a local profile on a pad. "Player1" is signed in on pad One
-// from the start; Guide.ShowSignIn signs one in for the next free pad. Nobody is signed in to an
-// online service, so nobody has friends.
+// from the start; Guide.ShowSignIn signs one in for the next free pad. Every profile is signed in
+// to the online service, but nobody has friends.
 using System;
 using System.Collections.Generic;
 
@@ -27,7 +27,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public bool IsSignedInToLive
         {
-            get { return false; }
+            get { return true; }
         }
 
         public GamerPrivileges Privileges

@@ -1,5 +1,5 @@
 // Stand-in for the engine's player helpers: names and sign-in state of the profiles on the pads,
-// a colour per pad; rich presence is plain (there is no online service to show it).
+// a colour per pad; rich presence is plain (no friend sees it).
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Quasar.GameUtils.Game;
