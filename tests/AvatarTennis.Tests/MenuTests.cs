@@ -143,9 +143,9 @@ namespace AvatarTennis.Tests
         [Fact]
         public void BonusContentPagesThePartnerGamesAndBehindTheTrialRefusesACode()
         {
-            // Two more partner games than the data's three: five make two pages of four.
+            // Three more partner games than the data's two: five make two pages of four.
             PlayerCrossPromotion progress = CrossPromotionManager.Instance.GetPlayerProgress(PlayerIndex.One);
-            foreach (string name in new[] { "Fourth", "Fifth" })
+            foreach (string name in new[] { "Third", "Fourth", "Fifth" })
             {
                 CrossPromotionGame partner = new CrossPromotionGame();
                 partner.FromXml(new XElement("Game", new XAttribute("id", name), new XAttribute("name", name)));
@@ -162,7 +162,7 @@ namespace AvatarTennis.Tests
                 Press(Buttons.DPadRight);
                 Press(Buttons.A);
                 RunUntil<CrossPromotionSection>();
-                Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Avatar Bowling: Locked | Fourth: Locked", Last);
+                Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Third: Locked | Fourth: Locked", Last);
 
                 Press(Buttons.DPadRight);
                 Assert.Equal("HUD: Fifth: Locked", Last);

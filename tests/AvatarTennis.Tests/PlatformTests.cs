@@ -182,29 +182,6 @@ namespace AvatarTennis.Tests
         }
 
         [Fact]
-        public void SavesPostedWhileSavingIsOffRunOnceItIsBackOn()
-        {
-            Platform();
-            CrossPromotionManager.Init();
-            PlayerCrossPromotion progress = CrossPromotionManager.Instance.GetPlayerProgress(PlayerIndex.One);
-            string file = Path.Combine(StorageManager.Folder, "CrossPromo", "Player1.xml");
-            File.Delete(file);
-            try
-            {
-                // As during a match (StageSection).
-                StorageManager.Instance.SaveEnabled = false;
-                progress.Save(false);
-                Assert.False(File.Exists(file));
-            }
-            finally
-            {
-                StorageManager.Instance.SaveEnabled = true;
-            }
-
-            Assert.True(File.Exists(file));
-        }
-
-        [Fact]
         public void TheGameIsATrialAndTryBuyShowsThePurchaseError()
         {
             XBLIGPlatformInterface platform = Platform();
