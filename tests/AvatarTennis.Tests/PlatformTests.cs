@@ -154,7 +154,7 @@ namespace AvatarTennis.Tests
             PlayerCrossPromotion progress = manager.GetPlayerProgress(PlayerIndex.One);
             try
             {
-                Assert.Equal(3, manager.Games.Count);
+                Assert.Equal(2, manager.Games.Count);
                 Assert.False(manager.IsUnlocked(PlayerIndex.One, "NinjaShowdown"));
 
                 CrossPromotionGame unlocked;
