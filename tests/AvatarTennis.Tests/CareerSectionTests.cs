@@ -11,7 +11,6 @@ using AvatarTennis.Template.Controls;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
-using Quasar.GameUtils.Logic.Mode;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Storage;
 using Xunit;
@@ -36,15 +35,12 @@ namespace AvatarTennis.Tests
             Guide.SetBought(false);
         }
 
-        private static TennisPersistentGameData Data => (TennisPersistentGameData)GameManager.PersistentData;
         private static string SaveFile => Path.Combine(StorageManager.Folder, "Player1", "career_data.xml");
         private static XElement Saved => XDocument.Load(SaveFile).Root;
         private string Text => output.ToString();
 
         /// <summary>The first attribute of that name in the save: the player's come first.</summary>
         private static int SavedPlayer(string name) => (int)Saved.Descendants().Select(e => e.Attribute(name)).First(a => a != null);
-
-        private void Press(params Buttons[] buttons) => Array.ForEach(buttons, Press);
 
         /// <summary>The main menu of the full game has Career first.</summary>
         private CareerData ToCareer()
@@ -92,16 +88,8 @@ namespace AvatarTennis.Tests
         /// </summary>
         private Stage PlayMatch(Team winner)
         {
-            // Frames wait for the loading thread, then run the loading screen's pause at once.
-            for (int frame = 0; !(game.CurrentGameSection is StageSection); frame++)
-            {
-                Assert.True(frame < 20000, "no match");
-                game.Tick(Frame);
-                if ((GameManager.CurrentGame as TennisGameData)?.Stage == null)
-                    System.Threading.Thread.Sleep(1);
-            }
-
-            Stage stage = ((TennisGameData)GameManager.CurrentGame).Stage;
+            RunUntil<StageSection>();
+            Stage stage = CurrentStage;
             PointLogic referee = stage.PointLogic;
             for (int frame = 0; frame < 20000; frame++)
             {

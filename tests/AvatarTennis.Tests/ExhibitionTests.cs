@@ -22,40 +22,6 @@ namespace AvatarTennis.Tests
     [Collection("Platform")]
     public class ExhibitionTests : GameDriver
     {
-        private static TennisPersistentGameData Data
-        {
-            get { return (TennisPersistentGameData)GameManager.PersistentData; }
-        }
-
-        private static Stage CurrentStage
-        {
-            get { return ((TennisGameData)GameManager.CurrentGame).Stage; }
-        }
-
-        private string LastLine
-        {
-            get { return output.ToString().TrimEnd().Split('\n').Last().TrimEnd('\r'); }
-        }
-
-        private void ToPlayerSelect(bool doubles)
-        {
-            ToMainMenu();
-            Press(Buttons.A);
-            RunUntil<MatchTypeSelectSection>();
-            if (doubles)
-                Press(Buttons.DPadDown);
-            Press(Buttons.A);
-            RunUntil<PlayerSelectSection>();
-        }
-
-        private StadiumSelectSection ToStadiumSelect()
-        {
-            ToPlayerSelect(false);
-            Press(Buttons.A);
-            Press(Buttons.A);
-            return RunUntil<StadiumSelectSection>();
-        }
-
         /// <summary>A singles match of pad One against the computer in the first stadium.</summary>
         private Stage ToMatch()
         {

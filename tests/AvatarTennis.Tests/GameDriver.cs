@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using AvatarTennis.Logic.Mode.Tennis;
+using AvatarTennis.Logic.Stage;
 using AvatarTennis.Sections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -63,6 +66,21 @@ namespace AvatarTennis.Tests
                 held.Contains(Buttons.RightTrigger) ? 1f : 0f, buttons);
         }
 
+        private protected static TennisPersistentGameData Data
+        {
+            get { return (TennisPersistentGameData)GameManager.PersistentData; }
+        }
+
+        private protected static Stage CurrentStage
+        {
+            get { return ((TennisGameData)GameManager.CurrentGame).Stage; }
+        }
+
+        protected string LastLine
+        {
+            get { return output.ToString().TrimEnd().Split(Environment.NewLine).Last(); }
+        }
+
         protected void ToMainMenu()
         {
             RunUntil<LogoSection>();
@@ -70,13 +88,36 @@ namespace AvatarTennis.Tests
             RunUntil<MainMenuSection>();
         }
 
-        /// <summary>One frame with the button held, one with it let go.</summary>
-        protected void Press(Buttons button)
+        private protected void ToPlayerSelect(bool doubles)
         {
-            held.Add(button);
-            game.Tick(Frame);
-            held.Remove(button);
-            game.Tick(Frame);
+            ToMainMenu();
+            Press(Buttons.A);
+            RunUntil<MatchTypeSelectSection>();
+            if (doubles)
+                Press(Buttons.DPadDown);
+            Press(Buttons.A);
+            RunUntil<PlayerSelectSection>();
+        }
+
+        /// <summary>Pad One and the computer pick the first characters.</summary>
+        private protected StadiumSelectSection ToStadiumSelect()
+        {
+            ToPlayerSelect(false);
+            Press(Buttons.A);
+            Press(Buttons.A);
+            return RunUntil<StadiumSelectSection>();
+        }
+
+        /// <summary>Each button in turn: one frame held, one let go.</summary>
+        protected void Press(params Buttons[] buttons)
+        {
+            foreach (Buttons button in buttons)
+            {
+                held.Add(button);
+                game.Tick(Frame);
+                held.Remove(button);
+                game.Tick(Frame);
+            }
         }
 
         /// <summary>

@@ -3,14 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using AvatarTennis.Items.Game;
-using AvatarTennis.Logic.Mode.Tennis;
 using AvatarTennis.Logic.Stage;
 using AvatarTennis.Sections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Quasar.GameUtils.Game;
-using Quasar.GameUtils.Logic.Mode;
 using Quasar.GameUtils.OtherGames;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Storage;
@@ -26,11 +24,6 @@ namespace AvatarTennis.Tests
     public class MenuTests : GameDriver
     {
         private const string PurchaseError = "Dialog: D'oh! | This profile can't buy content. Sign in with a profile that can make purchases. | OK";
-
-        private string Last
-        {
-            get { return output.ToString().TrimEnd().Split(Environment.NewLine).Last(); }
-        }
 
         [Fact]
         public void StartOnAnotherPadSignsItInAndMakesItThePlayer()
@@ -79,25 +72,25 @@ namespace AvatarTennis.Tests
             // console's message screen gets the notify text.
             Press(Buttons.Y);
             Press(Buttons.X);
-            Assert.Equal("Message to friends: I'm playing Avatar Tennis. Come and play a match with me!", Last);
+            Assert.Equal("Message to friends: I'm playing Avatar Tennis. Come and play a match with me!", LastLine);
             Assert.IsType<MainMenuSection>(game.CurrentGameSection);
 
             Press(Buttons.DPadRight);
             Press(Buttons.A);
-            Assert.Equal(PurchaseError, Last);
+            Assert.Equal(PurchaseError, LastLine);
             Press(Buttons.A);
 
             // The greyed Career asks first: No does nothing, Yes tries the purchase.
             Press(Buttons.DPadRight);
-            Assert.Equal("Focus: Career", Last);
+            Assert.Equal("Focus: Career", LastLine);
             Press(Buttons.A);
-            Assert.Equal("Dialog: Trial mode | Career mode is in the full game only. Do you want to unlock the full game now? | Yes/No", Last);
+            Assert.Equal("Dialog: Trial mode | Career mode is in the full game only. Do you want to unlock the full game now? | Yes/No", LastLine);
             Press(Buttons.DPadRight);
             Press(Buttons.A);
-            Assert.Equal("Focus: No", Last);
+            Assert.Equal("Focus: No", LastLine);
             Press(Buttons.A);
             Press(Buttons.A);
-            Assert.Equal(PurchaseError, Last);
+            Assert.Equal(PurchaseError, LastLine);
             Press(Buttons.A);
             Assert.True(PlatformInterface.Instance.IsTrial);
 
@@ -107,7 +100,7 @@ namespace AvatarTennis.Tests
             {
                 game.Tick(Frame);
                 Press(Buttons.DPadRight);
-                Assert.Equal("Focus: Exhibition", Last);
+                Assert.Equal("Focus: Exhibition", LastLine);
             }
             finally
             {
@@ -123,7 +116,7 @@ namespace AvatarTennis.Tests
             Press(Buttons.DPadLeft);
             Press(Buttons.A);
             RunUntil<HowToPlaySection>();
-            Assert.Equal("Screen: How to play", Last);
+            Assert.Equal("Screen: How to play", LastLine);
             Press(Buttons.B);
             RunUntil<MainMenuSection>();
 
@@ -133,7 +126,7 @@ namespace AvatarTennis.Tests
             Press(Buttons.DPadLeft);
             Press(Buttons.A);
             RunUntil<OtherGamesSection>();
-            Assert.Equal("Screen: Other games", Last);
+            Assert.Equal("Screen: Other games", LastLine);
             Press(Buttons.A);
             RunUntil<ExtrasSection>();
             Press(Buttons.B);
@@ -162,18 +155,18 @@ namespace AvatarTennis.Tests
                 Press(Buttons.DPadRight);
                 Press(Buttons.A);
                 RunUntil<CrossPromotionSection>();
-                Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Third: Locked | Fourth: Locked", Last);
+                Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Third: Locked | Fourth: Locked", LastLine);
 
                 Press(Buttons.DPadRight);
-                Assert.Equal("HUD: Fifth: Locked", Last);
+                Assert.Equal("HUD: Fifth: Locked", LastLine);
                 Press(Buttons.DPadRight);
-                Assert.Equal("HUD: Fifth: Locked", Last);
+                Assert.Equal("HUD: Fifth: Locked", LastLine);
                 Press(Buttons.DPadLeft);
-                Assert.StartsWith("HUD: Ninja Showdown: Locked", Last);
+                Assert.StartsWith("HUD: Ninja Showdown: Locked", LastLine);
 
                 // The keyboard stand-in hands back the empty default; the closed code scheme refuses it.
                 Press(Buttons.A);
-                Assert.Equal("Dialog: Error | That code is not valid. Check it and try again. | OK", Last);
+                Assert.Equal("Dialog: Error | That code is not valid. Check it and try again. | OK", LastLine);
                 Assert.DoesNotContain(progress.Games.Values, g => g.Unlocked);
                 Press(Buttons.A);
                 Press(Buttons.B);
@@ -191,19 +184,12 @@ namespace AvatarTennis.Tests
             AvatarTennisConfig.CameraType = GameCamera.CameraType.Court;
             try
             {
-                ToMainMenu();
-                Press(Buttons.A);
-                RunUntil<MatchTypeSelectSection>();
-                Press(Buttons.A);
-                RunUntil<PlayerSelectSection>();
-                Press(Buttons.A);
-                Press(Buttons.A);
-                RunUntil<StadiumSelectSection>();
+                ToStadiumSelect();
                 Press(Buttons.A);
                 RunUntil<StageSection>();
 
                 // Back (let go) while a point is played, with one local player, goes to the next camera.
-                Stage stage = ((TennisGameData)GameManager.CurrentGame).Stage;
+                Stage stage = CurrentStage;
                 for (int i = 0; stage.MatchState != Stage.MatchStates.Playing; i++)
                 {
                     Assert.True(i < 1000, "no point started");

@@ -1,13 +1,11 @@
 using System;
 using System.IO;
 using System.Xml.Linq;
-using AvatarTennis.Logic.Mode.Tennis;
 using AvatarTennis.Logic.Stage;
 using AvatarTennis.Sections;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Quasar.Audios;
-using Quasar.GameUtils.Logic.Mode;
 using Quasar.GameUtils.Sections;
 using Quasar.GameUtils.Storage;
 using Quasar.GameUtils.XBLIG.CrossPromotion.Template;
@@ -111,7 +109,7 @@ namespace AvatarTennis.Tests
             Press(Buttons.A);
             RunUntil<LoadingSection>();
             RunUntil<StageSection>();
-            Stage stage = ((TennisGameData)GameManager.CurrentGame).Stage;
+            Stage stage = CurrentStage;
 
             // Start pauses the match: the pause menu shows, and B resumes it.
             Press(Buttons.Start);
