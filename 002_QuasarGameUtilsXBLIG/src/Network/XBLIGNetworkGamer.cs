@@ -8,12 +8,10 @@ namespace Quasar.GameUtils.XBLIG.Network
     /// </summary>
     public class XBLIGNetworkGamer : INetworkGamer
     {
-        private XBLIGSession session;
         private NetworkGamer gamer;
 
         internal XBLIGNetworkGamer(XBLIGSession session, NetworkGamer gamer)
         {
-            this.session = session;
             this.gamer = gamer;
         }
 
