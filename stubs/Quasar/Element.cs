@@ -28,6 +28,11 @@ namespace Quasar
             get { return children; }
         }
 
+        private protected bool IsDisposed
+        {
+            get { return disposed; }
+        }
+
         /// <summary>Disposes the children once; an override may call it again.</summary>
         public virtual void Dispose()
         {

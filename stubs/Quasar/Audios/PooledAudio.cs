@@ -4,18 +4,11 @@ using Microsoft.Xna.Framework.Audio;
 
 namespace Quasar.Audios
 {
-    public class PooledAudio : Quasar.Audios.Audio
+    public class PooledAudio : Quasar.Audios.SimpleAudio
     {
-        private readonly SoundEffect effect;
-
         public PooledAudio(SoundEffect effect, int poolSize)
+            : base(effect)
         {
-            this.effect = effect;
-        }
-
-        internal override SoundEffect NextEffect()
-        {
-            return effect;
         }
     }
 }

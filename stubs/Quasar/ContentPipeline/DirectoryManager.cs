@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Quasar.Global;
 
 namespace Quasar.ContentPipeline
 {
@@ -10,7 +11,7 @@ namespace Quasar.ContentPipeline
     {
         public static DirectoryManager.DirectoryInfo GetDirectory(string path)
         {
-            return new DirectoryInfo(Path.Combine(AppContext.BaseDirectory, "Content", path));
+            return new DirectoryInfo(Path.Combine(Engine.ContentManager.RootDirectory, path));
         }
 
         public class DirectoryInfo

@@ -1,6 +1,5 @@
 // Stand-in for the engine's ready-made coroutines, timed by Timer.DefaultTimer.
 using System.Collections;
-using Microsoft.Xna.Framework;
 using Quasar.Global;
 using Quasar.Meshes;
 
@@ -36,7 +35,7 @@ namespace Quasar.Coroutine
             while (true)
             {
                 float amount = seconds > 0 ? Timer.DefaultTimer.TimeSince(start) / seconds : 1f;
-                mesh.Alpha = MathHelper.Lerp(from, to, MathHelper.Clamp(amount, 0f, 1f));
+                mesh.Alpha = GameMath.InterpolateClamp(from, to, amount);
                 if (amount >= 1f)
                 {
                     yield break;

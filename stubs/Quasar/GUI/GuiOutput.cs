@@ -1,5 +1,5 @@
-// Part of the GUI stand-in: the texts the GUI would show (screen titles, the focused item, dialogs)
-// go to standard output, one line each.
+// Part of the GUI stand-in: the texts the GUI would show (screen titles, the focused item, dialogs,
+// HUD texts) go to standard output, one line each.
 using System;
 
 namespace Quasar.GUI
@@ -19,6 +19,11 @@ namespace Quasar.GUI
         internal static void Dialog(string title, string text, string options)
         {
             Write("Dialog: " + title + " | " + text + " | " + options);
+        }
+
+        internal static void Hud(string text)
+        {
+            Write("HUD: " + text);
         }
 
         /// <summary>Line breaks inside a text become spaces, so each text stays on one line.</summary>

@@ -15,6 +15,12 @@ namespace Quasar.GUI
             Add(element);
         }
 
+        /// <summary>The GUI prints its titles, focus and dialogs itself; only the game's own controls show their texts here.</summary>
+        protected override bool PrintsAllTexts
+        {
+            get { return false; }
+        }
+
         public override void Update()
         {
             element.Sync(layout, template);

@@ -148,7 +148,7 @@ namespace Quasar.Global
 
         public static T PickOne<T>(IList<T> list)
         {
-            return list[Random.Next(list.Count)];
+            return Random.PickOne(list);
         }
 
         /// <summary>The inverse of Quaternion.CreateFromYawPitchRoll, as (yaw, pitch, roll) in radians.</summary>

@@ -10,7 +10,6 @@ namespace Quasar.Global
     public class RenderItem : Quasar.Element
     {
         private readonly List<Mesh> meshes = new List<Mesh>();
-        private bool meshesDisposed;
 
         public RenderItem()
         {
@@ -62,9 +61,8 @@ namespace Quasar.Global
         /// <summary>Disposes the meshes that hold something, then the children.</summary>
         public override void Dispose()
         {
-            if (!meshesDisposed)
+            if (!IsDisposed)
             {
-                meshesDisposed = true;
                 foreach (Mesh mesh in meshes)
                 {
                     IDisposable disposable = mesh as IDisposable;

@@ -1,5 +1,5 @@
-// Stand-in for the engine's scene: the elements, lights and camera of one view, updated each frame.
-// Rendering draws nothing; it only lets visible render items run their render step.
+// Stand-in for the engine's scene: the elements and camera of one view, updated each frame. Lights
+// are not kept: rendering draws nothing; it only lets visible render items run their render step.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -10,7 +10,6 @@ namespace Quasar.Global
     public class Scene : IDisposable
     {
         private readonly List<Element> elements = new List<Element>();
-        private readonly List<Light> lights = new List<Light>();
 
         public Vector3 AmbientLight { get; set; }
 
@@ -35,7 +34,6 @@ namespace Quasar.Global
 
         public void addLight(Light light)
         {
-            lights.Add(light);
         }
 
         public virtual void Update()
@@ -62,7 +60,6 @@ namespace Quasar.Global
             }
 
             elements.Clear();
-            lights.Clear();
         }
 
         private static void Render(Element element)

@@ -18,11 +18,6 @@ namespace Quasar.Input
         private bool vibrating;
         private long vibrationEnd;
 
-        static Gamepad()
-        {
-            VibrationEnabled = true;
-        }
-
         private Gamepad(PlayerIndex index)
         {
             this.index = index;
@@ -33,7 +28,7 @@ namespace Quasar.Input
             get { return InputManager.GetState(index).IsConnected; }
         }
 
-        public static bool VibrationEnabled { get; set; }
+        public static bool VibrationEnabled { get; set; } = true;
 
         public static Gamepad Instance(PlayerIndex index)
         {

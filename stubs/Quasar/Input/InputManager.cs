@@ -22,12 +22,7 @@ namespace Quasar.Input
         /// </summary>
         internal static Func<PlayerIndex, GamePadState> StateSource = ReadDevice;
 
-        static InputManager()
-        {
-            Enabled = true;
-        }
-
-        public static bool Enabled { get; set; }
+        public static bool Enabled { get; set; } = true;
 
         public static InputManager Instance
         {
@@ -202,6 +197,11 @@ namespace Quasar.Input
             return Enabled && menuPads[(int)index] != null && menuPads[(int)index].Pressed(button);
         }
 
+        private static bool IsRepeat(PlayerIndex index, PadButton button)
+        {
+            return Enabled && menuPads[(int)index] != null && menuPads[(int)index].Repeat(button);
+        }
+
         private static bool MenuPressed(PadButton button, out PlayerIndex who)
         {
             for (int i = 0; i < 4; i++)
@@ -219,7 +219,7 @@ namespace Quasar.Input
         {
             for (int i = 0; i < 4; i++)
             {
-                if (Enabled && Listens((PlayerIndex)i) && menuPads[i] != null && menuPads[i].Repeat(button))
+                if (Listens((PlayerIndex)i) && IsRepeat((PlayerIndex)i, button))
                     return true;
             }
 

@@ -2,7 +2,6 @@
 // orthographic camera. The texts its visible items show (in the GUI's layout scene, only those of
 // the game's own controls) go to standard output as "HUD: <text>", a line when an item first shows
 // or its text changes.
-using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Quasar.Elements;
@@ -25,12 +24,16 @@ namespace Quasar.Scenes
         {
             base.Update();
 
-            // In the GUI's layout scene only the game's own controls show their texts here; the
-            // GUI prints its titles, focus and dialogs itself.
-            foreach (Element element in Elements.ToArray())
+            foreach (Element element in Elements)
             {
-                PrintTexts(element, true, !(this is LayoutScene));
+                PrintTexts(element, true, PrintsAllTexts);
             }
+        }
+
+        /// <summary>False where only the game's own controls show their texts here (the GUI's layout scene).</summary>
+        protected virtual bool PrintsAllTexts
+        {
+            get { return true; }
         }
 
         private static void PrintTexts(Element element, bool shown, bool print)
@@ -44,14 +47,13 @@ namespace Quasar.Scenes
                 string text = shown ? ShownText(item) : null;
                 if (text != null && text != item.HudText)
                 {
-                    // A line break inside a text becomes a space, so each text stays on one line.
-                    Console.WriteLine("HUD: " + text.Replace("\r\n", " ").Replace('\n', ' '));
+                    GuiOutput.Hud(text);
                 }
 
                 item.HudText = text;
             }
 
-            foreach (Element child in element.Children.ToArray())
+            foreach (Element child in element.Children)
             {
                 PrintTexts(child, shown, print);
             }

@@ -6,7 +6,6 @@ using System.Runtime.ExceptionServices;
 using Microsoft.Xna.Framework;
 using Quasar.GameUtils.Logic.Mode;
 using Quasar.GameUtils.Sections;
-using Quasar.GUI;
 using Quasar.Global;
 using Quasar.Input;
 
@@ -21,11 +20,6 @@ namespace Quasar.GameUtils.Game
         public const int SettingsSectionId = 14;
         public const int ExtrasSectionId = 15;
         public const int CareerSectionId = 24;
-
-        // The engine's own screens.
-        private const int HowToPlaySectionId = 16;
-        private const int OtherGamesSectionId = 17;
-        private const int CreditsSectionId = 19;
 
         private static BaseGame instance;
 
@@ -185,20 +179,10 @@ namespace Quasar.GameUtils.Game
             finished = true;
         }
 
-        /// <summary>The engine's own screens; a game handles its other ids itself.</summary>
+        /// <summary>A game makes the sections of its ids itself (its screens are built directly).</summary>
         public virtual GameSection GetSection(int sectionId)
         {
-            switch (sectionId)
-            {
-                case HowToPlaySectionId:
-                    return new HowToPlaySection(MainMenuSectionId, TemplateManager.Templates.DefaultName);
-                case OtherGamesSectionId:
-                    return new Quasar.GameUtils.OtherGames.OtherGamesSection(ExtrasSectionId, null, null);
-                case CreditsSectionId:
-                    return new CreditsSection(ExtrasSectionId, TemplateManager.Templates.DefaultName);
-                default:
-                    throw new ArgumentOutOfRangeException("sectionId", sectionId, "No section has this id.");
-            }
+            throw new ArgumentOutOfRangeException("sectionId", sectionId, "No section has this id.");
         }
 
         public virtual void GoToMainScreen()

@@ -2,9 +2,6 @@
 // elements of the engine's controls; a game derives its own from it.
 using Microsoft.Xna.Framework;
 using Quasar.Audios;
-using Quasar.GUI;
-using Quasar.GUI.Controls;
-using Quasar.GUI.Elements;
 using Quasar.Meshes.Text;
 
 namespace Quasar.GameUtils.Template
@@ -65,21 +62,6 @@ namespace Quasar.GameUtils.Template
         public static BitmapFont TitleFont
         {
             get { return BitmapFontManager.Fonts[titleFont]; }
-        }
-
-        public override Element CreateControl(Control control)
-        {
-            return base.CreateControl(control);
-        }
-
-        protected override void CreateElement(Layout layout, LayoutElement element)
-        {
-            base.CreateElement(layout, element);
-        }
-
-        public override GroupControlElement CreateGroupControl(GroupControl control, Group group)
-        {
-            return base.CreateGroupControl(control, group);
         }
     }
 }
