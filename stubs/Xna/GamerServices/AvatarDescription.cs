@@ -29,12 +29,7 @@ namespace Microsoft.Xna.Framework.GamerServices
         /// <summary>Completes at once with the gamer's own avatar.</summary>
         public static IAsyncResult BeginGetFromGamer(Gamer gamer, AsyncCallback callback, object state)
         {
-            CompletedAsyncResult result = new CompletedAsyncResult(state, gamer.Avatar);
-
-            if (callback != null)
-                callback(result);
-
-            return result;
+            return CompletedAsyncResult.Complete(gamer.Avatar, callback, state);
         }
 
         public static AvatarDescription CreateRandom()

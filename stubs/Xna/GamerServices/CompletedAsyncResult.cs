@@ -7,7 +7,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 {
     internal class CompletedAsyncResult : IAsyncResult
     {
-        private readonly ManualResetEvent waitHandle = new ManualResetEvent(true);
+        private ManualResetEvent waitHandle;
 
         public CompletedAsyncResult(object state, object result)
         {
@@ -19,7 +19,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public WaitHandle AsyncWaitHandle
         {
-            get { return waitHandle; }
+            get { return waitHandle ??= new ManualResetEvent(true); }
         }
 
         public bool CompletedSynchronously
@@ -33,5 +33,14 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         public object Result { get; }
+
+        /// <summary>A completed result, handed to the callback at once.</summary>
+        internal static IAsyncResult Complete(object result, AsyncCallback callback, object state)
+        {
+            CompletedAsyncResult completed = new CompletedAsyncResult(state, result);
+            if (callback != null)
+                callback(completed);
+            return completed;
+        }
     }
 }

@@ -25,12 +25,7 @@ namespace Microsoft.Xna.Framework.GamerServices
 
         public static IAsyncResult BeginShowKeyboardInput(PlayerIndex player, string title, string description, string defaultText, AsyncCallback callback, object state)
         {
-            CompletedAsyncResult result = new CompletedAsyncResult(state, defaultText);
-
-            if (callback != null)
-                callback(result);
-
-            return result;
+            return CompletedAsyncResult.Complete(defaultText, callback, state);
         }
 
         public static string EndShowKeyboardInput(IAsyncResult result)

@@ -48,8 +48,8 @@ namespace Microsoft.Xna.Framework.GamerServices
             return new FriendCollection(new List<FriendGamer>());
         }
 
-        /// <summary>Signs a local profile in on the first pad that has nobody; false if all four do.</summary>
-        internal static bool SignInNextFreePad()
+        /// <summary>Signs a local profile in on the first pad that has nobody; none if all four do.</summary>
+        internal static void SignInNextFreePad()
         {
             for (PlayerIndex index = PlayerIndex.One; index <= PlayerIndex.Four; index++)
             {
@@ -61,11 +61,9 @@ namespace Microsoft.Xna.Framework.GamerServices
                     if (SignedIn != null)
                         SignedIn(null, new SignedInEventArgs(gamer));
 
-                    return true;
+                    return;
                 }
             }
-
-            return false;
         }
 
         /// <summary>Test hook: the profile on a pad signs out (a player does it from the console's guide).</summary>

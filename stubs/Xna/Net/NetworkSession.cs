@@ -1,8 +1,9 @@
 // Stand-in for XNA's network session, kept to this process (no network traffic). A created session is
 // listed until its host leaves it; a search finds the listed sessions of its type whose properties match
 // and that have a free public slot; joining one adds the searching gamers to it. Every side (the host's,
-// each joiner's) has its own session object and gamer objects. Searches, creation and joining complete at
-// once; a packet sent to a gamer waits in that gamer's queue; events are raised by each side's Update.
+// each joiner's) has its own session object and gamer objects; the settings are the host side's.
+// Searches, creation and joining complete at once; a packet sent to a gamer waits in that gamer's queue;
+// events are raised by each side's Update.
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.GamerServices;
@@ -47,11 +48,6 @@ namespace Microsoft.Xna.Framework.Net
         private NetworkSession(NetworkSession hostSide)
         {
             this.hostSide = hostSide;
-            sessionType = hostSide.sessionType;
-            maxGamers = hostSide.maxGamers;
-            privateGamerSlots = hostSide.privateGamerSlots;
-            sessionProperties = hostSide.sessionProperties;
-            hostGamerId = hostSide.hostGamerId;
             Init();
         }
 
@@ -75,7 +71,7 @@ namespace Microsoft.Xna.Framework.Net
 
         public NetworkGamer Host
         {
-            get { return FindGamerById(hostGamerId); }
+            get { return FindGamerById(hostSide.hostGamerId); }
         }
 
         public bool IsDisposed { get; private set; }
@@ -90,12 +86,12 @@ namespace Microsoft.Xna.Framework.Net
 
         public int MaxGamers
         {
-            get { return maxGamers; }
+            get { return hostSide.maxGamers; }
         }
 
         public NetworkSessionProperties SessionProperties
         {
-            get { return sessionProperties; }
+            get { return hostSide.sessionProperties; }
         }
 
         public NetworkSessionState SessionState { get; private set; }
@@ -106,12 +102,12 @@ namespace Microsoft.Xna.Framework.Net
 
         internal int PrivateGamerSlots
         {
-            get { return privateGamerSlots; }
+            get { return hostSide.privateGamerSlots; }
         }
 
         internal int OpenPublicGamerSlots
         {
-            get { return Math.Max(0, maxGamers - privateGamerSlots - allGamers.Count); }
+            get { return Math.Max(0, MaxGamers - PrivateGamerSlots - allGamers.Count); }
         }
 
         public static IAsyncResult BeginCreate(NetworkSessionType sessionType, IEnumerable<SignedInGamer> localGamers, int maxGamers, int privateGamerSlots, NetworkSessionProperties sessionProperties, AsyncCallback callback, object asyncState)
@@ -127,7 +123,7 @@ namespace Microsoft.Xna.Framework.Net
                 session.AddGamer(new LocalNetworkGamer(session, id, gamer.Gamertag));
             }
             hostedSessions.Add(session);
-            return Complete(session, callback, asyncState);
+            return CompletedAsyncResult.Complete(session, callback, asyncState);
         }
 
         public static NetworkSession EndCreate(IAsyncResult result)
@@ -143,7 +139,7 @@ namespace Microsoft.Xna.Framework.Net
                 if (session.sessionType == sessionType && session.OpenPublicGamerSlots > 0 && session.sessionProperties.Matches(searchProperties))
                     found.Add(new AvailableNetworkSession(session, new List<SignedInGamer>(localGamers)));
             }
-            return Complete(new AvailableNetworkSessionCollection(found), callback, asyncState);
+            return CompletedAsyncResult.Complete(new AvailableNetworkSessionCollection(found), callback, asyncState);
         }
 
         public static AvailableNetworkSessionCollection EndFind(IAsyncResult result)
@@ -156,7 +152,7 @@ namespace Microsoft.Xna.Framework.Net
         {
             NetworkSession host = availableSession.Session;
             if (hostedSessions.Contains(host) == false || host.OpenPublicGamerSlots < availableSession.LocalGamers.Count)
-                return Complete(new InvalidOperationException("The session has ended or is full."), callback, asyncState);
+                return CompletedAsyncResult.Complete(new InvalidOperationException("The session has ended or is full."), callback, asyncState);
 
             NetworkSession side = new NetworkSession(host);
             foreach (NetworkGamer gamer in host.allGamers)
@@ -169,7 +165,7 @@ namespace Microsoft.Xna.Framework.Net
                 side.AddGamer(new LocalNetworkGamer(side, id, gamer.Gamertag));
             }
             host.sides.Add(side);
-            return Complete(side, callback, asyncState);
+            return CompletedAsyncResult.Complete(side, callback, asyncState);
         }
 
         public static NetworkSession EndJoin(IAsyncResult result)
@@ -284,15 +280,7 @@ namespace Microsoft.Xna.Framework.Net
             pendingEvents.Add(raise);
         }
 
-        /// <summary>A completed result; a failure is kept as its result and thrown by End.</summary>
-        private static IAsyncResult Complete(object result, AsyncCallback callback, object asyncState)
-        {
-            CompletedAsyncResult completed = new CompletedAsyncResult(asyncState, result);
-            if (callback != null)
-                callback(completed);
-            return completed;
-        }
-
+        /// <summary>A failure is kept as the completed result and thrown here.</summary>
         private static object End(IAsyncResult result)
         {
             object value = ((CompletedAsyncResult)result).Result;
