@@ -12,14 +12,12 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Quasar.GameUtils.Sections;
-using Quasar.GameUtils.Storage;
 using Xunit;
 
 namespace AvatarTennis.Tests
 {
     /// <summary>The career through its screens, bought and with no save; save and load paths are in CareerTests.</summary>
-    [Collection("Platform")]
-    public class CareerSectionTests : GameDriver, IDisposable
+    public class CareerSectionTests : GameDriver
     {
         private static readonly string NL = Environment.NewLine;
 
@@ -29,13 +27,7 @@ namespace AvatarTennis.Tests
             Guide.SetBought(true);
         }
 
-        public new void Dispose()
-        {
-            base.Dispose();
-            Guide.SetBought(false);
-        }
-
-        private static string SaveFile => Path.Combine(StorageManager.Folder, "Player1", "career_data.xml");
+        private static string SaveFile => CareerTests.SaveFile("career_data.xml");
         private static XElement Saved => XDocument.Load(SaveFile).Root;
         private string Text => output.ToString();
 

@@ -19,7 +19,6 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    [Collection("Game")]
     public class CareerTests : IDisposable
     {
         public void Dispose()
@@ -27,7 +26,7 @@ namespace AvatarTennis.Tests
             Guide.SetBought(false);
         }
 
-        private static string SaveFile(string name)
+        internal static string SaveFile(string name)
         {
             return Path.Combine(StorageManager.Folder, Quasar.GameUtils.Player.Player.GetPlayerName(PlayerIndex.One), name);
         }

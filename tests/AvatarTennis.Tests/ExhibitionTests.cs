@@ -19,7 +19,6 @@ using Xunit;
 namespace AvatarTennis.Tests
 {
     /// <summary>An exhibition from the main menu to the match results, as pad One plays it.</summary>
-    [Collection("Platform")]
     public class ExhibitionTests : GameDriver
     {
         /// <summary>A singles match of pad One against the computer in the first stadium.</summary>
@@ -278,34 +277,27 @@ namespace AvatarTennis.Tests
         {
             Stage stage = ToMatch();
             Guide.SetBought(true);
-            try
-            {
-                PlayUntil(() => game.CurrentGameSection is MatchResultsSection);
-                Team winner = ((TennisGameData)GameManager.CurrentGame).WinnerTeam;
-                Assert.Equal(6, stage.MatchLogic.GetSetScore(winner));
-                DetailsControl details = ((MatchResultsSection)game.CurrentGameSection).Layout.Controls.OfType<DetailsControl>().Single();
-                Assert.Equal(stage.Players.Select(p => p.Selection.Team == winner ? "Winner" : "Loser"), Enumerable.Range(0, 2).Select(details.GetLineTitle));
-                Assert.Equal(stage.Players.Select(p => p.Selection.PlayerName), Enumerable.Range(0, 2).Select(details.GetLineValue));
-                Assert.Contains("Screen: Match results", output.ToString());
+            PlayUntil(() => game.CurrentGameSection is MatchResultsSection);
+            Team winner = ((TennisGameData)GameManager.CurrentGame).WinnerTeam;
+            Assert.Equal(6, stage.MatchLogic.GetSetScore(winner));
+            DetailsControl details = ((MatchResultsSection)game.CurrentGameSection).Layout.Controls.OfType<DetailsControl>().Single();
+            Assert.Equal(stage.Players.Select(p => p.Selection.Team == winner ? "Winner" : "Loser"), Enumerable.Range(0, 2).Select(details.GetLineTitle));
+            Assert.Equal(stage.Players.Select(p => p.Selection.PlayerName), Enumerable.Range(0, 2).Select(details.GetLineValue));
+            Assert.Contains("Screen: Match results", output.ToString());
 
-                // X plays the same match again from its loading screen.
-                Press(Buttons.X);
-                RunUntil<StageSection>();
-                Stage rematch = CurrentStage;
-                Assert.NotSame(stage, rematch);
-                Assert.Equal(0, rematch.MatchLogic.GetSetScore(Team.Home) + rematch.MatchLogic.GetSetScore(Team.Away));
-                Assert.Equal(stage.Players.Select(p => p.Selection), rematch.Players.Select(p => p.Selection));
+            // X plays the same match again from its loading screen.
+            Press(Buttons.X);
+            RunUntil<StageSection>();
+            Stage rematch = CurrentStage;
+            Assert.NotSame(stage, rematch);
+            Assert.Equal(0, rematch.MatchLogic.GetSetScore(Team.Home) + rematch.MatchLogic.GetSetScore(Team.Away));
+            Assert.Equal(stage.Players.Select(p => p.Selection), rematch.Players.Select(p => p.Selection));
 
-                // A on its results goes back to the main menu, and the round is over.
-                PlayUntil(() => game.CurrentGameSection is MatchResultsSection);
-                Press(Buttons.A);
-                RunUntil<MainMenuSection>();
-                Assert.Null(GameManager.CurrentGame);
-            }
-            finally
-            {
-                Guide.SetBought(false);
-            }
+            // A on its results goes back to the main menu, and the round is over.
+            PlayUntil(() => game.CurrentGameSection is MatchResultsSection);
+            Press(Buttons.A);
+            RunUntil<MainMenuSection>();
+            Assert.Null(GameManager.CurrentGame);
         }
     }
 }

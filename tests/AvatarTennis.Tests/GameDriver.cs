@@ -8,6 +8,7 @@ using AvatarTennis.Logic.Mode.Tennis;
 using AvatarTennis.Logic.Stage;
 using AvatarTennis.Sections;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Quasar;
 using Quasar.GameUtils.Game;
@@ -17,6 +18,8 @@ using Quasar.GameUtils.XBLIG.Game;
 using Quasar.Input;
 using Xunit;
 
+// The game's state is global (game manager, stage loader, signed-in gamers, the bought flag, saving,
+// the default timer and the in-process sessions), so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AvatarTennis.Tests
@@ -48,11 +51,13 @@ namespace AvatarTennis.Tests
             game.Start();
         }
 
+        /// <summary>Closes the game; a test that set the game as bought leaves it a trial again.</summary>
         public void Dispose()
         {
             Console.SetOut(console);
             InputManager.StateSource = devices;
             game.Dispose();
+            Guide.SetBought(false);
         }
 
         private GamePadState PadState(PlayerIndex index)

@@ -9,13 +9,6 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    // The managers run on the default timer and the in-process sessions: nothing else may clock it meanwhile.
-    [CollectionDefinition("Highscore sessions", DisableParallelization = true)]
-    public class HighscoreSessionsCollection
-    {
-    }
-
-    [Collection("Highscore sessions")]
     public class HighscoreTests
     {
         private class TopFour : ScoreOrganizer<XBLIGSimpleHighscore>

@@ -9,16 +9,6 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    /// <summary>
-    /// The game's state is global (the game manager, the stage loader, the bought flag), so the
-    /// tests that play it run alone.
-    /// </summary>
-    [CollectionDefinition("Game", DisableParallelization = true)]
-    public class GameCollection
-    {
-    }
-
-    [Collection("Game")]
     public class LogicTests
     {
         /// <summary>

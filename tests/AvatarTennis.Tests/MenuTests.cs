@@ -20,7 +20,6 @@ using Xunit;
 namespace AvatarTennis.Tests
 {
     /// <summary>The title, the main menu and the extras as a player goes through them.</summary>
-    [Collection("Platform")]
     public class MenuTests : GameDriver
     {
         private const string PurchaseError = "Dialog: D'oh! | This profile can't buy content. Sign in with a profile that can make purchases. | OK";
@@ -96,16 +95,9 @@ namespace AvatarTennis.Tests
 
             // Bought while the menu is open, it is rebuilt in the full game's order.
             Guide.SetBought(true);
-            try
-            {
-                game.Tick(Frame);
-                Press(Buttons.DPadRight);
-                Assert.Equal("Focus: Exhibition", LastLine);
-            }
-            finally
-            {
-                Guide.SetBought(false);
-            }
+            game.Tick(Frame);
+            Press(Buttons.DPadRight);
+            Assert.Equal("Focus: Exhibition", LastLine);
         }
 
         [Fact]
@@ -146,36 +138,29 @@ namespace AvatarTennis.Tests
             }
 
             Guide.SetBought(true);
-            try
-            {
-                ToMainMenu();
-                Press(Buttons.DPadLeft);
-                Press(Buttons.A);
-                RunUntil<ExtrasSection>();
-                Press(Buttons.DPadRight);
-                Press(Buttons.A);
-                RunUntil<CrossPromotionSection>();
-                Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Third: Locked | Fourth: Locked", LastLine);
+            ToMainMenu();
+            Press(Buttons.DPadLeft);
+            Press(Buttons.A);
+            RunUntil<ExtrasSection>();
+            Press(Buttons.DPadRight);
+            Press(Buttons.A);
+            RunUntil<CrossPromotionSection>();
+            Assert.Equal("HUD: Ninja Showdown: Locked | Avatar Farm Online: Locked | Third: Locked | Fourth: Locked", LastLine);
 
-                Press(Buttons.DPadRight);
-                Assert.Equal("HUD: Fifth: Locked", LastLine);
-                Press(Buttons.DPadRight);
-                Assert.Equal("HUD: Fifth: Locked", LastLine);
-                Press(Buttons.DPadLeft);
-                Assert.StartsWith("HUD: Ninja Showdown: Locked", LastLine);
+            Press(Buttons.DPadRight);
+            Assert.Equal("HUD: Fifth: Locked", LastLine);
+            Press(Buttons.DPadRight);
+            Assert.Equal("HUD: Fifth: Locked", LastLine);
+            Press(Buttons.DPadLeft);
+            Assert.StartsWith("HUD: Ninja Showdown: Locked", LastLine);
 
-                // The keyboard stand-in hands back the empty default; the closed code scheme refuses it.
-                Press(Buttons.A);
-                Assert.Equal("Dialog: Error | That code is not valid. Check it and try again. | OK", LastLine);
-                Assert.DoesNotContain(progress.Games.Values, g => g.Unlocked);
-                Press(Buttons.A);
-                Press(Buttons.B);
-                RunUntil<ExtrasSection>();
-            }
-            finally
-            {
-                Guide.SetBought(false);
-            }
+            // The keyboard stand-in hands back the empty default; the closed code scheme refuses it.
+            Press(Buttons.A);
+            Assert.Equal("Dialog: Error | That code is not valid. Check it and try again. | OK", LastLine);
+            Assert.DoesNotContain(progress.Games.Values, g => g.Unlocked);
+            Press(Buttons.A);
+            Press(Buttons.B);
+            RunUntil<ExtrasSection>();
         }
 
         [Fact]

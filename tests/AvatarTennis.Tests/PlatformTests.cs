@@ -15,16 +15,6 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    /// <summary>
-    /// These tests sign gamers in and out, set the game as bought and switch saving off: that state
-    /// is global, so they run alone.
-    /// </summary>
-    [CollectionDefinition("Platform", DisableParallelization = true)]
-    public class PlatformCollection
-    {
-    }
-
-    [Collection("Platform")]
     public class PlatformTests
     {
         /// <summary>

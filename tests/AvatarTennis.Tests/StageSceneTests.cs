@@ -15,7 +15,6 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    [Collection("Game")]
     public class StageSceneTests
     {
         /// <summary>The scenes of a match as the stage section builds them, run frame by frame.</summary>

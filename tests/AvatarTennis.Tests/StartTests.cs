@@ -14,7 +14,6 @@ using Xunit;
 
 namespace AvatarTennis.Tests
 {
-    [Collection("Platform")]
     public class StartTests : GameDriver
     {
         [Fact]
