@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Net;
 using Quasar.GameUtils.Scores;
 using Quasar.GameUtils.XBLIG.Scores;
 using Quasar.Global;
@@ -89,6 +91,31 @@ namespace AvatarTennis.Tests
 
             Assert.Equal("Ann:300 Cid:200 Bob:100", firstTable);
             Assert.Equal("Dee:250 Cid:200 Eve:50", secondTable);
+        }
+
+        [Fact]
+        public void AManagerTurnedOffWhileCreatingItsSessionLeavesNoSessionOpen()
+        {
+            GameScores scores = new GameScores(9);
+            try
+            {
+                scores.Add("Ann", 300, 1);
+                for (int frame = 0; !scores.IsCreate; frame++)
+                {
+                    Assert.True(frame < 600, "no session was created");
+                    Timer.DefaultTimer.Clock(1f);
+                    scores.Update();
+                }
+
+                scores.Enabled = false;
+                NetworkSessionProperties search = new NetworkSessionProperties();
+                search[0] = 9;
+                Assert.Empty(NetworkSession.EndFind(NetworkSession.BeginFind(NetworkSessionType.PlayerMatch, Gamer.SignedInGamers, search, null, null)));
+            }
+            finally
+            {
+                scores.Dispose();
+            }
         }
 
         [Fact]

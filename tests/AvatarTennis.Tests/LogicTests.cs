@@ -92,6 +92,30 @@ namespace AvatarTennis.Tests
         }
 
         [Fact]
+        public void PredictedHeightWhereTheBallIsNowIsItsHeightInFlight()
+        {
+            Stage stage = StartExhibition(MatchType.Singles);
+            bool hit = false;
+            stage.Ball.OnBallHit += delegate { hit = true; };
+            for (int step = 0; !hit; step++)
+            {
+                Assert.True(step < 2000, "nobody served");
+                stage.Update();
+            }
+
+            // Half a metre down the serve's flight, before its first bounce.
+            float hitHeight = stage.Ball.Position.Y;
+            while (stage.Ball.Position.Y > hitHeight - 0.5f)
+                stage.Update();
+
+            // Time is taken as linear in distance, so the prediction is near the ball, not exact.
+            Assert.Equal(0, stage.Ball.Bounces);
+            float predicted = stage.Ball.GetPredictedHeight(0).Value;
+            Assert.True(Math.Abs(predicted - stage.Ball.Position.Y) < Math.Abs(predicted - hitHeight),
+                "predicted " + predicted + ", ball at " + stage.Ball.Position.Y + ", hit at " + hitHeight);
+        }
+
+        [Fact]
         public void ServeFaultsLetsAndDoubleFaultFollowTheRules()
         {
             PointLogic point = new PointLogic(MatchType.Singles);
@@ -217,6 +241,23 @@ namespace AvatarTennis.Tests
             }
 
             Assert.Equal("Bottom Top Top Bottom Bottom", homeEnds);
+        }
+
+        [Fact]
+        public void ANewSetStartsFromNoGames()
+        {
+            // Three sets of two games: two sets win the match.
+            MatchLogic match = new MatchLogic(MatchType.Singles, 3, 2);
+            WinGame(match, Team.Home);
+            WinGame(match, Team.Home);
+            Assert.Equal(MatchLogic.PointResults.Set, match.PointResult);
+            Assert.Equal(1, match.GetMatchScore(Team.Home));
+            Assert.Equal(0, match.GetSetScore(Team.Home));
+
+            WinGame(match, Team.Home);
+            Assert.Equal(1, match.GetSetScore(Team.Home));
+            Assert.Equal(1, match.GetMatchScore(Team.Home));
+            Assert.Equal(MatchLogic.PointResults.Game, match.PointResult);
         }
 
         [Fact]

@@ -164,8 +164,9 @@ namespace AvatarTennis.Scenes
         private List<PlayerItem> playerItems = new List<PlayerItem>(4);
         public override void Dispose()
         {
-            // The PointLogic handlers are not removed here, so the stage may still call into this
-            // scene after disposal.
+            // The PointLogic handlers are removed, so the stage no longer calls into this scene.
+            stage.PointLogic.OnFoul -= PointLogic_OnFoul;
+            stage.PointLogic.OnPoint -= PointLogic_OnPoint;
             stage = null;
             if (crowdClap != null)
             {
@@ -182,6 +183,12 @@ namespace AvatarTennis.Scenes
             {
                 crowdGasp.Dispose();
                 crowdGasp = null;
+            }
+
+            if (whistleSound != null)
+            {
+                whistleSound.Dispose();
+                whistleSound = null;
             }
              
 

@@ -100,8 +100,7 @@ namespace AvatarTennis.Sections
             vibrationSelector.addOption(0, LanguageManager.Texts["OFF"]);
             vibrationSelector.addOption(1, LanguageManager.Texts["ON"]);
 
-            // The selector shows the stored config value, but Apply writes
-            // Gamepad.VibrationEnabled. The two are not the same field.
+            // The selector shows the stored config value, which Apply writes back.
             vibrationSelector.CurrentOption = AvatarTennisConfig.VibrationEnabled ? 1 : 0;
         }
 
@@ -183,7 +182,7 @@ namespace AvatarTennis.Sections
         {
             // Volumes are already live from the OnChange handlers. Only vibration is committed
             // here before the config is saved.
-            Gamepad.VibrationEnabled = (vibrationSelector.CurrentOption == 1);
+            AvatarTennisConfig.VibrationEnabled = (vibrationSelector.CurrentOption == 1);
             AvatarTennisConfig.SaveConfig();
         }
 

@@ -216,7 +216,7 @@ namespace Quasar.GameUtils.XBLIG.Avatar
 
         public void Update(TimeSpan elapsedAnimationTime, bool loop)
         {
-            float elapsed = elapsedAnimationTime.Milliseconds * 0.001f;
+            float elapsed = (float)elapsedAnimationTime.TotalSeconds;
             // Zero or negative elapsed time leaves the position unchanged.
             if (elapsed > 0.0f)
             {

@@ -247,7 +247,10 @@ namespace Quasar.GameUtils.XBLIG.Game
         {
             try
             {
-                string inputText = Guide.EndShowKeyboardInput(result);
+                string inputText = null;
+                // A keyboard that fails to end (the gamer signed out) is answered as cancelled.
+                try { inputText = Guide.EndShowKeyboardInput(result); }
+                catch (Exception) { }
 
                 KeyValuePair<PlayerIndex, PlatformInterface.TextInputResult> pair = (KeyValuePair<PlayerIndex, PlatformInterface.TextInputResult>)result.AsyncState;
 

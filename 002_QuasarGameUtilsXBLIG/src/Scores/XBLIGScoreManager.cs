@@ -142,11 +142,12 @@ namespace Quasar.GameUtils.XBLIG.Scores
             {
                 try
                 {
+                    // A session created or joined meanwhile is left at once.
                     if (isCreate)
-                        NetworkSession.EndCreate(async);
+                        NetworkSession.EndCreate(async).Dispose();
                     else
                         if (isJoin)
-                            NetworkSession.EndJoin(async);
+                            NetworkSession.EndJoin(async).Dispose();
                         else
                             NetworkSession.EndFind(async);
                 }

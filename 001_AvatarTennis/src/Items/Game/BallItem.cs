@@ -69,6 +69,7 @@ namespace AvatarTennis.Items.Game
 
             ball.OnBallBounce += OnBallBounce;
             ball.OnHitNet += ball_OnHitNet;
+            ball.OnBallHit += OnBallHit;
         }
 
         void ball_OnHitNet(bool obj)
@@ -84,6 +85,7 @@ namespace AvatarTennis.Items.Game
         {
             ball.OnBallBounce -= OnBallBounce;
             ball.OnBallHit -= OnBallHit;
+            ball.OnHitNet -= ball_OnHitNet;
 
             if (ballBounceSound != null)
             {
@@ -155,7 +157,7 @@ namespace AvatarTennis.Items.Game
 
             if (float.IsNaN(position.X))
             {
-                    ballItem.Transform.Translation = Vector3.Zero;
+                    position = Vector3.Zero;
                 
             }
 

@@ -322,6 +322,12 @@ namespace AvatarTennis.Items.Game
 
         public override void Dispose()
         {
+            // Avatars still loading are released too.
+            foreach (Avatar avatar in avatarLoadingList)
+            {
+                avatar.Dispose();
+            }
+            avatarLoadingList.Clear();
             if(renderTarget != null)
             {
                 renderTarget.Dispose();

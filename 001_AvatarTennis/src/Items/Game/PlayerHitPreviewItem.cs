@@ -53,14 +53,17 @@ namespace AvatarTennis.Items.Game
 
 		protected override void DoUpdate ()
 		{
+			// Cleared every frame, so nothing stays drawn once no opponent is charging.
+			previewPath.ClearInstances();
+			previewItem1.Visible = false;
+			
 			foreach (var player in stage.Players)
 				if (player.State == Player.PlayerState.ChargingHit ||
 				    player.State == Player.PlayerState.ChargingServe)
 				{
 					if (player != this.player)
 					{
-						previewPath.ClearInstances();
-						
+						previewItem1.Visible = true;
 						Vector2 target = player.AimedTarget;
 						previewItem1.Transform.Translation = new Vector3(target.X, 0.02f, target.Y);
 						// Marker width is twice the maximum deviation from accuracy and power,
@@ -79,82 +82,78 @@ namespace AvatarTennis.Items.Game
 						
 						AddCube(clampPosition, 0);
 						
-						for (int i = 0; i < 2; ++i)
+						float spin, t0, t1, time;
+						float speed = GameGlobals.HitSpeed(
+							player.State != Player.PlayerState.ChargingServe ?
+							 player.HitPower : player.ServeHitPower,
+							player.Skills, player.PreparedShotType, player.AimedDeviation, player.PreparedBackHand, 
+							out spin);
+						
+						if (spin != 0)
 						{
-							float spin, t0, t1, time;
-							float speed = GameGlobals.HitSpeed(
-								player.State != Player.PlayerState.ChargingServe ?
-								 player.HitPower : player.ServeHitPower,
-								player.Skills, player.PreparedShotType, player.AimedDeviation, player.PreparedBackHand, 
-								out spin);
+							// Spin acts as a constant horizontal acceleration of spin times
+							// -0.1; solving 0.5·a·t² + speed·t = distance gives the flight
+							// time. With no real root, nothing further is drawn this frame.
+							if (!GameMath.SolveQuadratic(spin * -0.1f/2, speed, -deltaPos.Length(), out t0, out t1))
+								break;
+							time = Math.Min(Math.Abs(t0), Math.Abs(t1));
+						}
+						else
+							time = deltaPos.Length()/speed;
+						
+						// Picks the start vertical speed so the ball reaches height 0 at that
+						// time under gravity 9.82 and the spin term.
+						float verticalSpeed = -(spin * -0.1f/6 * time*time*time + -9.82f/2* time*time + height)/time;
+						
+						Vector3 speedVector = new Vector3(direction.X * speed, verticalSpeed, direction.Y * speed);
+						
+						Vector3 clampedSpeedVector;
+						
+						Vector3 position = clampPosition;
+						float totalSpin = 0;
+						
+						int count= 0;
+						// Steps at 1/60 s, 200 steps, so about 3.3 seconds of flight.
+						while (count < 200)
+						{
+							clampedSpeedVector = speedVector;
+							clampedSpeedVector.Y = 0;
+							clampedSpeedVector.Normalize();
 							
-							if (spin != 0)
+							// friction
+							clampedSpeedVector *= spin * -0.1f;
+							
+							totalSpin += spin * -0.1f * (1/60f);
+							
+							speedVector += new Vector3(clampedSpeedVector.X, -9.82f + totalSpin, clampedSpeedVector.Z) * 1f/60f;
+							position += new Vector3(speedVector.X, speedVector.Y, speedVector.Z) * 1f/60f;
+							
+							// Bounce: spin is dropped, horizontal speed scaled by surface
+							// friction, vertical speed reversed by restitution, and the ball
+							// placed just above ground.
+							if (position.Y <= 0f)
 							{
-								// Spin acts as a constant horizontal acceleration of spin times
-								// -0.1; solving 0.5·a·t² + speed·t = distance gives the flight
-								// time. With no real root, nothing further is drawn this frame.
-								if (!GameMath.SolveQuadratic(spin * -0.1f/2, speed, -deltaPos.Length(), out t0, out t1))
-									return;
-								time = Math.Min(Math.Abs(t0), Math.Abs(t1));
+								totalSpin = 0;
+								spin = 0;
+								
+								speedVector.X = speedVector.X * GameGlobals.GroundFriction(stage.Court.Surface);
+								speedVector.Z = speedVector.Z * GameGlobals.GroundFriction(stage.Court.Surface);
+								speedVector.Y = speedVector.Y * -GameGlobals.GroundRestitution(stage.Court.Surface);
+								
+								position.Y = 0.085f;
 							}
-							else
-								time = deltaPos.Length()/speed;
 							
-							// Picks the start vertical speed so the ball reaches height 0 at that
-							// time under gravity 9.82 and the spin term.
-							float verticalSpeed = -(spin * -0.1f/6 * time*time*time + -9.82f/2* time*time + height)/time;
+							AddCube(position, count);
 							
-							Vector3 speedVector = new Vector3(direction.X * speed, verticalSpeed, direction.Y * speed);
-							
-							Vector3 clampedSpeedVector;
-							
-							Vector3 position = clampPosition;
-							float totalSpin = 0;
-							
-							int count= 0;
-							// Steps at 1/60 s, 200 steps, so about 3.3 seconds of flight.
-							while (count < 200)
-							{
-								clampedSpeedVector = speedVector;
-								clampedSpeedVector.Y = 0;
-								clampedSpeedVector.Normalize();
-								
-								// friction
-								clampedSpeedVector *= spin * -0.1f;
-								
-								totalSpin += spin * -0.1f * (1/60f);
-								
-								speedVector += new Vector3(clampedSpeedVector.X, -9.82f + totalSpin, clampedSpeedVector.Z) * 1f/60f;
-								position += new Vector3(speedVector.X, speedVector.Y, speedVector.Z) * 1f/60f;
-								
-								// Bounce: spin is dropped, horizontal speed scaled by surface
-								// friction, vertical speed reversed by restitution, and the ball
-								// placed just above ground.
-								if (position.Y <= 0f)
-								{
-									totalSpin = 0;
-									spin = 0;
-									
-									speedVector.X = speedVector.X * GameGlobals.GroundFriction(stage.Court.Surface);
-									speedVector.Z = speedVector.Z * GameGlobals.GroundFriction(stage.Court.Surface);
-									speedVector.Y = speedVector.Y * -GameGlobals.GroundRestitution(stage.Court.Surface);
-									
-									position.Y = 0.085f;
-								}
-								
-								AddCube(position, count);
-								
-								++count;
-							}
+							++count;
 						}
 						
-						
-						previewPath.UpdateData();
 						// Only the first charging opponent is drawn.
 						break;
 					}
 				}
 			
+			previewPath.UpdateData();
 			base.DoUpdate ();
 		}
 		

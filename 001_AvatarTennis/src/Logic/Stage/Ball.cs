@@ -483,7 +483,8 @@ namespace AvatarTennis.Logic.Stage
 
             if (advanceDistance < this.firstBounceDistance)
             {
-                float time = ((advanceDistance / firstBounceDistance) * firstBounceTime) - ballTime;
+                // Time since the hit, as the height curve starts at the hit.
+                float time = (advanceDistance / firstBounceDistance) * firstBounceTime;
                 // The first-arc height uses the same cubic spin term as the Y-speed at landing.
                 // The null result past the second bounce is what ClosestHitPoint relies on.
                 return this.startYHeight + this.startYSpeed * time + -9.82f * time * time * 0.5f + this.startSpin * -0.1f * time * time * time * 0.25f;

@@ -77,12 +77,12 @@ namespace AvatarTennis.Logic.Stage
             bool flag3;
             RigidBody other;
             base.PostStep(timestep);
-            // Stops at the first arbiter with no contacts, so any later arbiters are not examined.
+            // An arbiter with no contacts is skipped; the later arbiters are still examined.
             foreach (Arbiter arbiter in _Arbiters)
             {
                 if (arbiter.ContactList.Count == 0)
                 {
-                    break;
+                    continue;
                 }
                 flag3 = arbiter.Body1 == this;
                 other = flag3 ? arbiter.Body2 : arbiter.Body1;

@@ -440,6 +440,9 @@ namespace AvatarTennis.Logic.Stage
                 return;
             }
 
+            // The next set starts from no games; the last set's games stay for the match's end.
+            homeCurrentSetScore = 0;
+            awayCurrentSetScore = 0;
             pointResult = PointResults.Set;
         }
 

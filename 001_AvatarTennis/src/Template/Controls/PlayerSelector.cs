@@ -446,10 +446,9 @@ namespace AvatarTennis.Template.Controls
             if (inputGroup.RightRepeat())
             {
                 if (this.OnChange != null) this.OnChange();
-                if (gridIndex % GridSize.X == GridSize.X - 1)
+                // Right on the last column, or on the last character, wraps to the row's start.
+                if (gridIndex % GridSize.X == GridSize.X - 1 || gridIndex == this.CharacterCount - 1)
                     gridIndex = (gridIndex / GridSize.X) * GridSize.X;
-                else if (gridIndex == this.CharacterCount - 1)
-                    gridIndex -= GridSize.X * GridSize.Y - CharacterCount - 1;
                 else
                     ++gridIndex;
             }

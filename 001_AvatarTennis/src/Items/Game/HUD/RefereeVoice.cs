@@ -231,6 +231,8 @@ namespace AvatarTennis.Items.Game.HUD
         /// </summary>
         public void Set()
         {
+            // A later set's tie-break is announced again.
+            wasTieBreak = false;
             Play(set);
         }
 

@@ -75,7 +75,8 @@ namespace AvatarTennis.Logic.Mode.Tennis
 				}
 				else
 				{
-					r = x.Name.CompareTo(y.Name);
+					// Reversed, so the negation below leaves names ascending.
+					r = y.Name.CompareTo(x.Name);
 				}
 			}
 			return -r;
