@@ -12,7 +12,7 @@ namespace Quasar.GameUtils.XBLIG
         {
             // A pad with nobody signed in, or one holding a different gamer type, counts as not
             // signed in.
-            GameUtils.XBLIG.Game.XBLIGSignedInGamer gamer = PlatformInterface.Instance.GetGamer(i) as GameUtils.XBLIG.Game.XBLIGSignedInGamer;
+            XBLIGSignedInGamer gamer = PlatformInterface.Instance.GetGamer(i) as XBLIGSignedInGamer;
             if (gamer == null)
                 return false;
             return gamer.IsSignedInToService;

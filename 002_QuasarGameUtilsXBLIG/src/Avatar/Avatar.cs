@@ -1,4 +1,4 @@
-// Missing class of the library, written for this build: the avatar mesh. It plays custom avatar
+// The avatar mesh. It plays custom avatar
 // animations as data through AvatarAnimationPlayer, gives bone matrices and raises the animations'
 // triggers. Its XNA renderer is ready at once and draws nothing, so drawing is the plain mesh's.
 using System;

@@ -160,8 +160,7 @@ namespace Quasar.GameUtils.XBLIG.Avatar
                 // truncated.
                 float seconds = current_frame / FramesPerSecond;
                 int ms = (int)(seconds * 1000f);
-                TimeSpan actual = new TimeSpan(0, 0, 0, 0, ms);
-                return actual;
+                return new TimeSpan(0, 0, 0, 0, ms);
             }
             set
             {
@@ -186,10 +185,9 @@ namespace Quasar.GameUtils.XBLIG.Avatar
             get
             {
                 // For example, 90 frames gives 3 s, or 3000 ms.
-                float seconds = (float)nframes / (float)FramesPerSecond;
+                float seconds = (float)nframes / FramesPerSecond;
                 int ms = (int)(seconds * 1000f);
-                TimeSpan actual = new TimeSpan(0, 0, 0, 0, ms);
-                return actual;
+                return new TimeSpan(0, 0, 0, 0, ms);
             }
         }
 
@@ -200,9 +198,8 @@ namespace Quasar.GameUtils.XBLIG.Avatar
         {
             get
             {
-                float seconds = (float)nframes / (float)FramesPerSecond;
-                int ms = (int)(seconds * 1000f);
-                return ms;
+                float seconds = (float)nframes / FramesPerSecond;
+                return (int)(seconds * 1000f);
             }
         }
 
@@ -239,7 +236,7 @@ namespace Quasar.GameUtils.XBLIG.Avatar
                         // Keeps only the fraction. For example, 89.4 in a 90-frame animation
                         // becomes 0.4, so the span from the last frame back to frame 0 is never
                         // blended.
-                        current_frame -= (float)begin_frame;
+                        current_frame -= begin_frame;
                         begin_frame = 0;
                         next_frame = begin_frame + 1;
                     }
@@ -247,16 +244,16 @@ namespace Quasar.GameUtils.XBLIG.Avatar
                     {
                         // Holds on the last frame. Since begin equals next, delta is 0 and the
                         // pose is exactly that frame.
-                        current_frame = (float)(nframes - 1);
+                        current_frame = nframes - 1;
                         next_frame = begin_frame = nframes - 1;
                     }
                 }
 
                 // Weight toward next_frame in [0,1). For example, 12.25 blends frames 12 and 13 at
                 // 0.25.
-                double delta = current_frame - begin_frame;
+                float delta = current_frame - begin_frame;
 
-                updateBoneTransforms(begin_frame, next_frame, (float)delta);
+                updateBoneTransforms(begin_frame, next_frame, delta);
 
                 // Expressions are not blended. The whole frame index picks one.
                 avatarExpression = animation.Expressions[begin_frame];

@@ -41,10 +41,10 @@ namespace Quasar.GameUtils.XBLIG.Avatar
                         GameMath.Shuffle<IFriendGamer>(friends); // avoid same avatar generation during Intro!
                         foreach (IFriendGamer f in friends)
                         {
-                            XBLIGFriendGamer xBlig = f as XBLIGFriendGamer;
-                            if (xBlig != null)
+                            XBLIGFriendGamer xbligFriend = f as XBLIGFriendGamer;
+                            if (xbligFriend != null)
                             {
-                                IAsyncResult result = AvatarDescription.BeginGetFromGamer(xBlig.Gamer, null, xBlig);
+                                IAsyncResult result = AvatarDescription.BeginGetFromGamer(xbligFriend.Gamer, null, xbligFriend);
                                 // Blocks the calling thread until each friend's avatar arrives, so
                                 // a long friends list makes this slow.
                                 result.AsyncWaitHandle.WaitOne();
@@ -62,7 +62,7 @@ namespace Quasar.GameUtils.XBLIG.Avatar
 
             // Counts everything in the queue, not only friends fetched by this call, when filling
             // up to the minimum.
-            for(int count2 = descriptions.Count; count2 < minDescriptions; count2++)
+            for(int queued = descriptions.Count; queued < minDescriptions; queued++)
                 descriptions.Enqueue(AvatarDescription.CreateRandom());
         }
 

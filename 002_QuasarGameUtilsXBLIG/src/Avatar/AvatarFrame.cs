@@ -1,4 +1,3 @@
-// Missing type of the library, written for this build: the keyframes of one avatar bone.
 using Microsoft.Xna.Framework;
 
 namespace Quasar.GameUtils.XBLIG.Avatar

@@ -1,4 +1,3 @@
-// Missing class of the library, written for this build: avatar helpers for the profiles on the pads.
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 

@@ -55,18 +55,18 @@ namespace Quasar.GameUtils.XBLIG.Avatar
         {
             // With a rate of 30 frames per second, 90 keyframes give 3.0 seconds; a count of zero
             // gives 0.
-            get { return (float)nframes / (float)AvatarAnimationPlayer.FramesPerSecond; }
+            get { return (float)nframes / AvatarAnimationPlayer.FramesPerSecond; }
         }
 
         /// <summary>
         /// The arrays and the frame count are stored as passed; nothing checks that their lengths
-        /// agree with count_frames.
+        /// agree with frameCount.
         /// </summary>
-        public CustomAvatarAnimation(AvatarFrame[] abones, int count_frames, AvatarExpression[] aexpressions, AnimationClip.Trigger[] triggers)
+        public CustomAvatarAnimation(AvatarFrame[] bones, int frameCount, AvatarExpression[] expressions, AnimationClip.Trigger[] triggers)
         {
-            bones = abones;
-            nframes = count_frames;
-            expressions = aexpressions;
+            this.bones = bones;
+            nframes = frameCount;
+            this.expressions = expressions;
 
             this.triggers = triggers;
         }

@@ -86,14 +86,11 @@ namespace Quasar.GameUtils.XBLIG.Avatar
                     // constructor takes time before direction.
                     int direction = input.ReadByte();
                     float time = input.ReadSingle();
-                    AnimationClip.Trigger trigger = new AnimationClip.Trigger(name, time, direction);
-                    triggers[i] = trigger;
+                    triggers[i] = new AnimationClip.Trigger(name, time, direction);
                 }
             }
 
-            CustomAvatarAnimation result = new CustomAvatarAnimation(frames, frameCount, expressions, triggers);
-
-            return result;
+            return new CustomAvatarAnimation(frames, frameCount, expressions, triggers);
         }
     }
 }

@@ -1,4 +1,3 @@
-// Missing class of the library, written for this build: a partner game of the cross-promotion list.
 using System.Xml.Linq;
 using Quasar.Global;
 

@@ -1,4 +1,3 @@
-// Missing class of the library, written for this build: the platform gamer that wraps an XNA gamer.
 using Microsoft.Xna.Framework.GamerServices;
 using Quasar.GameUtils.Game;
 

@@ -1,4 +1,3 @@
-// Missing class of the library, written for this build: the platform gamer of a profile signed in on a pad.
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;

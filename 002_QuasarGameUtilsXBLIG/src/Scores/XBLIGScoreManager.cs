@@ -431,30 +431,30 @@ namespace Quasar.GameUtils.XBLIG.Scores
             if (toSend.Count > 0)
             {
                 toRemoveList.Clear();
-                foreach (var gamer in toSend)
+                foreach (var kvp in toSend)
                 {
-                    if (gamer.Value.Count == 0)
+                    if (kvp.Value.Count == 0)
                     {
                         writer.Write((byte)0);
-                        session.LocalGamers[0].SendData(writer, SendDataOptions.ReliableInOrder, gamer.Key);
-                        toRemoveList.Add(gamer.Key);
+                        session.LocalGamers[0].SendData(writer, SendDataOptions.ReliableInOrder, kvp.Key);
+                        toRemoveList.Add(kvp.Key);
                     }
                     else
                     {
-                        int rem = Math.Min(PACKET_GROUP, gamer.Value.Count);
+                        int rem = Math.Min(PACKET_GROUP, kvp.Value.Count);
 
                         if (rem > 0)
                         {
                             writer.Write(Version);
                             for (int k = 0; k < rem; k++)
                             {
-                                var score = gamer.Value[gamer.Value.Count - 1];
+                                var score = kvp.Value[kvp.Value.Count - 1];
                                 score.Write(writer);
-                                gamer.Value.RemoveAt(gamer.Value.Count - 1);
+                                kvp.Value.RemoveAt(kvp.Value.Count - 1);
                             }
                             try
                             {
-                                session.LocalGamers[0].SendData(writer, SendDataOptions.ReliableInOrder, gamer.Key);
+                                session.LocalGamers[0].SendData(writer, SendDataOptions.ReliableInOrder, kvp.Key);
                             }
                             catch (Exception)
                             {
@@ -527,10 +527,10 @@ namespace Quasar.GameUtils.XBLIG.Scores
         {
             if (toSend.ContainsKey(e.Gamer))
             {
-                var score = toSend[e.Gamer];
-                score.Clear();
+                var scores = toSend[e.Gamer];
+                scores.Clear();
 
-                Pool<List<T>>.Insert(score);
+                Pool<List<T>>.Insert(scores);
                 toSend.Remove(e.Gamer);
             }
         }
