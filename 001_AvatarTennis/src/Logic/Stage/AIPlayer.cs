@@ -61,7 +61,7 @@ namespace AvatarTennis.Logic.Stage
                             // For 750 stage-timer units after StartServe, the player drifts
                             // sideways at serveStartPosition. After that it picks its power and
                             // aim.
-                            if (stage.Timer.TimeSince(serveStartTime) >= 750)
+                            if (stage.Timer.TimeSince(serveStartTime) >= GameGlobals.AIServeWaitTime)
                             {
                                 nextServePower = GameGlobals.AIServePower(aiSelection.Difficulty);
                                 PrepareServe();
@@ -132,10 +132,9 @@ namespace AvatarTennis.Logic.Stage
                             else
                             {
                                 Vector2 pos = GameMath._XZ(stage.Ball.Position);
-                                var predictedBounce = stage.Ball.PredictedSecondBounce;
                                 Vector2 hit = stage.Ball.ClosestHitPoint(Position);
                                 // A null prediction counts as "ball still in the air".
-                                float? t2 = stage.Ball.GetPredictedTimeToDistance((hit - pos).Length());
+                                float? ballTimeToHit = stage.Ball.GetPredictedTimeToDistance((hit - pos).Length());
 
                                 Vector2 d = hit - Position;
                                 // This is a straight-line estimate at full speed that ignores
@@ -166,7 +165,7 @@ namespace AvatarTennis.Logic.Stage
                                 bool inAir = true;
                                 // The ball is treated as bouncing if it bounces before the player
                                 // can get there.
-                                if (t2 != null && t2.Value < timeToReachHit)
+                                if (ballTimeToHit != null && ballTimeToHit.Value < timeToReachHit)
                                 {
                                     // The ball will bounce soon, so get ready
                                     inAir = false;
@@ -182,7 +181,7 @@ namespace AvatarTennis.Logic.Stage
                                 if (inAir)
                                 {
                                     // Volley if there's enough time. Otherwise, wait for the ball's bounce.
-                                    if (Math.Abs(d.X) < 1.25f * factor && Math.Abs(d.Y) < 0.5f * factor)
+                                    if (Math.Abs(d.X) < GameGlobals.PlayerHitReach * factor && Math.Abs(d.Y) < GameGlobals.PlayerZReach * factor)
                                     {
                                         var shotType = BaseShotType.TopSpin;
 
@@ -205,7 +204,7 @@ namespace AvatarTennis.Logic.Stage
                                 else
                                 {
                                     // The ball bounces first, so use a slice.
-                                    if (Math.Abs(d.X) < 1.75f * factor && Math.Abs(d.Y) < 0.5f * factor)
+                                    if (Math.Abs(d.X) < GameGlobals.PlayerHitAlmostReach * factor && Math.Abs(d.Y) < GameGlobals.PlayerZReach * factor)
                                     {
                                         PrepareHit(BaseShotType.Slice);
                                         hitDone = true;
@@ -318,7 +317,7 @@ namespace AvatarTennis.Logic.Stage
         /// </summary>
         private void MoveToRestPosition()
         {
-            Vector2 restPosition = new Vector2(0f, 11.89f);
+            Vector2 restPosition = new Vector2(0f, GameGlobals.CourtLength);
             if (courtSide == CourtSide.Top)
             {
                 // The rest Y is mirrored for the top side.
@@ -390,7 +389,7 @@ namespace AvatarTennis.Logic.Stage
         {
             // Each hit costs resilience, with a floor of 0.25. With a loss of 0.1 per hit, the
             // floor is reached on the eighth hit.
-            resilience = Math.Max(0.25f, (resilience - GameGlobals.AIResilienceLoss(aiSelection.Difficulty)));
+            resilience = Math.Max(GameGlobals.AIMinResilience, (resilience - GameGlobals.AIResilienceLoss(aiSelection.Difficulty)));
             base.HitBall();
         }
     }

@@ -251,18 +251,16 @@ namespace AvatarTennis.Logic.Stage
         {
             if (OnBallBounce != null) OnBallBounce();
 
-            CourtArea area = CourtArea.OutOfBounds;
-
-            this.stage.PointLogic.BallBounce(area, null);
+            this.stage.PointLogic.BallBounce(CourtArea.OutOfBounds, null);
         }
         #endregion
 
         #region void StartServe(Vector2 position)
         public void StartServe(Vector2 position)
         {
-            this.body.Position = new JVector(position.X, 1.5f, position.Y);
+            this.body.Position = new JVector(position.X, GameGlobals.ServiceBallHeight, position.Y);
             // A fixed upward toss from a height of 1.5, with no horizontal speed.
-            this.body.LinearVelocity = new JVector(0.0f, 5.892f, 0.0f);
+            this.body.LinearVelocity = new JVector(0.0f, GameGlobals.LiftServiceBallSpeed, 0.0f);
             this.body.AngularVelocity = JVector.Zero;
             this.Enable();
         }
@@ -301,8 +299,8 @@ namespace AvatarTennis.Logic.Stage
             {
                 // A soft net touch sends the ball back over the net one time in four, to a random
                 // spot with speed 3 and no spin.
-                int direction = GameMath.Random.RollDice(0.25f) ? -speedSign : speedSign;
-                Hit(bouncePosition._XZ(), bouncePosition.Y, new Vector2(GameMath.Random.NextFloat(-1, 1), direction * GameMath.Random.NextFloat(0.75f, 4)), 3, 0);
+                int direction = GameMath.Random.RollDice(GameGlobals.NetHitBounceBackChance) ? -speedSign : speedSign;
+                Hit(bouncePosition._XZ(), bouncePosition.Y, new Vector2(GameMath.Random.NextFloat(-GameGlobals.NetBounceXDeviation, GameGlobals.NetBounceXDeviation), direction * GameMath.Random.NextFloat(GameGlobals.MinNetBounceDistance, GameGlobals.MaxNetBounceDistance)), GameGlobals.NetBounceSpeed, 0);
             }
             this.stage.BallHitNet(soft);
             // Reset after Hit, which also zeroes the count.
@@ -326,8 +324,8 @@ namespace AvatarTennis.Logic.Stage
             {
                 float x1, x2;
 
-                // Horizontal movement: (spin * -0.1f) / 2 * t^2 + ballSpeed * t = distance
-                if (!GameMath.SolveQuadratic((spin * -0.1f) / 2, ballSpeed, -incomeVector.Length(), out x1, out x2))
+                // Horizontal movement: (spin * SpinSpeedEffect) / 2 * t^2 + ballSpeed * t = distance
+                if (!GameMath.SolveQuadratic((spin * GameGlobals.SpinSpeedEffect) / 2, ballSpeed, -incomeVector.Length(), out x1, out x2))
                     return;
 
                 // Takes the smaller absolute root as the landing time. A negative root is folded
@@ -343,24 +341,23 @@ namespace AvatarTennis.Logic.Stage
             }
 
             // The Y-speed is chosen so that the ball reaches the ground at the first bounce time.
-            float startYSpeed = -((spin * -0.1f / 6) * firstBounceTime * firstBounceTime * firstBounceTime + -4.91f * firstBounceTime * firstBounceTime + startHeight) / firstBounceTime;
+            float startYSpeed = -((spin * GameGlobals.SpinGravityEffect / 6) * firstBounceTime * firstBounceTime * firstBounceTime + -4.91f * firstBounceTime * firstBounceTime + startHeight) / firstBounceTime;
             // Horizontal speed is set without spin. The spin's deceleration is applied through
             // body.Hit, which the prediction models as -0.1 * spin per second squared.
-            var speed = new JVector(directionVector.X * ballSpeed, startYSpeed, directionVector.Y * ballSpeed);
-            this.body.LinearVelocity = speed;
+            this.body.LinearVelocity = new JVector(directionVector.X * ballSpeed, startYSpeed, directionVector.Y * ballSpeed);
             this.body.AngularVelocity = new JVector(0, 0, 0);
             this.body.Hit(spin);
 
             // We can calculate the first bounce distance using speed and first bounce time
-            firstBounceDistance = firstBounceTime * ballSpeed + spin * -0.1f * firstBounceTime * firstBounceTime * 0.5f;
+            firstBounceDistance = firstBounceTime * ballSpeed + spin * GameGlobals.SpinSpeedEffect * firstBounceTime * firstBounceTime * 0.5f;
             predictedFirstBounce = startPosition + directionVector * firstBounceDistance;
 
             // Y-speed at the first bounce, reduced by the ground restitution
-            firstBounceYSpeed = Math.Abs(startYSpeed + -9.82f * firstBounceTime + spin * -0.1f * firstBounceTime * firstBounceTime * firstBounceTime * 0.25f) * GameGlobals.GroundRestitution(this.stage.Court.Surface);
+            firstBounceYSpeed = Math.Abs(startYSpeed + GameGlobals.Gravity * firstBounceTime + spin * GameGlobals.SpinGravityEffect * firstBounceTime * firstBounceTime * firstBounceTime * 0.25f) * GameGlobals.GroundRestitution(this.stage.Court.Surface);
 
             // We'll also calculate horizontal speed after the first bounce.
             // The spin will have a major effect.
-            float supplementarySpin = firstBounceTime * spin * -0.1f;
+            float supplementarySpin = firstBounceTime * spin * GameGlobals.SpinSpeedEffect;
             float bounceXSpeed = ballSpeed + supplementarySpin;
 
             // Also we'll calculate the time it will take for the ball to bounce again
@@ -402,44 +399,44 @@ namespace AvatarTennis.Logic.Stage
 
             if (Math.Abs(lineVector.Y) > 0.001f)
             {
-                float dif = lineVector.X / lineVector.Y;
+                float xPerY = lineVector.X / lineVector.Y;
                 lineVector.Y = Math.Sign(lineVector.Y) * 0.5f * 2.5f;
-                lineVector.X = dif * lineVector.Y;
+                lineVector.X = xPerY * lineVector.Y;
             }
             else
             {
                 lineVector.X = Math.Sign(lineVector.X) * 1;
             }
 
-            Vector2 growResult = GameMath.ClosestPointOnLine(Position._XZ(), predictedSecondBounce - lineVector, playerPosition);
-            float distance = Vector2.Distance(Position._XZ(), growResult);
+            Vector2 hitPoint = GameMath.ClosestPointOnLine(Position._XZ(), predictedSecondBounce - lineVector, playerPosition);
+            float distance = Vector2.Distance(Position._XZ(), hitPoint);
 
             // A missing height, past the second bounce, becomes float.MaxValue, so it never counts
             // as reachable.
             float? height = GetPredictedHeight(distance) ?? float.MaxValue;
             // 2.25 is the highest ball height treated as hittable.
-            if (height <= 2.25f && height != null)
+            if (height <= GameGlobals.PlayerMaxHitHeight && height != null)
             {
-                return growResult;
+                return hitPoint;
             }
 
             // The distance still left to the second bounce, counted from the candidate point. It
             // is stepped forward in quarters, three times at most, to find a lower point that can
             // be reached.
-            float lf = (firstBounceDistance + secondBounceDistance - advancedDistance - distance);
+            float remainingDistance = (firstBounceDistance + secondBounceDistance - advancedDistance - distance);
 
             for (int i = 0; i < 3; i++)
             {
-                distance += lf * 0.25f;
+                distance += remainingDistance * 0.25f;
                 height = GetPredictedHeight(distance) ?? float.MaxValue;
-                if (height <= 2.25f && height != null)
+                if (height <= GameGlobals.PlayerMaxHitHeight && height != null)
                 {
-                    growResult = Position._XZ() + Vector2.Normalize(predictedSecondBounce - predictedFirstBounce) * distance;
+                    hitPoint = Position._XZ() + Vector2.Normalize(predictedSecondBounce - predictedFirstBounce) * distance;
                     break;
                 }
             }
 
-            return growResult;
+            return hitPoint;
         }
         #endregion
 
@@ -487,12 +484,12 @@ namespace AvatarTennis.Logic.Stage
                 float time = (advanceDistance / firstBounceDistance) * firstBounceTime;
                 // The first-arc height uses the same cubic spin term as the Y-speed at landing.
                 // The null result past the second bounce is what ClosestHitPoint relies on.
-                return this.startYHeight + this.startYSpeed * time + -9.82f * time * time * 0.5f + this.startSpin * -0.1f * time * time * time * 0.25f;
+                return this.startYHeight + this.startYSpeed * time + GameGlobals.Gravity * time * time * 0.5f + this.startSpin * GameGlobals.SpinGravityEffect * time * time * time * 0.25f;
             }
             else if (advanceDistance < this.firstBounceDistance + this.secondBounceDistance)
             {
                 float time = ((advanceDistance - this.firstBounceDistance) / this.secondBounceDistance) * this.secondBounceTime;
-                return this.firstBounceYSpeed * time + -9.82f * time * time * 0.5f;
+                return this.firstBounceYSpeed * time + GameGlobals.Gravity * time * time * 0.5f;
             }
 
             return null;

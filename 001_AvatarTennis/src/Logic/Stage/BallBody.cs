@@ -3,7 +3,6 @@ using Jitter;
 using Jitter.Collision.Shapes;
 using Jitter.Dynamics;
 using Jitter.LinearMath;
-using Jitter.Collision.Shapes;
 using Quasar.GameUtils.Jitter;
 using Microsoft.Xna.Framework;
 namespace AvatarTennis.Logic.Stage
@@ -34,7 +33,7 @@ namespace AvatarTennis.Logic.Stage
         private static Shape CreateBallShape()
         {
             // The radius is 0.035 units.
-            return new SphereShape(0.035f);
+            return new SphereShape(GameGlobals.BallRadius);
         }
         public static BallBody CreateBallBody(Stage stage, Ball ball)
         {
@@ -74,8 +73,6 @@ namespace AvatarTennis.Logic.Stage
         
         public override void PostStep(float timestep)
         {
-            bool flag3;
-            RigidBody other;
             base.PostStep(timestep);
             // An arbiter with no contacts is skipped; the later arbiters are still examined.
             foreach (Arbiter arbiter in _Arbiters)
@@ -84,8 +81,7 @@ namespace AvatarTennis.Logic.Stage
                 {
                     continue;
                 }
-                flag3 = arbiter.Body1 == this;
-                other = flag3 ? arbiter.Body2 : arbiter.Body1;
+                RigidBody other = arbiter.Body1 == this ? arbiter.Body2 : arbiter.Body1;
                 // Any contact cancels the spin.
                 this.spin = 0;
 
@@ -93,12 +89,12 @@ namespace AvatarTennis.Logic.Stage
                 {
                     // Rebuilds the pre-contact velocity from last step's velocity plus one step of
                     // gravity, because the solver has already changed it.
-                    speedBeforeBounce = this.prevSpeed + new JVector(0, -9.82f, 0) * timestep;
+                    speedBeforeBounce = this.prevSpeed + new JVector(0, GameGlobals.Gravity, 0) * timestep;
                     // Snaps the ball onto the net plane at Z = 0, one radius above height 0.95.
                     this.Position = new JVector(this.Position.X, GameGlobals.BallRadius + 0.950f, 0);
                     // Keeps 20% of the horizontal speed and sets a fixed upward 2 so the ball
                     // drops over the tape.
-                    this.LinearVelocity = new JVector(speedBeforeBounce.X * 0.2f, 2f, speedBeforeBounce.Z * 0.2f);
+                    this.LinearVelocity = new JVector(speedBeforeBounce.X * GameGlobals.NetRestitution, GameGlobals.NetYRebound, speedBeforeBounce.Z * GameGlobals.NetRestitution);
                     // The sign of the old Z speed tells which side the ball came from.
                     this.ball.HitNet(this.Position.ToXNAVector(), Math.Sign(prevSpeed.Z), true);
                 }
@@ -128,7 +124,7 @@ namespace AvatarTennis.Logic.Stage
                 {
                     foreach (Contact c in arbiter.ContactList)
                     {
-                        speedBeforeBounce = this.prevSpeed +  new JVector(0, -9.82f, 0) * timestep;
+                        speedBeforeBounce = this.prevSpeed +  new JVector(0, GameGlobals.Gravity, 0) * timestep;
                         // Only the first ground contact after a Hit changes velocity; later
                         // contacts still raise OnBounce.
                         if (!bounced)
@@ -178,7 +174,7 @@ namespace AvatarTennis.Logic.Stage
                 speed.Y = 0;
                 // Vertical spin force grows each step the ball is in flight, scaled by spin and
                 // time.
-                spinAccel += spin * -0.1f * lastInterval;
+                spinAccel += spin * GameGlobals.SpinGravityEffect * lastInterval;
                 // Below a horizontal speed of 0.1 the direction is unreliable, so no spin force is
                 // added.
                 if (speed.LengthSquared() > 0.01f)
@@ -186,7 +182,7 @@ namespace AvatarTennis.Logic.Stage
                     speed = JVector.Normalize(speed);
                     // A horizontal force along the direction of travel, opposite in sign to spin,
                     // with size 0.1 times the spin.
-                    speed *= spin * -0.1f;
+                    speed *= spin * GameGlobals.SpinSpeedEffect;
                     speed.Y = spinAccel;
                     base.AddForce(speed);
                 }

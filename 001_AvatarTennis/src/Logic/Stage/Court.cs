@@ -111,18 +111,18 @@ namespace AvatarTennis.Logic.Stage
             stage.World.AddBody(walls);
 
             // Net top (hard)
-            BoxShape netHardShape = new BoxShape(GameGlobals.CourtSize.X * 1.1f, 0.8f, 0.05f);
+            BoxShape netHardShape = new BoxShape(GameGlobals.CourtSize.X * 1.1f, GameGlobals.NetHeight, 0.05f);
             netHard = new RigidBody(netHardShape);
             netHard.IsStatic = true;
             // Low restitution takes most of the speed off a ball hitting the net.
-            netHard.Material.Restitution = 0.2f;
+            netHard.Material.Restitution = GameGlobals.NetRestitution;
             netHard.Material.KineticFriction = 0.0f;
             netHard.Position = new JVector(0, .4f, 0);
             netHard.SetMassProperties(JMatrix.Zero, 1, true);
             stage.World.AddBody(netHard);
 
             // Net bottom (soft)
-            BoxShape netSoftShape = new BoxShape(GameGlobals.CourtSize.X * 1.1f, .05f, .05f);
+            BoxShape netSoftShape = new BoxShape(GameGlobals.CourtSize.X * 1.1f, GameGlobals.NetSoftHeight, .05f);
             netSoft = new RigidBody(netSoftShape);
             netSoft.IsStatic = true;
             // Zero restitution means a ball clipping the top loses its rebound along the contact.

@@ -118,8 +118,8 @@ namespace AvatarTennis.Logic.Stage
                     break;
                 case PlayerState.ChargingHit:
                     aimDirection = getAimDirection(movement);
-                    float power2 = GameMath.Interpolate(0.5f, 1, HitPower);
-                    Gamepad.Instance(Owner).vibrateFor(0.1f * power2, 0, 100);
+                    float hitPower = GameMath.Interpolate(0.5f, 1, HitPower);
+                    Gamepad.Instance(Owner).vibrateFor(0.1f * hitPower, 0, 100);
                     break;
             }
 

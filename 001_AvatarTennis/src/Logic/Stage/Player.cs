@@ -211,13 +211,13 @@ namespace AvatarTennis.Logic.Stage
 
                     // The ball is in reach within 1.75 sideways, 2.25 high and 0.5 in depth. The
                     // body Y is court depth and the ball Z is court depth.
-                    if (Math.Abs(stage.Ball.Position.X - Position.X) <= 1.75f &&
-                        stage.Ball.Position.Y <= 2.25f &&
-                        Math.Abs(stage.Ball.Position.Z - Position.Y) <= 0.5f)
+                    if (Math.Abs(stage.Ball.Position.X - Position.X) <= GameGlobals.PlayerHitAlmostReach &&
+                        stage.Ball.Position.Y <= GameGlobals.PlayerMaxHitHeight &&
+                        Math.Abs(stage.Ball.Position.Z - Position.Y) <= GameGlobals.PlayerZReach)
                     {
                         HitBall();
                     }
-                    else if (Math.Sign(stage.Ball.Position.Z) == Math.Sign(Position.Y) && (Math.Abs(stage.Ball.Position.Z) - Math.Abs(Position.Y) >= 0.5f)){
+                    else if (Math.Sign(stage.Ball.Position.Z) == Math.Sign(Position.Y) && (Math.Abs(stage.Ball.Position.Z) - Math.Abs(Position.Y) >= GameGlobals.PlayerZReach)){
                         //oppose caught
                         state = PlayerState.Hitting;
                         hitTime = stage.Timer.TotalTimeSeconds;
@@ -237,12 +237,12 @@ namespace AvatarTennis.Logic.Stage
 
                     // Serve aim is limited to the near half (Y in [-1,0]) and may slightly exceed
                     // the sides (±1.1).
-                    aimedTarget += aimDirection * 1.5f * stage.Timer.LastIntervalSeconds;
+                    aimedTarget += aimDirection * GameGlobals.ServiceAimSpeed * stage.Timer.LastIntervalSeconds;
                     aimedTarget.Y = GameMath.Clamp(-1, 0, aimedTarget.Y);
                     aimedTarget.X = GameMath.Clamp(-1.1f, 1.1f, aimedTarget.X);
 
                     //Max time allowed to charge serve
-                    if (stage.Timer.TimeSince(prepareServeTime) >= 1f)
+                    if (stage.Timer.TimeSince(prepareServeTime) >= GameGlobals.ServiceChargeTime)
                     {
                         if(!serveHitPower.HasValue)
                             SetServePower(0);
@@ -251,7 +251,7 @@ namespace AvatarTennis.Logic.Stage
                     }
                     // The ball is tossed 0.45 s into the charge. The check runs after DoServe, so
                     // a serve that auto-fires still lifts the ball in the same frame.
-                    if (!ballLifted && stage.Timer.TimeSince(prepareServeTime) >= 0.45f)
+                    if (!ballLifted && stage.Timer.TimeSince(prepareServeTime) >= GameGlobals.ServiceBallLiftDelay)
                     {
                         LiftBall();
                     }
@@ -261,14 +261,14 @@ namespace AvatarTennis.Logic.Stage
                     body.SetSpeed(Vector2.Zero);
 
                     // 0.58 s of swing delay separates the serve trigger from the actual contact.
-                    if (stage.Timer.TimeSince(serveStartTime) >= 0.58f)
+                    if (stage.Timer.TimeSince(serveStartTime) >= GameGlobals.ServiceHitTime)
                     {
                         HitServeBall();
                     }
                     break;
                 case PlayerState.Hitting:
                     LimitBounds();
-                    if (stage.Timer.TimeSince(hitTime) >= GameGlobals.HitTime((preparedShotType)))
+                    if (stage.Timer.TimeSince(hitTime) >= GameGlobals.HitTime(preparedShotType))
                     {
                         state = PlayerState.Normal;
                     }
@@ -321,7 +321,7 @@ namespace AvatarTennis.Logic.Stage
         protected void LiftBall()
         {
             //Create iniital position
-            Vector2 ballInitPosition = Position+new Vector2( 0.2f * ((courtSide == CourtSide.Bottom)?-1:1),0);
+            Vector2 ballInitPosition = Position+new Vector2( GameGlobals.PlayerLiftBallXOffset * ((courtSide == CourtSide.Bottom)?-1:1),0);
 
             stage.Ball.StartServe(ballInitPosition);
             ballLifted = true;
@@ -368,16 +368,16 @@ namespace AvatarTennis.Logic.Stage
         protected virtual void HitServeBall()
         {
             // Defaults to 0 if power was never locked.
-            float serveForce = serveHitPower.HasValue?serveHitPower.GetValueOrDefault(0):0 ;
+            float serveForce = serveHitPower ?? 0;
 
-            float launchAngle;
-            float shotSpeed = GameGlobals.HitSpeed(serveForce, Skills, preparedShotType, aimedTarget, preparedBackHand, out launchAngle);
+            float spin;
+            float shotSpeed = GameGlobals.HitSpeed(serveForce, Skills, preparedShotType, aimedTarget, preparedBackHand, out spin);
             
             stage.Ball.Hit(Position, 
-                2.25f,
+                GameGlobals.ServiceHitHeight,
                 GameGlobals.ServiceTargetPosition(aimedTarget,serveSide,serveLateral)
                 ,shotSpeed, 
-                launchAngle);
+                spin);
 
             state = PlayerState.Hitting;
 
@@ -413,7 +413,7 @@ namespace AvatarTennis.Logic.Stage
                 //Prepare for smash and stuff
                 float ballToGroundDist = Vector2.Distance(ballPos, hitTarget);
 
-                float? ballHeihgt = stage.Ball.GetPredictedHeight(ballToGroundDist);
+                float? ballHeight = stage.Ball.GetPredictedHeight(ballToGroundDist);
                 
                 switch (shotType)
                 {
@@ -424,7 +424,7 @@ namespace AvatarTennis.Logic.Stage
                         // The shot turns into a smash only if the ball is predicted at 1.8 or
                         // higher at the hit point and that point is close enough to the net. A
                         // null height never compares true.
-                        if (ballHeihgt >= 1.8000001f && ballHeihgt!=null && Math.Abs(hitTarget.Y) <= GameGlobals.SmashMaxNetDistance)
+                        if (ballHeight >= GameGlobals.SmashHitHeight && ballHeight!=null && Math.Abs(hitTarget.Y) <= GameGlobals.SmashMaxNetDistance)
                         {
                             preparedShotType = ShotType.Smash;
                         }
@@ -434,7 +434,7 @@ namespace AvatarTennis.Logic.Stage
                         }
                         break;
                     case BaseShotType.TopSpin:
-                        if (ballHeihgt >= 1.8000001f && ballHeihgt!=null && Math.Abs(hitTarget.Y) <= GameGlobals.SmashMaxNetDistance)
+                        if (ballHeight >= GameGlobals.SmashHitHeight && ballHeight!=null && Math.Abs(hitTarget.Y) <= GameGlobals.SmashMaxNetDistance)
                         {
                             preparedShotType = ShotType.Smash;
                         }
@@ -461,31 +461,31 @@ namespace AvatarTennis.Logic.Stage
                 float? ballTimeTaken = stage.Ball.GetPredictedTimeToDistance(ballToGroundDist);
 
                 // If the ball's time to the hit point can't be predicted, listeners get 1.
-                if(OnPrepare!=null) OnPrepare(preparedShotType,preparedBackHand, ballTimeTaken.HasValue?ballTimeTaken.GetValueOrDefault(1):1);
+                if(OnPrepare!=null) OnPrepare(preparedShotType,preparedBackHand, ballTimeTaken ?? 1);
             }
         }
 
         void LimitServeBounds()
         {
-            // err is this player's service spot, mirrored the same way as ResetPosition. The
+            // This player's service spot, mirrored the same way as ResetPosition. The
             // server may stray 2.0575 sideways from it.
-            Vector2 err = GameGlobals.ServicePlayerPosition;
+            Vector2 serviceSpot = GameGlobals.ServicePlayerPosition;
             if (courtSide == CourtSide.Top)
             {
-                err.Y = err.Y * -1;
-                err.X = err.X * -1;
+                serviceSpot.Y = serviceSpot.Y * -1;
+                serviceSpot.X = serviceSpot.X * -1;
             }
             if (serveLateral == LateralSide.Left)
             {
-                err.X = err.X * -1;
+                serviceSpot.X = serviceSpot.X * -1;
             }
 
             Vector2 pos = Quasar.Global.GameMath._XZ(Body.Position.ToXNAVector());
-            Vector2 toArea = pos - err;
+            Vector2 toArea = pos - serviceSpot;
             if (Math.Abs(toArea.X) >= 2.0575f)
             {
-                float k = GameMath.Clamp(err.X - 2.0575f, err.X + 2.0575f, pos.X);
-                Body.Position = new JVector(k, Body.Position.Y, Body.Position.Z);
+                float clampedX = GameMath.Clamp(serviceSpot.X - 2.0575f, serviceSpot.X + 2.0575f, pos.X);
+                Body.Position = new JVector(clampedX, Body.Position.Y, Body.Position.Z);
                 // Speed toward the limit is cut so the body does not keep pushing against the
                 // clamp.
                 if (Math.Sign(desiredSpeed.X)==Math.Sign(toArea.X))
@@ -527,11 +527,11 @@ namespace AvatarTennis.Logic.Stage
         {
             // A ball more than 1.25 wide is only just reached. It becomes an Almost shot with 1.5×
             // deviation and no clamp, so it may land out.
-            if (Math.Abs(stage.Ball.Position.X - Position.X) > 1.25f) preparedShotType = ShotType.Almost;
+            if (Math.Abs(stage.Ball.Position.X - Position.X) > GameGlobals.PlayerHitReach) preparedShotType = ShotType.Almost;
 
             float hitPower = HitPower;
-            float launchAngle;
-            float hitSpeed = GameGlobals.HitSpeed(hitPower, Skills, preparedShotType, aimedTarget, preparedBackHand, out launchAngle);
+            float spin;
+            float hitSpeed = GameGlobals.HitSpeed(hitPower, Skills, preparedShotType, aimedTarget, preparedBackHand, out spin);
 
             
             //Obtain deviation
@@ -554,10 +554,10 @@ namespace AvatarTennis.Logic.Stage
             //Start to throw the ball
             stage.Ball.Hit(
                 Quasar.Global.GameMath._XZ(stage.Ball.Position),
-                1.45f,
+                GameGlobals.StandardHitHeight,
                 target,
                 hitSpeed,
-                launchAngle);
+                spin);
 
             state = PlayerState.Hitting;
             hitTime = stage.Timer.TotalTimeSeconds;
@@ -593,20 +593,16 @@ namespace AvatarTennis.Logic.Stage
         /// <summary>
         /// Returns null for any selection type other than Player or AI.
         /// </summary>
-        public static Player LoadPlayer(Stage stage, PlayerSelection cs)
+        public static Player LoadPlayer(Stage stage, PlayerSelection selection)
         {
             Player p = null;
-            switch (cs.Type)
+            switch (selection.Type)
             {
                 case PlayerSelection.PlayerType.Player:
-                    LocalPlayer lp = new LocalPlayer(stage, (LocalPlayerSelection)cs);
-
-                    p = lp;
+                    p = new LocalPlayer(stage, (LocalPlayerSelection)selection);
                     break;
                 case PlayerSelection.PlayerType.AI:
-                    AIPlayer ap = new AIPlayer(stage, ((AIPlayerSelection)cs));
-
-                    p = ap;
+                    p = new AIPlayer(stage, (AIPlayerSelection)selection);
                     break;
             }
 

@@ -44,7 +44,7 @@ namespace AvatarTennis.Logic.Stage
             // Half the box height (1.85 / 2 = 0.925) lifts the box so its bottom sits at the body
             // origin.
             offset = new JVector(0, 0.925f, 0);
-            return new BoxShape(new JVector(0.65f, 1.85f, 0.65f));
+            return new BoxShape(new JVector(0.65f, GameGlobals.PlayerHeight, 0.65f));
         }
         public static PlayerBody CreatePlayerBody(Stage stage, PlayerInstance instance, Player player)
         {

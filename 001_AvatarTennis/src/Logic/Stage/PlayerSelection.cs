@@ -129,10 +129,10 @@ namespace AvatarTennis.Logic.Stage
         /// <summary>
         /// Creates a new instance of LocalPlayerSelection
         /// </summary>
-        public LocalPlayerSelection(PlayerIndex pi, short id, Team team, DoublesPlayer doublesPlayer)
+        public LocalPlayerSelection(PlayerIndex playerIndex, short id, Team team, DoublesPlayer doublesPlayer)
             : base(PlayerSelection.PlayerType.Player, id, team, doublesPlayer)
         {
-            this.playerIndex = pi;
+            this.playerIndex = playerIndex;
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace AvatarTennis.Logic.Stage
                                 // That is a let: the serve is replayed and no fault is used.
                                 if (hitNet)
                                 {
-                                    CallNull();
+                                    CallLet();
                                     break;
                                 }
                                 hadLegalBounce = true;
@@ -242,7 +242,7 @@ namespace AvatarTennis.Logic.Stage
             currentPlayState = PlayState.Ended;
         }
 
-        void CallNull()
+        void CallLet()
         {
             if (OnLet != null)
             {

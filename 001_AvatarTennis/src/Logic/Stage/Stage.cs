@@ -7,7 +7,6 @@ using Quasar.Global;
 using Jitter;
 using Jitter.Collision;
 using Jitter.Dynamics;
-using SRandom = System.Random;
 
 using JVector = Jitter.LinearMath.JVector;
 
@@ -157,7 +156,7 @@ namespace AvatarTennis.Logic.Stage
         /// Only moves to Finishing; Update calls FinishStage once 3500 ms of stage time have passed
         /// after this.
         /// </summary>
-        void matchLogic_OnMatchEnded(Team obj)
+        void matchLogic_OnMatchEnded(Team winner)
         {
             this.state = StageState.Finishing;
             this.matchEndTime = this.Timer.TotalTime;
@@ -220,9 +219,9 @@ namespace AvatarTennis.Logic.Stage
         /// The match logic is told first, so the server and side are already updated when
         /// StartPoint reads them after the 2500 ms delay.
         /// </summary>
-        private void pointLogic_OnPoint(ServiceSide obj)
+        private void pointLogic_OnPoint(ServiceSide serviceSide)
         {
-            this.matchLogic.OnPoint(obj);
+            this.matchLogic.OnPoint(serviceSide);
             this.matchState = MatchStates.Scored;
             
             foreach (Player item in this.players)
@@ -241,7 +240,7 @@ namespace AvatarTennis.Logic.Stage
 
             this.world = new World(this.collisionSystem);
             // Earth gravity in m/s², so world units are treated as metres.
-            this.world.Gravity = new JVector(0, -9.82f, 0);
+            this.world.Gravity = new JVector(0, GameGlobals.Gravity, 0);
             this.world.ContactSettings.AllowedPenetration = 0.02f;
             this.world.ContactSettings.BiasFactor = 0.25f;
             this.world.SetIterations(3, 3);
@@ -362,7 +361,7 @@ namespace AvatarTennis.Logic.Stage
                     this.UpdateElements();
                     break;
                 case StageState.Finishing:
-                    if (this.Timer.TimeSince(this.matchEndTime) >= 3500)
+                    if (this.Timer.TimeSince(this.matchEndTime) >= GameGlobals.MatchEndTime)
                     {
                         this.FinishStage();
                     }
@@ -438,10 +437,10 @@ namespace AvatarTennis.Logic.Stage
                         // The receiver is the First player when serving from the Right, or the
                         // Second when serving from the Left. The receiver mirrors the server's
                         // lateral and the partner takes the other one.
-                        bool servingLateral = ((lateral == LateralSide.Right && which == DoublesPlayer.First) ||
+                        bool isReceiver = ((lateral == LateralSide.Right && which == DoublesPlayer.First) ||
                                                (lateral == LateralSide.Left && which == DoublesPlayer.Second));
                         
-                        if (servingLateral)
+                        if (isReceiver)
                         {
                             player.ResetPosition(Enums.OppositeSide(side), lateral, DoublesPlayer.First);
                         }
@@ -463,14 +462,14 @@ namespace AvatarTennis.Logic.Stage
             switch (this.matchState)
             {
                 case MatchStates.Intro:
-                    if (this.Timer.TotalTime >= 4000)
+                    if (this.Timer.TotalTime >= GameGlobals.MatchIntroTime)
                     {
                         this.StartPoint();
                     }
 
                     break;
                 case MatchStates.Scored:
-                    if (this.Timer.TimeSince(this.scoreTime) >= 2500)
+                    if (this.Timer.TimeSince(this.scoreTime) >= GameGlobals.ScoreCelebrationTime)
                     {
                         this.StartPoint();
                     }

@@ -88,9 +88,7 @@ namespace AvatarTennis.Logic.Stage
 
         public Stage LoadStage()
         {
-            Stage stage = new Stage(stageParameters);
-
-            return stage;
+            return new Stage(stageParameters);
         }
     }
 }
