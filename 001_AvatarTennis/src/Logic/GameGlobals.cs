@@ -202,8 +202,7 @@ namespace AvatarTennis.Logic
             switch (surface)
             {
                 default:
-                // Grass friction reads NetHeight (0.8), so changing NetHeight changes it too.
-                case CourtSurface.Grass: return NetHeight;
+                case CourtSurface.Grass: return 0.8f;
                 case CourtSurface.Clay: return 0.45f;
                 case CourtSurface.Hard: return 0.9f;
             }
@@ -219,12 +218,12 @@ namespace AvatarTennis.Logic
 
         /// <summary>
         /// Higher power lowers the deviation. At accuracy 0 it goes from 0.2 at power 0 to 0.1 at
-        /// power 1. At accuracy 1 it goes from 0.05 (NetSoftHeight) to 0.
+        /// power 1. At accuracy 1 it goes from 0.05 to 0.
         /// </summary>
         public static float GetMaxDeviation(float accuracyStat, float power)
         {
             float minSnapDeviation = GameMath.Interpolate(0.1f, 0f, accuracyStat);
-            float maxSnapDeviation = GameMath.Interpolate(0.2f, NetSoftHeight, accuracyStat);
+            float maxSnapDeviation = GameMath.Interpolate(0.2f, 0.05f, accuracyStat);
             return GameMath.Interpolate(maxSnapDeviation, minSnapDeviation, power);
         }
 
@@ -335,12 +334,11 @@ namespace AvatarTennis.Logic
         }
 
         /// <summary>
-        /// Divides by PlayerHitReach (1.25), so 1.25 s or more of preparation gives full power, and
-        /// changing that reach also changes this.
+        /// 1.25 s or more of preparation gives full power.
         /// </summary>
         public static float HitPower(float timePreparing)
         {
-            return GameMath.Saturate(timePreparing / PlayerHitReach);
+            return GameMath.Saturate(timePreparing / 1.25f);
         }
 
         /// <summary>
@@ -400,9 +398,9 @@ namespace AvatarTennis.Logic
         /// <summary>
         /// Difficulties not listed use the Hard values here and in the next two methods.
         /// </summary>
-        public static float AIReachFactor(AIDifficulty difficultY)
+        public static float AIReachFactor(AIDifficulty difficulty)
         {
-            switch (difficultY)
+            switch (difficulty)
             {
                 case AIDifficulty.Easy: return 0.8f;
                 case AIDifficulty.Medium: return 0.85f;
@@ -412,9 +410,9 @@ namespace AvatarTennis.Logic
             }
         }
 
-        public static float AIResilienceLoss(AIDifficulty difficultY)
+        public static float AIResilienceLoss(AIDifficulty difficulty)
         {
-            switch (difficultY)
+            switch (difficulty)
             {
                 case AIDifficulty.Easy: return 0.1f;
                 case AIDifficulty.Medium: return 0.05f;
@@ -426,9 +424,9 @@ namespace AvatarTennis.Logic
 
         public const float AIMinResilience = 0.25f;
 
-        public static float AIAimFactor(AIDifficulty difficultY)
+        public static float AIAimFactor(AIDifficulty difficulty)
         {
-            switch (difficultY)
+            switch (difficulty)
             {
                 case AIDifficulty.Easy: return 0.4f;
                 case AIDifficulty.Medium: return 0.5f;
@@ -441,9 +439,9 @@ namespace AvatarTennis.Logic
         /// <summary>
         /// The two serve methods fall back to Easy instead of Hard.
         /// </summary>
-        public static float AIServePower(AIDifficulty difficultY)
+        public static float AIServePower(AIDifficulty difficulty)
         {
-            switch (difficultY)
+            switch (difficulty)
             {
                 default:
                 case AIDifficulty.Easy: return GameMath.Random.NextFloat(0.1f, 0.5f);
@@ -453,9 +451,9 @@ namespace AvatarTennis.Logic
             }
         }
 
-        public static float AIServeAimFactor(AIDifficulty difficultY)
+        public static float AIServeAimFactor(AIDifficulty difficulty)
         {
-            switch (difficultY)
+            switch (difficulty)
             {
                 default:
                 case AIDifficulty.Easy: return 0.35f;

@@ -88,7 +88,7 @@ namespace AvatarTennis.Logic.Definition
 
             id = xe.GetAttribute("id");
 
-            description = ("CHARACTER_" + id.ToString().ToUpper() + "_DESCRIPTION").Translate();
+            description = ("CHARACTER_" + id.ToUpper() + "_DESCRIPTION").Translate();
         }
 
         /// <summary>

@@ -74,10 +74,10 @@ namespace AvatarTennis.Logic.Definition
 
             XmlSource charFile = Engine.ContentManager.Load<XmlSource>(CHARACTERS_FILE);
             // Every child of the root element becomes a definition, kept in file order.
-            XDocument xGame = XDocument.Parse(charFile.XmlCode);
+            XDocument doc = XDocument.Parse(charFile.XmlCode);
 
             // Load characters
-            foreach (var xCharacter in xGame.Root.Elements())
+            foreach (var xCharacter in doc.Root.Elements())
             {
                 var character = CareerAIPlayerDefinition.ParseXml(xCharacter);
                 characters.Add(character);

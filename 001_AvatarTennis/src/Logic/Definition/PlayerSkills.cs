@@ -45,7 +45,7 @@ namespace AvatarTennis.Logic.Definition
         public void SetLevel( SkillCategories category, int level )
         {
             // A level outside 0..80 is clamped, not rejected; 95 is stored as 80.
-            level = GameMath.Clamp( 0, 80, level );
+            level = GameMath.Clamp( 0, GameGlobals.CareerMaxSkillValue, level );
 
             skillLevels[( int )category] = level;
         }
@@ -83,7 +83,7 @@ namespace AvatarTennis.Logic.Definition
                 // which attribute is read in existing saves.
                 int level = XDocHelper.ParseIntAttribute( xe, Enums.GetSkillCategoryText( ( SkillCategories )i ) );
 
-                level = GameMath.Clamp( 0, 80, level );
+                level = GameMath.Clamp( 0, GameGlobals.CareerMaxSkillValue, level );
 
                 playerSkills.skillLevels[i] = level;
             }

@@ -88,17 +88,17 @@ namespace AvatarTennis.Logic.Definition
         }
         #endregion
 
-        #region RacketDefinition GetDefinition(string characterName)
+        #region RacketDefinition GetDefinition(string racketId)
         /// <summary>
-        /// Get the definition of the racket with id <paramref name="characterName"/>.
+        /// Get the definition of the racket with id <paramref name="racketId"/>.
         /// </summary>
-        /// <param name="characterName">The id of the racket.</param>
+        /// <param name="racketId">The id of the racket.</param>
         /// <returns>The <see cref="RacketDefinition"/>, or null if it is not found.</returns>
-        public RacketDefinition GetDefinition(string characterName)
+        public RacketDefinition GetDefinition(string racketId)
         {
             foreach (RacketDefinition racket in this.rackets)
             {
-                if (racket.Id == characterName)
+                if (racket.Id == racketId)
                     return racket;
             }
 

@@ -74,11 +74,9 @@ namespace AvatarTennis.Logic.Definition
 			{
 				// Each file is loaded as raw XML text through the content manager and then parsed.
 				XmlSource xmlsource = Engine.ContentManager.Load<XmlSource>("Stadiums/" + file.Name);
-				XDocument report = XDocument.Parse(xmlsource.XmlCode);
+				XDocument doc = XDocument.Parse(xmlsource.XmlCode);
 
-				StadiumDefinition sDef = StadiumDefinition.ParseXml(report.Root);
-
-				stadiums.Add(sDef);
+				stadiums.Add(StadiumDefinition.ParseXml(doc.Root));
 			}
 
 		}

@@ -151,7 +151,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
                 case TournamentLevel.VeryHigh:
                     matches = GameMath.Random.Next(3, 5); break;
             }
-            int prize = 1;
+            int setsPerMatch = 1;
 
             StadiumDefinition stadium = StadiumDefinitionManager.Instance.RandomStadium;
 
@@ -167,28 +167,28 @@ namespace AvatarTennis.Logic.Mode.Tennis
                 case TournamentLevel.Low:
                     minRank = -1;
                     maxRank = 30;
-                    points = 16;
+                    points = GameGlobals.LowLevelTournamentPrize;
                     difficulty = AIDifficulty.Easy;
                     break;
 
                 case TournamentLevel.Medium:
                     minRank = 50;
                     maxRank = 20;
-                    points = 24;
+                    points = GameGlobals.MidLevelTournamentPrize;
                     difficulty = AIDifficulty.Medium;
                     break;
 
                 case TournamentLevel.High:
                     minRank = 35;
                     maxRank = 10;
-                    points = 32;
+                    points = GameGlobals.HighLevelTournamentPrize;
                     difficulty = AIDifficulty.Hard;
                     break;
 
                 default: /* VeryHigh */
                     minRank = 20;
                     maxRank = -1;
-                    points = 40;
+                    points = GameGlobals.VeryHighLevelTournamentPrize;
                     difficulty = AIDifficulty.VeryHard;
                     break;
             }
@@ -221,7 +221,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
             }
 
             // minRank doubles as the entry requirement that CanPlayInTournament checks.
-            return new TournamentEvent(name, matches, prize,
+            return new TournamentEvent(name, matches, setsPerMatch,
                 stadium, minRank, points, difficulty, rivals);
         }
 
@@ -281,7 +281,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
                     // Each player's index in the group is used as their matches won, out of 4. For
                     // example, a lower-tier group pays 16-point-tier awards for 0, 1, 2 and 3
                     // wins.
-                    selected[s].IncPoints(GameGlobals.TournamentRankPoints(s, selected.Count, 16));
+                    selected[s].IncPoints(GameGlobals.TournamentRankPoints(s, selected.Count, GameGlobals.LowLevelTournamentPrize));
                 }
             }
 
@@ -296,7 +296,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
                 for (int s = 0; s < selected.Count; s++)
                 {
-                    selected[s].IncPoints(GameGlobals.TournamentRankPoints(s, selected.Count, 24));
+                    selected[s].IncPoints(GameGlobals.TournamentRankPoints(s, selected.Count, GameGlobals.MidLevelTournamentPrize));
                 }
             }
 
@@ -311,7 +311,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
                 for (int s = 0; s < selected.Count; s++)
                 {
-                    selected[s].IncPoints(GameGlobals.TournamentRankPoints(s, selected.Count, 32));
+                    selected[s].IncPoints(GameGlobals.TournamentRankPoints(s, selected.Count, GameGlobals.HighLevelTournamentPrize));
                 }
 
             }
@@ -349,7 +349,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
         public Boolean CanPlayInTournament(TournamentEvent tournamentEvent)
         {
             return tournamentEvent.MinRanking == -1 ||
-                !(this.playerData.CurrentRank > tournamentEvent.MinRanking);
+                this.playerData.CurrentRank <= tournamentEvent.MinRanking;
         }
 
 
@@ -427,7 +427,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
         public void Save(Boolean now)
         {
-            if (this.savePending == true) return;
+            if (this.savePending) return;
 
             // Trial mode never writes to storage.
             if (PlatformInterface.Instance.IsTrial) return;
@@ -453,9 +453,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
         {
             if (container != null)
             {
-                Boolean valid = false;
-
-                valid = TryLoad(container, SAVE_FILE);
+                Boolean valid = TryLoad(container, SAVE_FILE);
 
                 if (!valid)
                 {
@@ -496,7 +494,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
                                 FileMode.Create))
                             {
                                 byte[] b = new byte[1024];
-                                int read = 0;
+                                int read;
                                 do
                                 {
                                     read = f.Read(b, 0, 1024);
@@ -823,7 +821,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
             {
                 this.skillPoints += amount;
                 this.skillPoints = GameMath.Clamp(
-                    0, 400 - this.currentSkills.TotalSkillPoints, this.skillPoints);
+                    0, GameGlobals.CareerMaxSkillPoints - this.currentSkills.TotalSkillPoints, this.skillPoints);
             }
 
             /// <summary>
@@ -836,7 +834,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
                 if (skillPoints > 0)
                 {
-                    if (level < 80)
+                    if (level < GameGlobals.CareerMaxSkillValue)
                     {
                         skillPoints--;
                         this.currentSkills.SetLevel(category, level + 1);
@@ -853,7 +851,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
             /// </summary>
             public void RecoverAllSkillPoints()
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < (int)SkillCategories.Count; i++)
                 {
                     this.skillPoints += this.currentSkills.GetLevel((SkillCategories)i);
                     this.currentSkills.SetLevel((SkillCategories)i, 0);

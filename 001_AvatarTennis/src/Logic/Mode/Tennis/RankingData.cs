@@ -15,9 +15,9 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
 		CareerData careerData;
 
-		public RankingData(CareerData garageData)
+		public RankingData(CareerData careerData)
 		{
-			this.careerData = garageData;
+			this.careerData = careerData;
 			sortedRankings = new List<IRankedPlayer>(200);
 		}
 

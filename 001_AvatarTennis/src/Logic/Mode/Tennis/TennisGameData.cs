@@ -60,12 +60,11 @@ namespace AvatarTennis.Logic.Mode.Tennis
             CareerAIPlayerDefinition awayPlayer1;
             AIPlayerSelection awayPlayer1Selection;
 
-            LocalPlayerSelection homePlayer1Trial;
-            CareerAIPlayerDefinition awayPlayer1Trial;
-            AIPlayerSelection awayPlayer1TrialSelection;
+            LocalPlayerSelection homePlayer1Training;
+            CareerAIPlayerDefinition awayPlayer1Training;
+            AIPlayerSelection awayPlayer1TrainingSelection;
 
-            GameMode gameMode = persistentData.GameMode;
-            switch (gameMode)
+            switch (persistentData.GameMode)
             {
                 case GameMode.Exhibition:
                     ExhibitionSetup setup = persistentData.ExhibitionSetup;
@@ -105,7 +104,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
                     parameters.Selections.Add(awayPlayer1Selection);
 
                     parameters.Sets = 1;
-                    parameters.GamesPerSet = 2;
+                    parameters.GamesPerSet = GameGlobals.GamesPerSetTournament;
                     break;
 
                 case GameMode.CareerTraining:
@@ -115,17 +114,17 @@ namespace AvatarTennis.Logic.Mode.Tennis
                     parameters.MatchType = MatchType.Singles;
 
                     // create the home player (young rookie) 1
-                    homePlayer1Trial = new LocalPlayerSelection(persistentData.Setup.PlayerIndex, 1, Team.Home, DoublesPlayer.First);
-                    homePlayer1Trial.SetInstance(new PlayerInstance(persistentData.CareerData));
-                    parameters.Selections.Add(homePlayer1Trial);
+                    homePlayer1Training = new LocalPlayerSelection(persistentData.Setup.PlayerIndex, 1, Team.Home, DoublesPlayer.First);
+                    homePlayer1Training.SetInstance(new PlayerInstance(persistentData.CareerData));
+                    parameters.Selections.Add(homePlayer1Training);
 
                     // create away player 1
-                    awayPlayer1Trial = persistentData.TrainingRival.Definition;
+                    awayPlayer1Training = persistentData.TrainingRival.Definition;
                     // Training opponents always play on Easy, whatever the rival's definition or
                     // any tournament difficulty.
-                    awayPlayer1TrialSelection = new AIPlayerSelection(awayPlayer1Trial, AIDifficulty.Easy, 2, Team.Away, DoublesPlayer.First);
-                    awayPlayer1TrialSelection.SetInstance(new PlayerInstance(awayPlayer1Trial));
-                    parameters.Selections.Add(awayPlayer1TrialSelection);
+                    awayPlayer1TrainingSelection = new AIPlayerSelection(awayPlayer1Training, AIDifficulty.Easy, 2, Team.Away, DoublesPlayer.First);
+                    awayPlayer1TrainingSelection.SetInstance(new PlayerInstance(awayPlayer1Training));
+                    parameters.Selections.Add(awayPlayer1TrainingSelection);
 
                     parameters.Sets = 1;
                     parameters.GamesPerSet = 2;
@@ -165,13 +164,13 @@ namespace AvatarTennis.Logic.Mode.Tennis
         /// <summary>
         /// Called when stage's game has finished.
         /// </summary>
-        /// <param name="obj">Stage that has finished.</param>
-        private void stage_OnGameFinished(Stage.Stage obj)
+        /// <param name="stage">Stage that has finished.</param>
+        private void stage_OnGameFinished(Stage.Stage stage)
         {
             // Winner and scores are stored before FinishStage so that anything reacting to the
             // finish can read them.
-            winnerTeam = obj.MatchLogic.WinnerTeam;
-            matchResult = new MatchResult(obj.MatchLogic.GetMatchScore(Team.Home), obj.MatchLogic.GetMatchScore(Team.Away));
+            winnerTeam = stage.MatchLogic.WinnerTeam;
+            matchResult = new MatchResult(stage.MatchLogic.GetMatchScore(Team.Home), stage.MatchLogic.GetMatchScore(Team.Away));
             FinishStage();
         }
 

@@ -68,7 +68,7 @@ namespace AvatarTennis.Logic.Mode.Tennis
 
             
             // Matches without a result, for example one that was abandoned, advance nothing.
-            if (gd.MatchResult != null && gd.MatchResult.HasValue)
+            if (gd.MatchResult.HasValue)
             {
                 switch (gameMode)
                 {
@@ -76,11 +76,10 @@ namespace AvatarTennis.Logic.Mode.Tennis
                         //Do nothing, no tree to advance
                         break;
                     case GameMode.CareerTournament: {
-                            bool finishedTournament = false;
                             // MatchCompleted returns true when the tournament is over, whether by
                             // a loss or by winning the final. Only then is it recorded in the
                             // career.
-                            finishedTournament = tournamentProgress.MatchCompleted(gd.MatchResult.Value);
+                            bool finishedTournament = tournamentProgress.MatchCompleted(gd.MatchResult.Value);
 
                             if (finishedTournament)
                             {
