@@ -78,18 +78,18 @@ namespace AvatarTennis.Items
 				addChild (preview);
 				
 				// NAME
-				LayoutData squareLayout = new LayoutData (
+				LayoutData nameLayout = new LayoutData (
 					new Vector2(0, Engine.GUIHeight * 0.4f),
 					new Vector2(Engine.GUIWidth * 0.8f, Engine.GUIHeight * 0.1f));
 				// The second doubles name shifts 5% of width toward the centre and 10% of height
 				// down, so it sits under the partner's name.
 				if (matchType == MatchType.Doubles && selection.DoublesPlayer == DoublesPlayer.Second)
-					squareLayout.position += new Vector2( 
+					nameLayout.position += new Vector2( 
 						(selection.Team == Team.Home ? 1 : -1) * Engine.GUIWidth * 0.05f,
 						-Engine.GUIHeight * 0.1f);
 
 				TextBoxMesh textBox = new TextBoxMesh(GameTemplate.TitleFont, new TextBoxDrawProperties(
-					squareLayout, selection.Team == Team.Home ? HorizontalAlignment.Left
+					nameLayout, selection.Team == Team.Home ? HorizontalAlignment.Left
 					: HorizontalAlignment.Right, VerticalAlignment.Middle), 32, false);
 				textBox.Text = selection.PlayerName;
 				AIPlayerSelection aiSelection = selection as AIPlayerSelection;

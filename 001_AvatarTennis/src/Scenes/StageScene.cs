@@ -113,7 +113,7 @@ namespace AvatarTennis.Scenes
             stage.PointLogic.OnPoint += PointLogic_OnPoint;
             }
 
-        void PointLogic_OnPoint(ServiceSide obj)
+        void PointLogic_OnPoint(ServiceSide serviceSide)
         {
             crowdClap.Start();
         }

@@ -61,9 +61,9 @@ namespace AvatarTennis.Items.Game
             else
             {
                 // Next(3) yields 0 to 2. 1 and 2 pick their presets and 0 uses Stand3.
-                int noAnim = GameMath.Random.Next(3);
+                int presetIndex = GameMath.Random.Next(3);
                 AvatarAnimationPreset presetAnim;
-                switch (noAnim)
+                switch (presetIndex)
                 {
                     case 1: presetAnim = AvatarAnimationPreset.MaleIdleLookAround; break;
                     case 2: presetAnim = AvatarAnimationPreset.Stand6; break;

@@ -72,7 +72,7 @@ namespace AvatarTennis.Items.Game
             ball.OnBallHit += OnBallHit;
         }
 
-        void ball_OnHitNet(bool obj)
+        void ball_OnHitNet(bool soft)
         {
             PositionalAudioBehavior.Calculate3DValues(ballHitNetSound, cam, ballItem.Transform.WorldTranslation, 30, 60);
             // Random pitch between 0.85 and 1.15 keeps repeated impacts from sounding identical.

@@ -256,8 +256,8 @@ namespace AvatarTennis.Items.Game
                     continue;
                 }
                 ImposterDefinition definition = imposterList[i];
-                var pdi = this.imposterList.Count;
-                particleMesh.ParticleData[pdi].Position = definition.Position + new Vector3(0.0f, ImposterHeight / 2f, 0.0f);
+                var particleIndex = this.imposterList.Count;
+                particleMesh.ParticleData[particleIndex].Position = definition.Position + new Vector3(0.0f, ImposterHeight / 2f, 0.0f);
                 int directionIndex = 0;
                 switch (definition.Direction)
                 {
@@ -272,12 +272,12 @@ namespace AvatarTennis.Items.Game
                         directionIndex = 1; // Forward
                         break;
                 }
-                particleMesh.ParticleData[pdi].Size = ImposterHeight;
-                particleMesh.ParticleData[pdi].Color = Vector3.One;
-                particleMesh.ParticleData[pdi].Alpha = 1f;
+                particleMesh.ParticleData[particleIndex].Size = ImposterHeight;
+                particleMesh.ParticleData[particleIndex].Color = Vector3.One;
+                particleMesh.ParticleData[particleIndex].Alpha = 1f;
                 // Row is the avatar index and column the facing, e.g. the third kept seat facing
                 // right gets tile 2*3+2 = 8.
-                particleMesh.ParticleData[pdi].Tile = currentAvatar++ * 3 + directionIndex;
+                particleMesh.ParticleData[particleIndex].Tile = currentAvatar++ * 3 + directionIndex;
                 if(currentAvatar >= AvatarCount)
                 {
                     currentAvatar = 0;

@@ -54,11 +54,11 @@ namespace AvatarTennis.Items.Game
             }
         }
 
-        Player pointWinnerPlayer;
-        float pointWinnerDistance;
-        Vector3 pointWinnerStartPos;
-        float pointWinnerSpeed;
-        float pointWinnerFov;
+        Player closeUpPlayer;
+        float closeUpDistance;
+        Vector3 closeUpStartPos;
+        float closeUpSpeed;
+        float closeUpFov;
 
         public GameCamera(Stage stage)
             : base()
@@ -130,24 +130,23 @@ namespace AvatarTennis.Items.Game
         /// </summary>
         void SetCinematicData(Player targetPlayer)
         {
-            pointWinnerPlayer = targetPlayer;
-            float angle = GameMath.VectorAngle(targetPlayer.Position);
+            closeUpPlayer = targetPlayer;
 
-            pointWinnerDistance = GameMath.Random.NextFloat(4, 6);
-            pointWinnerStartPos = new Vector3(GameMath.Random.NextFloat(-GameGlobals.CourtSize.X * 0.3f, GameGlobals.CourtSize.X * 0.3f), GameMath.Random.NextFloat(2, 4), 0);
-            pointWinnerSpeed = GameMath.Random.NextFloat(-0.25f, 0.25f);
-            pointWinnerFov = GameMath.Random.NextFloat(30, 20) * GameGlobals.Deg2Rad;
+            closeUpDistance = GameMath.Random.NextFloat(4, 6);
+            closeUpStartPos = new Vector3(GameMath.Random.NextFloat(-GameGlobals.CourtSize.X * 0.3f, GameGlobals.CourtSize.X * 0.3f), GameMath.Random.NextFloat(2, 4), 0);
+            closeUpSpeed = GameMath.Random.NextFloat(-0.25f, 0.25f);
+            closeUpFov = GameMath.Random.NextFloat(30, 20) * GameGlobals.Deg2Rad;
         }
 
         void mainPlayer_OnChangeCamera()
         {
-            int target = (int)type;
-            target++;
+            int nextType = (int)type;
+            nextType++;
             // Cycles Court, Mid, Low and back again; it wraps at 3 so Count is never chosen. The
             // chosen view is also saved to the config.
-            if (target >= 3) target = 0;
+            if (nextType >= 3) nextType = 0;
 
-            Type = (CameraType)target;
+            Type = (CameraType)nextType;
             AvatarTennisConfig.CameraType = Type;
 
             if (Type == CameraType.Court)
@@ -232,7 +231,7 @@ namespace AvatarTennis.Items.Game
                     // Flip Cameras
                     if (mainPlayer != null && mainPlayer.Position.Y < 0) cameraDir *= new Vector3(1, 1, -1);
                     
-                    float dir = cameraDir.Length();
+                    float distance = cameraDir.Length();
                     cameraDir.Normalize();
 
                     // Flip Cameras
@@ -242,12 +241,12 @@ namespace AvatarTennis.Items.Game
                     {
                         // Low sits 5 units beyond the main player and aims low at 0.8; Mid sits 7
                         // units back and higher at 2.4, aiming at the midpoint.
-                        cameraDir = cameraDir * (dir + 5) + new Vector3(1, 1.6f, 0);
+                        cameraDir = cameraDir * (distance + 5) + new Vector3(1, 1.6f, 0);
                         Target = new Vector3(0, 0.8f, 0);
                     }
                     else
                     {
-                        cameraDir = cameraDir * (dir + 7) + new Vector3(0, 2.4f, 0);
+                        cameraDir = cameraDir * (distance + 7) + new Vector3(0, 2.4f, 0);
                         Target = Vector3.Zero;
                     }
 
@@ -274,15 +273,14 @@ namespace AvatarTennis.Items.Game
             else if (stage.MatchState == Stage.MatchStates.Scored || stage.MatchState == Stage.MatchStates.Foul)
             {
                 // The close-up waits one second after the point ends, then drifts sideways at
-                // pointWinnerSpeed units a second, with the time converted from milliseconds.
-                if (stage.Timer.TimeSince(stage.ScoreTime) > 1000)
+                // closeUpSpeed units a second, with the time converted from milliseconds.
+                if (stage.Timer.TimeSince(stage.ScoreTime) > GameGlobals.WaitingCelebrationTime)
                 {
-                    Vector3 targetPos = new Vector3(pointWinnerPlayer.Position.X, 1.5f, pointWinnerPlayer.Position.Y);
-                    Target = targetPos;
+                    Target = new Vector3(closeUpPlayer.Position.X, 1.5f, closeUpPlayer.Position.Y);
 
-                    Transform.Translation = pointWinnerStartPos + new Vector3(pointWinnerSpeed, 0, 0) * stage.Timer.TimeSince(stage.ScoreTime) * 0.001f;
+                    Transform.Translation = closeUpStartPos + new Vector3(closeUpSpeed, 0, 0) * stage.Timer.TimeSince(stage.ScoreTime) * 0.001f;
 
-                    SetViewportSize(Engine.AspectRatio, pointWinnerFov);
+                    SetViewportSize(Engine.AspectRatio, closeUpFov);
                 }
             }
 

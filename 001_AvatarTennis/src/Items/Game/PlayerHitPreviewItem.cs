@@ -75,12 +75,12 @@ namespace AvatarTennis.Items.Game
 						
 						Vector2 pos = player.Position;
 						// Contact height: 2.25 on a serve, 1.45 otherwise.
-						float height = player.PreparedShotType == ShotType.Serve ? 2.25f : 1.45f;
-						Vector3 clampPosition = new Vector3(pos.X, height, pos.Y);
+						float height = player.PreparedShotType == ShotType.Serve ? GameGlobals.ServiceHitHeight : GameGlobals.StandardHitHeight;
+						Vector3 hitPosition = new Vector3(pos.X, height, pos.Y);
 						Vector2 deltaPos = target - pos;
 						Vector2 direction = Vector2.Normalize(deltaPos);
 						
-						AddCube(clampPosition, 0);
+						AddCube(hitPosition, 0);
 						
 						float spin, t0, t1, time;
 						float speed = GameGlobals.HitSpeed(
@@ -92,9 +92,9 @@ namespace AvatarTennis.Items.Game
 						if (spin != 0)
 						{
 							// Spin acts as a constant horizontal acceleration of spin times
-							// -0.1; solving 0.5·a·t² + speed·t = distance gives the flight
+							// SpinSpeedEffect; solving 0.5·a·t² + speed·t = distance gives the flight
 							// time. With no real root, nothing further is drawn this frame.
-							if (!GameMath.SolveQuadratic(spin * -0.1f/2, speed, -deltaPos.Length(), out t0, out t1))
+							if (!GameMath.SolveQuadratic(spin * GameGlobals.SpinSpeedEffect/2, speed, -deltaPos.Length(), out t0, out t1))
 								break;
 							time = Math.Min(Math.Abs(t0), Math.Abs(t1));
 						}
@@ -103,13 +103,13 @@ namespace AvatarTennis.Items.Game
 						
 						// Picks the start vertical speed so the ball reaches height 0 at that
 						// time under gravity 9.82 and the spin term.
-						float verticalSpeed = -(spin * -0.1f/6 * time*time*time + -9.82f/2* time*time + height)/time;
+						float verticalSpeed = -(spin * GameGlobals.SpinGravityEffect/6 * time*time*time + GameGlobals.Gravity/2* time*time + height)/time;
 						
 						Vector3 speedVector = new Vector3(direction.X * speed, verticalSpeed, direction.Y * speed);
 						
 						Vector3 clampedSpeedVector;
 						
-						Vector3 position = clampPosition;
+						Vector3 position = hitPosition;
 						float totalSpin = 0;
 						
 						int count= 0;
@@ -121,12 +121,12 @@ namespace AvatarTennis.Items.Game
 							clampedSpeedVector.Normalize();
 							
 							// friction
-							clampedSpeedVector *= spin * -0.1f;
+							clampedSpeedVector *= spin * GameGlobals.SpinSpeedEffect;
 							
-							totalSpin += spin * -0.1f * (1/60f);
+							totalSpin += spin * GameGlobals.SpinGravityEffect * (1/60f);
 							
-							speedVector += new Vector3(clampedSpeedVector.X, -9.82f + totalSpin, clampedSpeedVector.Z) * 1f/60f;
-							position += new Vector3(speedVector.X, speedVector.Y, speedVector.Z) * 1f/60f;
+							speedVector += new Vector3(clampedSpeedVector.X, GameGlobals.Gravity + totalSpin, clampedSpeedVector.Z) * 1f/60f;
+							position += speedVector * 1f/60f;
 							
 							// Bounce: spin is dropped, horizontal speed scaled by surface
 							// friction, vertical speed reversed by restitution, and the ball

@@ -197,7 +197,7 @@ namespace AvatarTennis.Items.Game
             // 1.2 s clip with 0.6 s to prepare plays at speed 2. The 0.1 floor keeps a zero or
             // negative time from dividing by zero or reversing playback, capping the speed at
             // Length / 0.1.
-            avatar.AnimationSpeed = anim.Length / Math.Max(0.1f, (preparationTime));
+            avatar.AnimationSpeed = anim.Length / Math.Max(0.1f, preparationTime);
         }
 
         void player_OnHit(ShotType type, bool isBackHand)
@@ -244,8 +244,8 @@ namespace AvatarTennis.Items.Game
                 // The trigger position comes in avatar-local space. It is moved to world space
                 // only for 3D audio, while the dust burst takes the local pos because
                 // dustParticles is a child of this item.
-                Vector3 woldPos = Vector3.Transform(pos, Transform.WorldMatrix);
-                PositionalAudioBehavior.Calculate3DValues(stepSound, cam, woldPos, 30, 60);
+                Vector3 worldPos = Vector3.Transform(pos, Transform.WorldMatrix);
+                PositionalAudioBehavior.Calculate3DValues(stepSound, cam, worldPos, 30, 60);
                 stepSound.Speed = GameMath.Random.NextFloat(0.85f, 1.15f);
                 stepSound.Start();
                 dustParticles.Burst(pos);
@@ -360,10 +360,10 @@ namespace AvatarTennis.Items.Game
                     // On a foul the serving team loses the point, so any player not on the serving
                     // team reacts with win animations.
                     bool opponentTeamScore = player.Selection.Team != player.Stage.MatchLogic.ServingTeam;
-                    List<CustomAvatarAnimation> anims2 = opponentTeamScore ? winAnims : loseAnims;
-                    if (!anims2.Contains(avatar.CurrentCustomAnimation))
+                    List<CustomAvatarAnimation> reactionAnims = opponentTeamScore ? winAnims : loseAnims;
+                    if (!reactionAnims.Contains(avatar.CurrentCustomAnimation))
                     {
-                        avatar.StartAnimation(GameMath.PickOne(anims2), true, true);
+                        avatar.StartAnimation(GameMath.PickOne(reactionAnims), true, true);
                     }
                     SetExpression(opponentTeamScore ? AvatarExpressions.Happy : AvatarExpressions.Sad);
                     avatar.AnimationSpeed = 1;

@@ -139,13 +139,13 @@ namespace AvatarTennis.Items.Game
 		/// <summary>
 		/// Shows serve speed as three digits, padding a leading zero under 100 and capping at 999.
 		/// </summary>
-		void OnHit(ShotType arg1, bool arg2)
+		void OnHit(ShotType shotType, bool isBackHand)
 		{
-			if (arg1 == ShotType.Serve)
+			if (shotType == ShotType.Serve)
 			{
 				text.StringBuilder.Length = 0;
-				// Dividing by 0.2777778 turns m/s into km/h, e.g. 50 m/s gives 180.
-				int speed = (int)Math.Min(999, stage.Ball.Body.LinearVelocity.Length() / 0.2777778f);
+				// Dividing by KMH_TO_MPS turns m/s into km/h, e.g. 50 m/s gives 180.
+				int speed = (int)Math.Min(999, stage.Ball.Body.LinearVelocity.Length() / GameGlobals.KMH_TO_MPS);
 				// Only one zero is padded, so speeds under 10 show two digits, e.g. 7 shows "07".
 				if (speed < 100)
 				{
@@ -202,17 +202,17 @@ namespace AvatarTennis.Items.Game
 					}
 					else
 					{
-						ScoreState leftText, rightText;
+						ScoreState homeState, awayState;
 						// Both scores go in together because one side's label depends on the
 						// other's, as with deuce and advantage.
-						Enums.GetScoreState(stage.MatchLogic.HomeCurrentGameScore, stage.MatchLogic.VisitorCurrentGameScore, out leftText, out rightText);
+						Enums.GetScoreState(stage.MatchLogic.HomeCurrentGameScore, stage.MatchLogic.VisitorCurrentGameScore, out homeState, out awayState);
 						switch (type)
 						{
 							case PoiDefinition.PoiType.Player1Points:
-								text.StringBuilder.Append(Enums.GetScoreText(leftText));
+								text.StringBuilder.Append(Enums.GetScoreText(homeState));
 								break;
 							case PoiDefinition.PoiType.Player2Points:
-								text.StringBuilder.Append(Enums.GetScoreText(rightText));
+								text.StringBuilder.Append(Enums.GetScoreText(awayState));
 								break;
 						}
 					}

@@ -63,13 +63,13 @@ namespace AvatarTennis.Items.Game
 			}
 		}
 
-		void PointLogic_OnPoint(ServiceSide obj)
+		void PointLogic_OnPoint(ServiceSide serviceSide)
 		{
 			// Records when the point ended, so DoUpdate can delay the crowd turning.
 			cinematicTime = stage.Timer.TotalTime;
 		}
 
-		void PointLogic_OnFoul(bool obj)
+		void PointLogic_OnFoul(bool doubleFault)
 		{
 			cinematicTime = stage.Timer.TotalTime;
 		}
@@ -83,9 +83,9 @@ namespace AvatarTennis.Items.Game
 			else if (stage != null &&
 			(stage.MatchState == Stage.MatchStates.Foul || stage.MatchState == Stage.MatchStates.Scored))
 			{
-				// Crowd turns to the front only once 1000 time units have passed since the last
+				// Crowd turns to the front only once WaitingCelebrationTime has passed since the last
 				// point or foul. Until then it keeps its previous facing.
-				if (stage.Timer.TimeSince(cinematicTime) >= 1000L)
+				if (stage.Timer.TimeSince(cinematicTime) >= GameGlobals.WaitingCelebrationTime)
 				{
 					crowd.SetImposterDirection(CrowdItem.ImposterDirection.AllFront);
 				}

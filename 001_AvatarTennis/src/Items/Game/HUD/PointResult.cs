@@ -62,20 +62,16 @@ namespace AvatarTennis.Items.Game.HUD
 
         void PointLogic_OnLet()
         {
-            StringBuilder sb = new StringBuilder();
-            sb.Length = 0; sb.Append("LET");
             referee.Let();
-            AddMessage(sb.ToString());
+            AddMessage("LET");
         }
 
         void PointLogic_OnFoul(bool doubleFault)
         {
-            StringBuilder sb = new StringBuilder();
             // Only a single fault gets a fault call from the referee; a double fault shows text
             // with no voice here.
-            sb.Length = 0; sb.Append(doubleFault ? "DOUBLE_FAULT".Translate() : "FAULT".Translate());
             if (!doubleFault) { referee.Fault(doubleFault); }
-            AddMessage(sb.ToString());
+            AddMessage(doubleFault ? "DOUBLE_FAULT".Translate() : "FAULT".Translate());
         }
 
         void AddMessage(string message)
@@ -83,7 +79,7 @@ namespace AvatarTennis.Items.Game.HUD
             msgQueue.Enqueue(message);
         }
 
-        private void MatchLogic_OnPointEnded(Team arg1, bool gameWon)
+        private void MatchLogic_OnPointEnded(Team winnerTeam, bool gameWon)
         {
             // A game-winning point is announced by the game handler instead, so the score line is
             // skipped to avoid two messages.
@@ -91,33 +87,33 @@ namespace AvatarTennis.Items.Game.HUD
 
             // Scores are read server first, as tennis calls them, e.g. server 3 points and
             // receiver 1 reads as the server's score then the receiver's.
-            int myScore = stage.MatchLogic.GetGameScore(stage.MatchLogic.GameServingTeam);
-            int otherScore = stage.MatchLogic.GetGameScore(Enums.OppositeTeam(stage.MatchLogic.GameServingTeam));
+            int serverScore = stage.MatchLogic.GetGameScore(stage.MatchLogic.GameServingTeam);
+            int receiverScore = stage.MatchLogic.GetGameScore(Enums.OppositeTeam(stage.MatchLogic.GameServingTeam));
 
             StringBuilder sb = new StringBuilder();
             // Outside a tie-break scores map to tennis states; in a tie-break the raw point counts
             // are shown, e.g. "5-3".
             if (!stage.MatchLogic.IsTieBreak)
             {
-                ScoreState myState, otherState;
-                Enums.GetScoreState(myScore, otherScore, out myState, out otherState);
-                sb.Append(Enums.GetScoreText(myState));
+                ScoreState serverState, receiverState;
+                Enums.GetScoreState(serverScore, receiverScore, out serverState, out receiverState);
+                sb.Append(Enums.GetScoreText(serverState));
                 sb.Append("-");
-                sb.Append(Enums.GetScoreText(otherState));
-                referee.Score(myState, otherState);
+                sb.Append(Enums.GetScoreText(receiverState));
+                referee.Score(serverState, receiverState);
             }
             else
             {
-                sb.AppendNumber(myScore);
+                sb.AppendNumber(serverScore);
                 sb.Append("-");
-                sb.AppendNumber(otherScore);
+                sb.AppendNumber(receiverScore);
                 referee.TieBreak();
             }
 
             AddMessage(sb.ToString());
         }
 
-        private void MatchLogic_OnGameEnded(Team arg1, bool setWon)
+        private void MatchLogic_OnGameEnded(Team winnerTeam, bool setWon)
         {
             // When the game also wins the set, only the set or match message is shown, so the end
             // events don't stack banners.
@@ -126,25 +122,25 @@ namespace AvatarTennis.Items.Game.HUD
             referee.Game();
 
             AddMessage("GAME".Translate());
-            addTeamMesg(arg1);
+            addTeamMesg(winnerTeam);
         }
 
-        private void MatchLogic_OnSetEnded(Team arg1, bool matchWon)
+        private void MatchLogic_OnSetEnded(Team winnerTeam, bool matchWon)
         {
             if (matchWon) return;
 
             referee.Set();
 
             AddMessage("SET".Translate());
-            addTeamMesg(arg1);
+            addTeamMesg(winnerTeam);
         }
 
-        private void MatchLogic_OnMatchEnded(Team arg1)
+        private void MatchLogic_OnMatchEnded(Team winnerTeam)
         {
             referee.GameSetAndMatch();
 
             AddMessage("MATCH".Translate());
-            addTeamMesg(arg1);
+            addTeamMesg(winnerTeam);
         }
 
         /// <summary>

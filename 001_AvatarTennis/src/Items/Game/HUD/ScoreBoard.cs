@@ -97,7 +97,7 @@ namespace AvatarTennis.Items.Game.HUD
         {
             BitmapFont font = BitmapFontManager.Fonts["StandardSelected"];
 
-            // Width comes from the longer team name plus 60 units, which is the fixed column r2
+            // Width comes from the longer team name plus 60 units, which is the fixed score column
             // for games and points.
             float maxWidth = Math.Max(GameTemplate.StandardFont.MeasureString(player1Name.StringBuilder.ToString()),
                 GameTemplate.StandardFont.MeasureString(player2Name.StringBuilder.ToString()));
@@ -105,7 +105,7 @@ namespace AvatarTennis.Items.Game.HUD
             maxWidth += 60;
 
             // Height is one and a half lines of the base height, scaled by the 0.8 text scale.
-            Layout2D.LayoutData baseData = new Layout2D.LayoutData(new Vector2(maxWidth, (float)font.FontInfo.BaseHeight * 1.5f * 0.8f));
+            Layout2D.LayoutData baseData = new Layout2D.LayoutData(new Vector2(maxWidth, font.FontInfo.BaseHeight * 1.5f * 0.8f));
             // The translation is the box centre, so half the size is added to pin the top-left
             // corner at 40% and 35% of the GUI size from the centre.
             Transform.Translation = new Vector3(Engine.GUIWidth * -0.4f + baseData.size.X * 0.5f,
@@ -116,22 +116,22 @@ namespace AvatarTennis.Items.Game.HUD
 
             bg.Size = bgData.size;
 
-            Layout2D.LayoutData r1, r2;
-            // r1 is the name column and r2 is the fixed 60-unit score column; the out order is r2
-            // then r1.
-            Layout2D.HorizontalFloatFixedLayout(baseData, 60f, 0, out r2, out r1);
+            Layout2D.LayoutData nameColumn, scoreColumn;
+            // The score column is the fixed 60-unit one; the out order is scoreColumn then
+            // nameColumn.
+            Layout2D.HorizontalFloatFixedLayout(baseData, 60f, 0, out scoreColumn, out nameColumn);
 
             Layout2D.LayoutData nameData1, nameData2, player1GamesData;
-            Layout2D.GridLayout(r1, 1, 2, 0f, 0, out nameData1);
-            Layout2D.GridLayout(r1, 1, 2, 0f, 1, out nameData2);
-            // The 2x2 grid in r2 is filled by index: 0 home games, 1 home points, 2 away games, 3
-            // away points.
-            Layout2D.GridLayout(r2, 2, 2, 0f, 0, out player1GamesData);
+            Layout2D.GridLayout(nameColumn, 1, 2, 0f, 0, out nameData1);
+            Layout2D.GridLayout(nameColumn, 1, 2, 0f, 1, out nameData2);
+            // The 2x2 grid in scoreColumn is filled by index: 0 home games, 1 home points, 2 away
+            // games, 3 away points.
+            Layout2D.GridLayout(scoreColumn, 2, 2, 0f, 0, out player1GamesData);
 
             Layout2D.LayoutData player1PointsData, player2GamesData, player2PointsData;
-            Layout2D.GridLayout(r2, 2, 2, 0f, 1, out player1PointsData);
-            Layout2D.GridLayout(r2, 2, 2, 0f, 2, out player2GamesData);
-            Layout2D.GridLayout(r2, 2, 2, 0f, 3, out player2PointsData);
+            Layout2D.GridLayout(scoreColumn, 2, 2, 0f, 1, out player1PointsData);
+            Layout2D.GridLayout(scoreColumn, 2, 2, 0f, 2, out player2GamesData);
+            Layout2D.GridLayout(scoreColumn, 2, 2, 0f, 3, out player2PointsData);
 
             player1Name.DrawProperties = new TextBoxDrawProperties(nameData1, 0.8f, HorizontalAlignment.Left, VerticalAlignment.Middle);
             player2Name.DrawProperties = new TextBoxDrawProperties(nameData2, 0.8f, HorizontalAlignment.Left, VerticalAlignment.Middle);

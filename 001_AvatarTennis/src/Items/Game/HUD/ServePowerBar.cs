@@ -42,7 +42,7 @@ namespace AvatarTennis.Items.Game.HUD
 
             if (Visible)
             {
-                Player serve = null;
+                Player server = null;
                 foreach (var player in stage.Players)
                 {
                     // Only a human player that is charging or hitting a serve gets the gauge. The
@@ -50,18 +50,18 @@ namespace AvatarTennis.Items.Game.HUD
                     if (player.Selection.Type == PlayerSelection.PlayerType.Player &&
                         (player.State == Player.PlayerState.ChargingServe || player.State == Player.PlayerState.HittingServe))
                     {
-                        serve = player;
+                        server = player;
                         break;
                     }
                 }
 
-                Visible = (serve != null);
+                Visible = (server != null);
 
                 if (Visible)
                 {
                     // This is a world-space offset from the server, projected into the 2D camera
                     // so the gauge follows the player on screen.
-                    Vector3 pos = GameGlobals.ToWorldTranslation(serve.Position) + new Vector3(0.85f, 1.2025f, 0f);
+                    Vector3 pos = GameGlobals.ToWorldTranslation(server.Position) + new Vector3(0.85f, 1.2025f, 0f);
                     Vector3 proj;
                     Camera.TransformProjections(cam3D, cam2D, pos, out proj);
 
@@ -72,7 +72,7 @@ namespace AvatarTennis.Items.Game.HUD
                     Layout2D.InsideBorderLayout(bg.Layout, 4f, out inBorder);
 
                     // Update power bar
-                    float yellowFactor = (serve.ServeHitPower * serve.ServeHitPower);
+                    float yellowFactor = (server.ServeHitPower * server.ServeHitPower);
                     power.Diffuse = Vector3.Lerp(new Vector3(1f, 1f, 0f), Vector3.UnitX, yellowFactor);
 
                     // Height and layout
