@@ -76,7 +76,7 @@ namespace AvatarTennis
                     case 2:
                     case 6:
                     case BaseGame.StageSetupSectionId:
-                    case 27:
+                    case ExtendedGameState.DebugAvatar:
                     break;
                 default:
                     AddExtraSection(BGSection.Instance);
@@ -112,11 +112,11 @@ namespace AvatarTennis
                 case 2:
                 case BaseGame.StageSetupSectionId:
                 case LoadingStageSectionId:
-                case 23:
-                case 25:
-                case 31:
-                case 32:
-                case 33:
+                case ExtendedGameState.StadiumSelect:
+                case ExtendedGameState.PlayerSelect:
+                case ExtendedGameState.MatchResults:
+                case ExtendedGameState.CareerTournamentResults:
+                case ExtendedGameState.CareerTrainingMatchResults:
                     return false;
 
             }

@@ -15,8 +15,7 @@ namespace AvatarTennis
         static void Main(string[] args)
         {
             // A 1920 by 1080 game; the meaning of the boolean flags is set by SimpleXNAGame.
-            XNAGame game;
-            game = new SimpleXNAGame(1920, 1080, true, true, true, false, false);
+            XNAGame game = new SimpleXNAGame(1920, 1080, true, true, true, false, false);
             
             // The platform interface is initialised with the game before Run starts the main game.
             XBLIGPlatformInterface.Init(game);

@@ -22,7 +22,7 @@ namespace AvatarTennis.Sections
         CustomAvatarAnimation avatarAnimation;
         int careerPlayerIndex;
         public AvatarDebugSection()
-            : base(27)
+            : base(ExtendedGameState.DebugAvatar)
         {
             // Clears the player indices on construction.
             InputManager.ClearIndices();

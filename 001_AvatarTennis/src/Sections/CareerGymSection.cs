@@ -26,7 +26,7 @@ namespace AvatarTennis.Sections
         /// Builds the CareerGymSection
         /// </summary>
         public CareerGymSection()
-            : base(28, new Layout("", LanguageManager.Texts["GYM"],
+            : base(ExtendedGameState.CareerGym, new Layout("", LanguageManager.Texts["GYM"],
                 Template.ExtendedGameTemplate.Template))
         {
             skills = new PlayerSkillsControl(Layout);
@@ -71,8 +71,8 @@ namespace AvatarTennis.Sections
         }
         private void Back()
         {
-            // Leaving goes back to section id 24.
-            BaseGame.Instance.NextGameSectionId = 24;
+            // Leaving goes back to the career section.
+            BaseGame.Instance.NextGameSectionId = ExtendedGameState.Career;
         }
         /// <summary>
         /// Layout Cancel delegate

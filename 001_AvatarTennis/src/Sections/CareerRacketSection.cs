@@ -29,7 +29,7 @@ namespace AvatarTennis.Sections
             : base(ExtendedGameState.CareerRacketSelection, new Layout("", LanguageManager.Texts["RACKETS"], ExtendedGameTemplate.Template))
         {
             selector = new RacketSelector(Layout);
-            selector.OnSelect += new Action<bool>(skills_OnSelect);
+            selector.OnSelect += new Action<bool>(selector_OnSelect);
             selector.OnCancel += new Action(selector_OnCancel);
             Layout.AddControl(selector);
 
@@ -45,7 +45,7 @@ namespace AvatarTennis.Sections
             Back();
         }
 
-        void skills_OnSelect(bool valid)
+        void selector_OnSelect(bool valid)
         {
             // An invalid choice leaves the screen open and keeps the current racket; a valid one
             // stores the definition by selector index and saves the career data.

@@ -21,10 +21,10 @@ namespace AvatarTennis.Sections
 	class CareerRankingsSection : Quasar.GameUtils.Sections.GUISection
 	{
 		/// <summary>
-		/// Section id 34; both cancel paths lead back to the career screen.
+		/// Both cancel paths lead back to the career screen.
 		/// </summary>
 		public CareerRankingsSection()
-			: base(34, new Layout("", LanguageManager.Texts["RANKINGS_TITLE"], ExtendedGameTemplate.Template))
+			: base(ExtendedGameState.CareerRankings, new Layout("", LanguageManager.Texts["RANKINGS_TITLE"], ExtendedGameTemplate.Template))
 		{
 			TennisPersistentGameData data = (TennisPersistentGameData)GameManager.PersistentData;
 

@@ -33,7 +33,7 @@ namespace AvatarTennis.Sections
 		static int lastIndex;
 		
 		public CareerSection()
-			:base(24,
+			:base(ExtendedGameState.Career,
 			      new Layout("", LanguageManager.Texts["CAREER"],
 			                 Template.ExtendedGameTemplate.Template))
 		{
@@ -96,7 +96,7 @@ namespace AvatarTennis.Sections
 		
 		void Back()
 		{
-			BaseGame.Instance.NextGameSectionId = 0;
+			BaseGame.Instance.NextGameSectionId = BaseGame.MainMenuSectionId;
 		}
 
 		/// <summary>

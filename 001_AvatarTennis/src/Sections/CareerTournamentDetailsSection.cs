@@ -31,8 +31,6 @@ namespace AvatarTennis.Sections
         {
             this.tournament = tournament;
 
-            TennisPersistentGameData persistent = GameManager.PersistentData as TennisPersistentGameData;
-            
             DetailsControl details = new DetailsControl(Layout, tournament.Stadium.GetThumbnailPath(tournament.ThumbnailSeed));
             Layout.AddControl(details);
             details.AddLine(tournament.Name);
@@ -40,7 +38,7 @@ namespace AvatarTennis.Sections
             if (tournament.MinRanking >= 0) details.AddLine("RANKING_REQUIRED".Translate(), (tournament.MinRanking + 1).ToString());
             details.AddLine("MATCHES".Translate(), tournament.Matches.ToString());
             // Always shown as 2 games per set, whatever the tournament holds.
-            details.AddLine("GAMES_PER_SET".Translate(), 2.ToString());
+            details.AddLine("GAMES_PER_SET".Translate(), GameGlobals.GamesPerSetTournament.ToString());
             details.AddLine("DIFFICULTY".Translate(), Enums.GetAIDifficultyText(tournament.AIDifficulty));
             details.AddLine("REWARD".Translate(), tournament.PrizeRankPoints.ToString() + ' ' + "RANK_POINTS".Translate());
 

@@ -25,7 +25,7 @@ namespace AvatarTennis.Sections
         /// Builds the CareerTournamentResultsSection
         /// </summary>
         public CareerTournamentResultsSection()
-            : base(32, new Layout("", LanguageExtender.Translate("TOURNAMENT_RESULTS_TITLE"),
+            : base(ExtendedGameState.CareerTournamentResults, new Layout("", LanguageExtender.Translate("TOURNAMENT_RESULTS_TITLE"),
             Template.ExtendedGameTemplate.Template))
         {
             var data = GameManager.PersistentData as TennisPersistentGameData;

@@ -31,7 +31,7 @@ namespace AvatarTennis.Sections
         /// Builds the CareerTournamentSelectSection
         /// </summary>
         public CareerTournamentSelectSection()
-            : base(29, new Layout("", LanguageManager.Texts["TOURNAMENT_SELECT"],
+            : base(ExtendedGameState.CareerTournamentSelect, new Layout("", LanguageManager.Texts["TOURNAMENT_SELECT"],
                 Template.ExtendedGameTemplate.Template))
         {
             List<ImageListSelector.ImageData> imageList 

@@ -48,7 +48,7 @@ namespace AvatarTennis.Sections
             p.PrepareNextRound();
 
             // Leaves by section id, where Back sets the next section object directly.
-            BaseGame.Instance.NextGameSectionId = 13;
+            BaseGame.Instance.NextGameSectionId = ExtendedGameState.Loading;
         }
 
         void OnCancel()

@@ -29,7 +29,7 @@ namespace AvatarTennis.Sections
         ImageListSelector selector;
 
         public ExtrasSection()
-            : base(15, new Layout(String.Empty,
+            : base(ExtendedGameState.Extras, new Layout(String.Empty,
                 LanguageManager.Texts["EXTRAS_TITLE"],
                 ExtendedGameTemplate.Template))
         {
@@ -51,7 +51,7 @@ namespace AvatarTennis.Sections
             instructions.AddInstructions(InputManager.MenuInputCodes.Back, LanguageExtender.Translate("BACK"));
             this.Layout.AddControl(instructions);
 
-            // Back on the layout and cancel on the selector both lead to section 0, so either
+            // Back on the layout and cancel on the selector both lead to the main menu, so either
             // route leaves the menu.
             this.Layout.OnCancel += (layout, player) =>
                 {
@@ -73,10 +73,10 @@ namespace AvatarTennis.Sections
                 case 0:
                     // Settings is reached by section id, while the other entries build a new
                     // section that is passed this section's Id to come back to.
-                    BaseGame.Instance.NextGameSectionId = 14;
+                    BaseGame.Instance.NextGameSectionId = ExtendedGameState.Settings;
                     break;
                 case 1:
-                    BaseGame.Instance.NextGameSection = new CrossPromotionSection(pIndex, 35, Id, ExtendedGameTemplate.Template);
+                    BaseGame.Instance.NextGameSection = new CrossPromotionSection(pIndex, ExtendedGameState.CrossPromotion, Id, ExtendedGameTemplate.Template);
                     break;
                 case 2:
                     BaseGame.Instance.NextGameSection = new CreditsSection(Id, ExtendedGameTemplate.Template);
@@ -85,12 +85,11 @@ namespace AvatarTennis.Sections
                     BaseGame.Instance.NextGameSection = new OtherGamesSection(Id, AvatarTennisGame.AntialiasPass, "Ninja Showdown");
                     break;
             }
-            ;
         }
 
         private void Back()
         {
-            BaseGame.Instance.NextGameSectionId = 0;
+            BaseGame.Instance.NextGameSectionId = BaseGame.MainMenuSectionId;
         }
 
         /// <summary>

@@ -51,7 +51,7 @@ namespace AvatarTennis.Sections
 
         private LoadingItem loadingItem;
         public LoadingSection()
-            : base(13, new Layout("", "", ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.Loading, new Layout("", "", ExtendedGameTemplate.Template))
         {
             loader = new AvatarTennis.Template.Controls.StageLoader(Layout);
             loader.LoadFinished += OnFinishLoad;
@@ -71,7 +71,7 @@ namespace AvatarTennis.Sections
             // after loading ends.
             DelayedActionManager.AddAction(3500, () =>
                 {
-                    BaseGame.Instance.NextGameSection = (GameSection)loader.LoadedSection;
+                    BaseGame.Instance.NextGameSection = loader.LoadedSection;
                     GameManager.CurrentGame.StartGame();
                 });
         }

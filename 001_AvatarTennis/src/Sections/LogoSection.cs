@@ -41,7 +41,7 @@ namespace AvatarTennis.Sections
         TextMesh text;
 
         public LogoSection()
-            : base(3, new Layout("Logo", "", AvatarTennis.Template.ExtendedGameTemplate.Template))
+            : base(BaseGame.LogoSectionId, new Layout("Logo", "", AvatarTennis.Template.ExtendedGameTemplate.Template))
         {
             //clear data
             GameManager.Clear();
@@ -108,7 +108,7 @@ namespace AvatarTennis.Sections
             MainRenderPass.insertSource(0, scene2D);
         }
 
-        protected virtual void OnSelected(PlayerIndex obj)
+        protected virtual void OnSelected(PlayerIndex playerIndex)
         {
             // Ignores repeated presses while the screen is already fading out, so a game is not
             // started twice.
@@ -116,12 +116,12 @@ namespace AvatarTennis.Sections
             GameTemplate.InteractionAudio.Start();
 
             //start a new game
-            TennisGameSetup setup = new TennisGameSetup(obj);
+            TennisGameSetup setup = new TennisGameSetup(playerIndex);
             GameManager.SetSetup(setup);
             GameManager.StartGame();
 
             // Binds menu input to the controller that pressed start.
-            InputManager.SetIndex(obj);
+            InputManager.SetIndex(playerIndex);
 
             //next screen
             SetNextSection(new MainMenuSection());
@@ -152,7 +152,7 @@ namespace AvatarTennis.Sections
             {
                 //pulse title
                 logoScale = 1 + 0.25f * (float)Math.Sin(Timer.DefaultTimer.TotalTimeSeconds * 0.2f);
-                logoItem.Transform.Scale = new Vector3((float)logoScale);
+                logoItem.Transform.Scale = new Vector3(logoScale);
             }
             else
             {

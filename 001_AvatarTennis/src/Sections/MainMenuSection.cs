@@ -28,7 +28,7 @@ namespace AvatarTennis.Sections
 		Quasar.GameUtils.Template.Controls.ImageListSelector selector;
 
 		public MainMenuSection()
-			: base(0, new Layout("MainMenu", "MainMenu", ExtendedGameTemplate.Template))
+			: base(BaseGame.MainMenuSectionId, new Layout("MainMenu", "MainMenu", ExtendedGameTemplate.Template))
 		{
 			// Recorded before the first build so MainLoop can spot a change in license state.
 			wasTrial = PlatformInterface.Instance.IsTrial;
@@ -66,7 +66,7 @@ namespace AvatarTennis.Sections
 						TennisPersistentGameData persistent = (TennisPersistentGameData)GameManager.PersistentData;
 						persistent.LoadCareer();
 						// Career is entered by section id, not by a new section object.
-						BaseGame.Instance.NextGameSectionId = 24;
+						BaseGame.Instance.NextGameSectionId = ExtendedGameState.Career;
 					}));
 			}
 

@@ -28,7 +28,7 @@ namespace AvatarTennis.Sections
         /// </summary>
         /// <param name="playerIndex">Player making the selection</param>
         public MatchTypeSelectSection(PlayerIndex playerIndex)
-            : base(26, new Layout("", LanguageManager.Texts["MATCHTYPE_TITLE"],
+            : base(ExtendedGameState.MatchTypeSelect, new Layout("", LanguageManager.Texts["MATCHTYPE_TITLE"],
                 Template.ExtendedGameTemplate.Template))
         {
             this.playerIndex = playerIndex;
@@ -38,8 +38,8 @@ namespace AvatarTennis.Sections
             imageList.Add(new ImageListSelector.ImageData("GUI/doubles", "DOUBLES"));
 
             selector = new ImageListSelector(Layout, imageList);
-            selector.OnCancel += new Action(ws_OnCancel);
-            selector.OnSelect += new Action<PlayerIndex, int>(ws_OnSelect);
+            selector.OnCancel += new Action(selector_OnCancel);
+            selector.OnSelect += new Action<PlayerIndex, int>(selector_OnSelect);
             Layout.AddControl(selector);
 
             ButtonInstructions instructions = new ButtonInstructions(Layout);
@@ -49,21 +49,20 @@ namespace AvatarTennis.Sections
 
             Layout.OnCancel += new Func<Layout, PlayerIndex, bool>(LayoutCancel);
         }
-        private void ws_OnSelect(PlayerIndex pIndex, int index)
+        private void selector_OnSelect(PlayerIndex pIndex, int index)
         {
             // The selector index is cast straight to MatchType, so the image list order must match
             // the enum: singles first, then doubles.
             var matchType = (MatchType)selector.CurrentIndex;
 
             var data = GameManager.PersistentData as TennisPersistentGameData;
-            var exSetup = data.ExhibitionSetup;
             // The choice is written into the exhibition setup that PlayerSelectSection reads next.
-            exSetup.MatchType = matchType;
+            data.ExhibitionSetup.MatchType = matchType;
 
             // The player who opened this section is passed on, not pIndex.
             BaseGame.Instance.NextGameSection = new PlayerSelectSection(playerIndex);
         }
-        private void ws_OnCancel()
+        private void selector_OnCancel()
         {
             Back();
         }
@@ -80,8 +79,8 @@ namespace AvatarTennis.Sections
         }
         private void Back()
         {
-            // Cancel returns to section id 0.
-            BaseGame.Instance.NextGameSectionId = 0;
+            // Cancel returns to the main menu.
+            BaseGame.Instance.NextGameSectionId = BaseGame.MainMenuSectionId;
         }
 
         /// <summary>

@@ -31,12 +31,12 @@ namespace AvatarTennis.Sections
         private PlayerIndex playerIndex;
 
         public PlayerSelectSection(PlayerIndex mainPlayer)
-            : base(25, new Layout("", LanguageManager.Texts["PLAYERSELECT_TITLE"], ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.PlayerSelect, new Layout("", LanguageManager.Texts["PLAYERSELECT_TITLE"], ExtendedGameTemplate.Template))
         {
             this.playerIndex = mainPlayer;
             selector = new PlayerSelector(Layout, mainPlayer);
-            selector.OnCancel += ws_OnCancel;
-            selector.OnAccept += ws_OnAccept;
+            selector.OnCancel += selector_OnCancel;
+            selector.OnAccept += selector_OnAccept;
             Layout.AddControl(selector);
 
             ButtonInstructions instructions = new ButtonInstructions(Layout);
@@ -54,7 +54,7 @@ namespace AvatarTennis.Sections
             XACTJukebox.Instance.StartSonglist("Exhibition");
         }
 
-        void ws_OnAccept()
+        void selector_OnAccept()
         {
             TennisPersistentGameData data = GameManager.PersistentData as TennisPersistentGameData;
             ExhibitionSetup setup = data.ExhibitionSetup;
@@ -113,7 +113,7 @@ namespace AvatarTennis.Sections
             BaseGame.Instance.NextGameSection = new StadiumSelectSection(playerIndex);
         }
 
-        void ws_OnCancel()
+        void selector_OnCancel()
         {
             GameTemplate.LayoutCancelAudio.Start();
             Back();

@@ -48,7 +48,7 @@ namespace AvatarTennis.Sections
         #region Constructor
 
         public SettingsSection()
-            : base(14, new Layout("", LanguageManager.Texts["SETTINGS_TITLE"], AvatarTennis.Template.ExtendedGameTemplate.Template))
+            : base(ExtendedGameState.Settings, new Layout("", LanguageManager.Texts["SETTINGS_TITLE"], AvatarTennis.Template.ExtendedGameTemplate.Template))
         {
             // Main group
             Group mainGroup = new Group(Layout);
@@ -83,8 +83,8 @@ namespace AvatarTennis.Sections
         private void OnGraphicsClick(Button arg1, Microsoft.Xna.Framework.PlayerIndex arg2)
         {
             Apply();
-            // Applies the settings before switching to section 22.
-            BaseGame.Instance.NextGameSectionId = 22;
+            // Applies the settings before switching to the graphics settings section.
+            BaseGame.Instance.NextGameSectionId = ExtendedGameState.GraphicsSettings;
         }
 
         #endregion
@@ -190,8 +190,8 @@ namespace AvatarTennis.Sections
         {
             Apply();
 
-            // Section 15 is the screen this menu returns to.
-            BaseGame.Instance.NextGameSectionId = 15;
+            // The extras section is the screen this menu returns to.
+            BaseGame.Instance.NextGameSectionId = ExtendedGameState.Extras;
         }
 
         #endregion

@@ -37,7 +37,7 @@ namespace AvatarTennis.Sections
             playerIndex = index;
 
             List<ImageListSelector.ImageData> data = new List<ImageListSelector.ImageData>();
-            // Random must stay first, because ws_OnSelect subtracts one from the index to find the
+            // Random must stay first, because selector_OnSelect subtracts one from the index to find the
             // definition.
             data.Add(new ImageListSelector.ImageData("GUI/StadiumIcons/Random", "RANDOM"));
 
@@ -48,8 +48,8 @@ namespace AvatarTennis.Sections
             }
 
             selector = new ImageListSelector(Layout, data);
-            selector.OnCancel += ws_OnCancel;
-            selector.OnSelect += ws_OnSelect;
+            selector.OnCancel += selector_OnCancel;
+            selector.OnSelect += selector_OnSelect;
             Layout.AddControl(selector);
 
             ButtonInstructions buttons = new ButtonInstructions(Layout);
@@ -62,7 +62,7 @@ namespace AvatarTennis.Sections
             XACTJukebox.Instance.StartSonglist("Exhibition");
         }
 
-        void ws_OnSelect(PlayerIndex pIndex, int index)
+        void selector_OnSelect(PlayerIndex pIndex, int index)
         {
             var pgd = GameManager.PersistentData as TennisPersistentGameData;
 
@@ -94,7 +94,7 @@ namespace AvatarTennis.Sections
             }
         }
 
-        private void ws_OnCancel()
+        private void selector_OnCancel()
         {
             Back();
         }
