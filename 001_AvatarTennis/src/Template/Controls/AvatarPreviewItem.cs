@@ -75,22 +75,19 @@ namespace AvatarTennis.Template.Controls
             Initialize(instance.AvatarDescription, layoutData);
             // The racket id is looked up through the definition manager and used as the model name
             // under the racket models folder.
-            Element elem = ModelLoader.LoadModelDefinition(@"/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(instance.Racket.Id).Id);
-            SetPropElement(elem);
+            SetPropElement(ModelLoader.LoadModelDefinition(@"/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(instance.Racket.Id).Id));
         }
 
         public AvatarPreviewItem(AvatarDescription description, RacketDefinition racket, Layout2D.LayoutData layoutData)
         {
             Initialize(description, layoutData);
-            Element elem = ModelLoader.LoadModelDefinition(@"/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(racket.Id).Id);
-            SetPropElement(elem);
+            SetPropElement(ModelLoader.LoadModelDefinition(@"/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(racket.Id).Id));
         }
 
         public void UpdateContent(AvatarDescription description, RacketDefinition racket)
         {
             avatarMesh.ChangeDescription(description);
-            Element elem = ModelLoader.LoadModelDefinition(@"/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(racket.Id).Id);
-            SetPropElement(elem);
+            SetPropElement(ModelLoader.LoadModelDefinition(@"/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(racket.Id).Id));
         }
 
         /// <summary>
@@ -158,7 +155,7 @@ namespace AvatarTennis.Template.Controls
                 BaseGame.Instance.CurrentGameSection.AddExtraRenderProcess(previewProcess);
             }
 
-            Sized2DRectangleMesh rendertargetMesh = new Sized2DRectangleMesh(layoutData, (Texture2D)previewProcess.RenderTarget);
+            Sized2DRectangleMesh rendertargetMesh = new Sized2DRectangleMesh(layoutData, previewProcess.RenderTarget);
 
             addMesh(rendertargetMesh);
         }

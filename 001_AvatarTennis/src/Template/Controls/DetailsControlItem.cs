@@ -22,7 +22,6 @@ using Microsoft.Xna.Framework.Input;
 using Quasar.GameUtils.Template;
 using Quasar.GameUtils.Player;
 using Quasar.Input;
-using Avatar = Quasar.GameUtils.XBLIG.Avatar.Avatar;
 
 namespace AvatarTennis.Template.Controls
 {
@@ -51,7 +50,7 @@ namespace AvatarTennis.Template.Controls
             {
                 // Each row starts 0.2 s after the one before it and takes 0.2 s to fade. For
                 // example, row 3 begins at 0.6 s and is fully shown at 0.8 s.
-                float timeSince = (Timer.DefaultTimer.TimeSince(startTime) - 0.2f * i);
+                float timeSince = Timer.DefaultTimer.TimeSince(startTime) - 0.2f * i;
                 float interp = GameMath.Saturate(timeSince / 0.2f);
 
                 SceneUtils.SetAlphaRecursive(lineItemList[i], interp);
@@ -69,12 +68,12 @@ namespace AvatarTennis.Template.Controls
             thumbItem.Transform.Scale = new Vector3(0.9f);
             addChild(thumbItem);
 
-            Layout2D.LayoutData fullData, thumbData;
+            Layout2D.LayoutData imageData;
             Layout2D.LayoutData layout = new Layout2D.LayoutData(control.Size);
 
             // The left 45% of the panel width is reserved for the picture. The remaining area
             // continues in layout.
-            Layout2D.HorizontalFixedFloatLayout(layout, control.Size.X * 0.45f, 0, out fullData, out layout);
+            Layout2D.HorizontalFixedFloatLayout(layout, control.Size.X * 0.45f, 0, out imageData, out layout);
 
             if (control.ImageName != null)
             {
@@ -82,7 +81,7 @@ namespace AvatarTennis.Template.Controls
 
                 // The picture's centre sits 0.55 of its width to the left of the left block's
                 // right edge, so a small gap separates it from the text.
-                thumbItem.Transform.Translation = new Vector3(imageTexture.Width * -0.55f + fullData.Right.X, fullData.Right.Y, 0);
+                thumbItem.Transform.Translation = new Vector3(imageTexture.Width * -0.55f + imageData.Right.X, imageData.Right.Y, 0);
                 if (control.ImageHasBorder)
                 {
                     // The border is 20 px larger than the image in each dimension, which gives a
@@ -99,17 +98,17 @@ namespace AvatarTennis.Template.Controls
             // The fade timing for all rows is measured from this moment, when the item is built.
             startTime = Timer.DefaultTimer.TotalTimeSeconds;
             
-            Layout2D.HorizontalFloatFixedLayout(layout, control.Size.Y * 0.4f, 0, out thumbData, out layout);
+            Layout2D.HorizontalFloatFixedLayout(layout, control.Size.Y * 0.4f, 0, out _, out layout);
 
             Layout2D.InsideBorderLayout(layout, 10f, out layout);
-            Layout2D.LayoutData lineData = new Layout2D.LayoutData();
+            Layout2D.LayoutData lineData;
 
             // At least MaxLines rows are always created. Rows past LineCount get empty strings,
             // not null, so they still receive a title mesh.
             int lines = Math.Max(control.LineCount, MaxLines);
             // Centres fewer than MaxLines lines vertically. For example, with 3 lines the margin
             // is (7-3)/2 = 2, so the lines fill slots 2 to 4 of the 7-slot grid.
-            int margin = ((MaxLines - control.LineCount) / 2);
+            int margin = (MaxLines - control.LineCount) / 2;
 
             for (int i = 0; i < lines; i++)
             {
@@ -135,7 +134,7 @@ namespace AvatarTennis.Template.Controls
                 {
                     TextBoxMesh valueText = new TextBoxMesh(BitmapFontManager.Fonts["StandardSelected"], new TextBoxDrawProperties(lineData, Quasar.Meshes.Text.HorizontalAlignment.Center, Quasar.Meshes.Text.VerticalAlignment.Top), 40, false);
                     valueText.Diffuse = Vector3.UnitX;
-                    valueText.Text = control.GetLineValue(i);
+                    valueText.Text = value;
                     valueText.Alpha = 0;
 
                     int offset = 0;
@@ -143,7 +142,7 @@ namespace AvatarTennis.Template.Controls
                     {
                         // The value is drawn on the same row, shifted right by the title's
                         // measured width plus 20 px.
-                        offset = (GameTemplate.StandardFont.MeasureString(title) + 20);
+                        offset = GameTemplate.StandardFont.MeasureString(title) + 20;
                     }
 
                     valueText.Offset += new Vector2(offset, 0);

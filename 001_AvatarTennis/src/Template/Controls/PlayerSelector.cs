@@ -296,12 +296,12 @@ namespace AvatarTennis.Template.Controls
                             continue;
                     }
 
-                    PlayerSelectData anythingFor = this.GetPlayer(index);
-                    if (anythingFor != null)
+                    PlayerSelectData ownSlot = this.GetPlayer(index);
+                    if (ownSlot != null)
                     {
-                        if (anythingFor.IsSelected)
+                        if (ownSlot.IsSelected)
                         {
-                            anythingFor.ClearSelection();
+                            ownSlot.ClearSelection();
                             allPlayersReady = false;
 
                             if (mainPlayer == index)
@@ -507,17 +507,13 @@ namespace AvatarTennis.Template.Controls
             {
                 if (inputGroup.LeftTriggerRepeat())
                 {
-                    AIDifficulty difficulty = player.Difficulty;
                     // Difficulty is clamped to the range 0..3 by its integer value.
-                    difficulty = (AIDifficulty)Math.Max(0, (int)difficulty - 1);
-                    player.SetDifficulty(difficulty);
+                    player.SetDifficulty((AIDifficulty)Math.Max(0, (int)player.Difficulty - 1));
                 }
 
                 if (inputGroup.RightTriggerRepeat())
                 {
-                    AIDifficulty difficulty = player.Difficulty;
-                    difficulty = (AIDifficulty)Math.Min(3, (int)difficulty + 1);
-                    player.SetDifficulty(difficulty);
+                    player.SetDifficulty((AIDifficulty)Math.Min((int)AIDifficulty.VeryHard, (int)player.Difficulty + 1));
                 }
             }
 
@@ -528,10 +524,7 @@ namespace AvatarTennis.Template.Controls
 
             if (inputGroup.ButtonA())
             {
-                GridItem characterItem = this.GetCharacter(gridIndex);
-                FixedCharacterDefinition characterDef = characterItem.Character;
-
-                player.SetSelection(characterDef, RacketDefinitionManager.Instance.Rackets[racketIndex]);
+                player.SetSelection(this.GetCharacter(gridIndex).Character, RacketDefinitionManager.Instance.Rackets[racketIndex]);
                 if (this.OnSelect != null) this.OnSelect();
 
                 return true;
@@ -574,8 +567,7 @@ namespace AvatarTennis.Template.Controls
 
         private Boolean CheckValidPlayer(PlayerIndex index)
         {
-            Quasar.GameUtils.Game.ISignedInGamer gamer = QP.Instance.GetGamer(index);
-            return gamer != null;
+            return QP.Instance.GetGamer(index) != null;
         }
 
         public Element CreateElement()

@@ -104,7 +104,7 @@ namespace AvatarTennis.Template.Controls
                 this.selector = selector;
                 this.index = index;
 
-                LayoutData speechLayout;
+                LayoutData nameLayout;
                 LayoutData layoutData;
 
                 bool top = true;
@@ -119,19 +119,19 @@ namespace AvatarTennis.Template.Controls
                 // Singles gets a taller name strip because each side has a full column to itself.
                 float padding = selector.MatchType == MatchType.Singles ? 36 : 20;
 
-                if (top) Layout2D.VerticalFixedFloatLayout(layout, padding, 0, out speechLayout, out layoutData);
-                else Layout2D.VerticalFloatFixedLayout(layout, padding, 0, out speechLayout, out layoutData);
+                if (top) Layout2D.VerticalFixedFloatLayout(layout, padding, 0, out nameLayout, out layoutData);
+                else Layout2D.VerticalFloatFixedLayout(layout, padding, 0, out nameLayout, out layoutData);
 
                 if (selector.MatchType == MatchType.Singles)
                 {
                     LayoutData subtextLayoutData;
                     // Only singles has room for a 48-unit description line under the name; in
                     // doubles subtext stays null and every use checks for that.
-                    Layout2D.VerticalFloatFixedLayout(layoutData, 48 * 1, 0, out subtextLayoutData, out layoutData);
+                    Layout2D.VerticalFloatFixedLayout(layoutData, 48, 0, out subtextLayoutData, out layoutData);
                     subtext = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(subtextLayoutData, HorizontalAlignment.Center, VerticalAlignment.Center), 48, false);
                     this.addMesh(subtext);
                 }
-                text = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(speechLayout, HorizontalAlignment.Center, VerticalAlignment.Center), 48, false);
+                text = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(nameLayout, HorizontalAlignment.Center, VerticalAlignment.Center), 48, false);
                 this.addMesh(text);
 
                 // Forces a 9:10 width-to-height box so the avatar preview keeps the same shape
@@ -194,7 +194,7 @@ namespace AvatarTennis.Template.Controls
                         text.Text = character.Character.Name;
                     }
 
-                    AvatarDescription description = null;
+                    AvatarDescription description;
                     if (useCustom)
                     {
                         // A custom avatar is read from the signed-in profile of this slot's
@@ -372,48 +372,48 @@ namespace AvatarTennis.Template.Controls
             this.selector = selector;
             LayoutData layout = new LayoutData(selector.Size);
 
-            LayoutData text1, text2;
-            Layout2D.HorizontalFixedFloatLayout(layout, 237, 20, out text1, out text2);
+            LayoutData leftColumn, rest;
+            Layout2D.HorizontalFixedFloatLayout(layout, 237, 20, out leftColumn, out rest);
 
-            LayoutData items1, items2;
-            Layout2D.HorizontalFloatFixedLayout(text2, 237, 20, out items1, out items2);
+            LayoutData rightColumn, gridArea;
+            Layout2D.HorizontalFloatFixedLayout(rest, 237, 20, out rightColumn, out gridArea);
 
-            LayoutData speechLayout = items2;
-            // A one-line strip centered on the top edge of items2, used for the "all players
+            LayoutData bannerLayout = gridArea;
+            // A one-line strip centered on the top edge of gridArea, used for the "all players
             // selected" banner.
-            speechLayout.position += new Vector2(0, items2.size.Y * -0.5f - GameTemplate.StandardFont.FontInfo.BaseHeight * 0.5f);
-            speechLayout.size.Y = GameTemplate.StandardFont.FontInfo.BaseHeight;
+            bannerLayout.position += new Vector2(0, gridArea.size.Y * -0.5f - GameTemplate.StandardFont.FontInfo.BaseHeight * 0.5f);
+            bannerLayout.size.Y = GameTemplate.StandardFont.FontInfo.BaseHeight;
 
-            Layout2D.InsideVerticalBorderLayout(items2, 24, out items2); //outside container
-            Layout2D.InsideHorizontalBorderLayout(items2, 20, out items2); //borders
+            Layout2D.InsideVerticalBorderLayout(gridArea, 24, out gridArea); //outside container
+            Layout2D.InsideHorizontalBorderLayout(gridArea, 20, out gridArea); //borders
             Vector2 itemSize = Vector2.Zero;
 
             //create grid items inside first container
 
             for (int i = 0; i < selector.CharacterCount; ++i)
             {
-                LayoutData character;
+                LayoutData cell;
                 // Cells run through a PlayerSelector.GridSize grid with spacing 2, and each is
                 // squared, so every character icon is the same size.
-                Layout2D.GridLayout(items2, PlayerSelector.GridSize.X, PlayerSelector.GridSize.Y, 2, i, out character);
-                Layout2D.KeepAspectRatio(character, 1, out character);
-                GridIconItem item = new GridIconItem(character, selector.GetCharacter(i));
+                Layout2D.GridLayout(gridArea, PlayerSelector.GridSize.X, PlayerSelector.GridSize.Y, 2, i, out cell);
+                Layout2D.KeepAspectRatio(cell, 1, out cell);
+                GridIconItem item = new GridIconItem(cell, selector.GetCharacter(i));
                 gridItems.Add(item);
                 this.addChild(item);
                 // The first cell's size stands for every cell when sizing markers; this holds only
                 // because all cells are laid out alike.
-                if (i == 0) itemSize = character.size;
+                if (i == 0) itemSize = cell.size;
             }
 
 
             //create player items inside second container
             iconItems = new PlayerIconItem[selector.MatchType == MatchType.Doubles ? 4 : 2];
             markerItems = new PlayerMarkerItem[selector.MatchType == MatchType.Doubles ? 4 : 2];
-            // i picks the side: text1 is the left column and items1 is the right column. Doubles
+            // i picks the side: 0 takes leftColumn and 1 takes rightColumn. Doubles
             // places two slots in each column: 0 and 1 on the left, 2 and 3 on the right.
             for (int i = 0; i < 2; ++i)
             {
-                LayoutData container = i == 0 ? text1 : items1;
+                LayoutData container = i == 0 ? leftColumn : rightColumn;
                 if (selector.MatchType == MatchType.Doubles)
                 {
                     //doubles
@@ -444,7 +444,7 @@ namespace AvatarTennis.Template.Controls
                 this.addChild(markerItems[i]);
             }
 
-            this.addChild(new CountdownItem(selector, speechLayout));
+            this.addChild(new CountdownItem(selector, bannerLayout));
 
             // Handlers are added and never removed here, so the selector keeps this item alive
             // while it is alive.

@@ -58,7 +58,7 @@ namespace AvatarTennis.Template.Controls
 				Engine.GUIHeight * 0.6f);
 			
 			// One slot per skill category, indexed by the SkillCategories value 0..4.
-			tempPoints = new int[5];
+			tempPoints = new int[(int)SkillCategories.Count];
 			
 			// Starts from the saved levels and saved unspent points.
 			undoSavedPoints();
@@ -69,7 +69,7 @@ namespace AvatarTennis.Template.Controls
 			TennisPersistentGameData data = GameManager.PersistentData as TennisPersistentGameData;
 			remainingPoints = data.CareerData.Player.SkillPoints;
 			
-			for (int i = 0; i < 5; ++i)
+			for (int i = 0; i < (int)SkillCategories.Count; ++i)
 				tempPoints[i] = data.CareerData.Player.CurrentSkills.GetLevel((SkillCategories)i);
 		}
 		/// <summary>
@@ -81,7 +81,7 @@ namespace AvatarTennis.Template.Controls
 			TennisPersistentGameData data = GameManager.PersistentData as TennisPersistentGameData;
 			remainingPoints = data.CareerData.Player.SkillPoints;
 			
-			for (int i = 0; i < 5; ++i)
+			for (int i = 0; i < (int)SkillCategories.Count; ++i)
 			{
 				remainingPoints += data.CareerData.Player.CurrentSkills.GetLevel((SkillCategories)i);
 				tempPoints[i] = 0;
@@ -95,7 +95,7 @@ namespace AvatarTennis.Template.Controls
 				--index;
 				if (OnChange != null) OnChange(index);
 			}
-			if (InputManager.MenuDownRepeat() && index < 4)
+			if (InputManager.MenuDownRepeat() && index < (int)SkillCategories.Count - 1)
 			{
 				++index;
 				if (OnChange != null) OnChange(index);
@@ -116,7 +116,7 @@ namespace AvatarTennis.Template.Controls
 			else if (InputManager.MenuRightRepeat() || InputManager.MenuInteract())
 			{
 				// Each skill is capped at 80, matching the bar maximum in PlayerSkillsControlItem.
-				if (tempPoints[index] < 80 && remainingPoints > 0)
+				if (tempPoints[index] < GameGlobals.CareerMaxSkillValue && remainingPoints > 0)
 				{
 					++tempPoints[index];
 					--remainingPoints;

@@ -44,10 +44,9 @@ namespace AvatarTennis.Template.Controls
 			fullLayout = new LayoutData (skillsControl.Size);
 			Layout2D.GridLayout(fullLayout, 2, 1, 22, 1, out fullLayout);
 			
-			LayoutData bottomLayout;
 			Layout2D.HorizontalFloatFixedLayout(
 				fullLayout, skillsControl.Size.Y * 0.4f,
-				0, out bottomLayout, out fullLayout);
+				0, out _, out fullLayout);
 			
 			Layout2D.InsideBorderLayout(fullLayout, 10, out fullLayout);
 			
@@ -65,7 +64,7 @@ namespace AvatarTennis.Template.Controls
 				// Rows 0..4 of a six-row grid; the sixth row is left for the remaining points.
 				Layout2D.GridLayout(fullLayout, 1, 6, 8, i, out progressLayout);
 				Layout2D.InsideVerticalBorderLayout(progressLayout, 5, out progressLayout);
-				ProgressBarItem progressBar = new ProgressBarItem(progressLayout, Enums.GetSkillCategoryText((SkillCategories)i), 80);
+				ProgressBarItem progressBar = new ProgressBarItem(progressLayout, Enums.GetSkillCategoryText((SkillCategories)i), GameGlobals.CareerMaxSkillValue);
 				progressBar.Value = skillsControl.GetSkillValue((SkillCategories)i);
 				addChild(progressBar);
 				progressBarList.Add(progressBar);
@@ -155,10 +154,10 @@ namespace AvatarTennis.Template.Controls
 		{
 			// Left arrow shows only when the selected skill is above 0; the right one only with
 			// points left and the skill under 80.
-			leftArrow.Alpha = (progressBarList[skillsControl.SelectedIndex].Value / 80f) > 0 ? 1 : 0;
+			leftArrow.Alpha = (progressBarList[skillsControl.SelectedIndex].Value / (float)GameGlobals.CareerMaxSkillValue) > 0 ? 1 : 0;
 			
 			rightArrow.Alpha =
-				skillsControl.RemainingPoints > 0 && (progressBarList[skillsControl.SelectedIndex].Value / 80f) < 1 ?
+				skillsControl.RemainingPoints > 0 && (progressBarList[skillsControl.SelectedIndex].Value / (float)GameGlobals.CareerMaxSkillValue) < 1 ?
 					1 : 0;
 		}
 
@@ -182,13 +181,13 @@ namespace AvatarTennis.Template.Controls
 
 		void updateSelector()
 		{
-			LayoutData ld;
+			LayoutData rowLayout;
 			
 			Layout2D.GridLayout(fullLayout, 1, 6, 8,
-				skillsControl.SelectedIndex, out ld);
-			Layout2D.InsideVerticalBorderLayout(ld, 5, out ld);
+				skillsControl.SelectedIndex, out rowLayout);
+			Layout2D.InsideVerticalBorderLayout(rowLayout, 5, out rowLayout);
 			
-			selectionItem.Transform.Translation = ld.position.ToVector3();
+			selectionItem.Transform.Translation = rowLayout.position.ToVector3();
 			
 			updateSelectionArrows();
 		}

@@ -49,7 +49,7 @@ namespace AvatarTennis.Template.Controls
     {
         private ScrollbarItem scrollbar;
         private RacketSelector racketSelector;
-        private AvatarPreviewItem api;
+        private AvatarPreviewItem avatarPreview;
         private List<RacketIcon> racketList;
 
         private RacketDetails details;
@@ -59,13 +59,12 @@ namespace AvatarTennis.Template.Controls
             this.racketSelector = racketSelector;
 
             LayoutData layout = new LayoutData(racketSelector.Size);
-            LayoutData details;
 
 
 
             // The left 40% is kept for the avatar preview; the rest holds the grid and details
             // side by side.
-            HorizontalFixedFloatLayout(layout, racketSelector.Size.X * .4f, 0, out details, out layout);
+            HorizontalFixedFloatLayout(layout, racketSelector.Size.X * .4f, 0, out _, out layout);
             GrowRight(layout, -Engine.GUIWidth * .08f, out layout);
 
             LayoutData szDetails, szGrid;
@@ -76,26 +75,26 @@ namespace AvatarTennis.Template.Controls
             this.details = new RacketDetails(szDetails);
             addChild(this.details);
 
-            LayoutData btnScrollbar;
+            LayoutData scrollbarLayout;
 
-            HorizontalFloatFixedLayout(szGrid, 28, 0, out btnScrollbar, out szGrid);
-            InsideVerticalBorderLayout(btnScrollbar, 4, out btnScrollbar);
+            HorizontalFloatFixedLayout(szGrid, 28, 0, out scrollbarLayout, out szGrid);
+            InsideVerticalBorderLayout(scrollbarLayout, 4, out scrollbarLayout);
 
-            scrollbar = new ScrollbarItem(btnScrollbar, true);
+            scrollbar = new ScrollbarItem(scrollbarLayout, true);
             scrollbar.MarkerSize = 4;
             addChild(scrollbar);
 
-            const int totalButtons = 12;
+            const int totalButtons = RacketSelector.ITEMS_PER_PAGE;
 
             racketList = new List<RacketIcon>();
             for (int i = 0; i < totalButtons; i++)
             {
-                LayoutData z;
+                LayoutData cell;
                 // A 3 by 4 grid holds the 12 buttons; the scrollbar maths uses the same three
                 // columns.
-                GridLayout(szGrid, 3, 4, 0, i, out z);
+                GridLayout(szGrid, RacketSelector.NUM_COLUMNS, RacketSelector.NUM_ROWS, 0, i, out cell);
 
-                RacketIcon racketIcon = new RacketIcon(z, i, racketSelector);
+                RacketIcon racketIcon = new RacketIcon(cell, i, racketSelector);
                 racketIcon.UpdateData();
 
                 racketList.Add(racketIcon);
@@ -104,10 +103,10 @@ namespace AvatarTennis.Template.Controls
 
             // The preview is offset to the left so the avatar stands in the space kept free by the
             // layout above.
-            LayoutData pprtBG = new LayoutData(new Vector2(-350f, 0), new Vector2(512f, 512f));
+            LayoutData previewLayout = new LayoutData(new Vector2(-350f, 0), new Vector2(512f, 512f));
 
-            api = new AvatarPreviewItem(pprtBG);
-            addChild(api);
+            avatarPreview = new AvatarPreviewItem(previewLayout);
+            addChild(avatarPreview);
 
 
             // The handlers are attached before the first OnChange call below, which fills the
@@ -146,7 +145,7 @@ namespace AvatarTennis.Template.Controls
         private void updateAvatar()
         {
             Element racket = ModelLoader.LoadModelDefinition("/Models/Rackets/Models", RacketDefinitionManager.Instance.GetDefinition(racketSelector.CurrentIndex).Id);
-            api.SetPropElement(racket);
+            avatarPreview.SetPropElement(racket);
 
         }
 
@@ -154,10 +153,10 @@ namespace AvatarTennis.Template.Controls
         {
             // Rounds up so a partial last row still counts: with 13 rackets, (13 + 2) / 3 gives 5
             // rows of three.
-            scrollbar.TotalItems = (RacketDefinitionManager.Instance.DefinitionCount + 3 - 1) / 3;
+            scrollbar.TotalItems = (RacketDefinitionManager.Instance.DefinitionCount + RacketSelector.NUM_COLUMNS - 1) / RacketSelector.NUM_COLUMNS;
             // BaseIndex is the first racket shown, so dividing by the grid's three columns gives
             // the top visible row.
-            scrollbar.BaseItem = racketSelector.BaseIndex / 3;
+            scrollbar.BaseItem = racketSelector.BaseIndex / RacketSelector.NUM_COLUMNS;
         }
 
         private void OnChange()
@@ -287,21 +286,21 @@ namespace AvatarTennis.Template.Controls
                 title.Diffuse = Vector3.UnitX;
                 addMesh(title);
 
-                skillNames = new List<TextBoxMesh>(5);
-                skillValues = new List<TextBoxMesh>(5);
+                skillNames = new List<TextBoxMesh>((int)SkillCategories.Count);
+                skillValues = new List<TextBoxMesh>((int)SkillCategories.Count);
 
-                for (int k = 0; k < 5; k++)
+                for (int k = 0; k < (int)SkillCategories.Count; k++)
                 {
-                    LayoutData z;
-                    GridLayout(layout, 1, 8, 0, k + 1, out z);
+                    LayoutData row;
+                    GridLayout(layout, 1, 8, 0, k + 1, out row);
 
-                    TextBoxMesh a = new TextBoxMesh(BitmapFontManager.Fonts["Standard"], new TextBoxDrawProperties(z, HorizontalAlignment.Left, VerticalAlignment.Top), 15, true);
-                    skillNames.Add(a);
-                    addMesh(a);
+                    TextBoxMesh nameText = new TextBoxMesh(BitmapFontManager.Fonts["Standard"], new TextBoxDrawProperties(row, HorizontalAlignment.Left, VerticalAlignment.Top), 15, true);
+                    skillNames.Add(nameText);
+                    addMesh(nameText);
 
-                    TextBoxMesh b = new TextBoxMesh(BitmapFontManager.Fonts["StandardSelected"], new TextBoxDrawProperties(z, HorizontalAlignment.Left, VerticalAlignment.Top), 8, true);
-                    skillValues.Add(b);
-                    addMesh(b);
+                    TextBoxMesh valueText = new TextBoxMesh(BitmapFontManager.Fonts["StandardSelected"], new TextBoxDrawProperties(row, HorizontalAlignment.Left, VerticalAlignment.Top), 8, true);
+                    skillValues.Add(valueText);
+                    addMesh(valueText);
 
                 }
 
@@ -317,7 +316,7 @@ namespace AvatarTennis.Template.Controls
 
                 int k = 0;
 
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < (int)SkillCategories.Count; i++)
                 {
                     // Every row is cleared first, so rows not reused by this racket stay blank and
                     // do not show the previous racket's text.
@@ -326,13 +325,13 @@ namespace AvatarTennis.Template.Controls
 
                     int skillValue = 0;
 
-                    foreach (var a in definition.StatModifiers)
+                    foreach (var modifier in definition.StatModifiers)
                     {
                         // Only the first entry for a skill is taken; later duplicates of the same
                         // key are ignored.
-                        if ((int)a.Key == i)
+                        if ((int)modifier.Key == i)
                         {
-                            skillValue = a.Value;
+                            skillValue = modifier.Value;
                             break;
                         }
                     }

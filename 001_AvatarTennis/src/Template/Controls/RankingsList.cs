@@ -3,7 +3,6 @@ using Quasar;
 using Quasar.GUI;
 using Quasar.GUI.Controls;
 using Quasar.Utils;
-using L = Quasar.GUI.Layout;
 using AvatarTennis.Logic.Mode.Tennis;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
@@ -31,7 +30,7 @@ namespace AvatarTennis.Template.Controls
 
         #region Fields
 
-        CareerData garageData;
+        CareerData careerData;
 
         /// <summary>
         /// Holds the window start seen on the previous update, so a change can be detected and
@@ -51,11 +50,11 @@ namespace AvatarTennis.Template.Controls
 
         #region Properties
 
-        public CareerData GarageData
+        public CareerData CareerData
         {
             get
             {
-                return garageData;
+                return careerData;
             }
         }
 
@@ -63,7 +62,7 @@ namespace AvatarTennis.Template.Controls
         {
             get
             {
-                return this.garageData.RankingData.Rankings.Count;
+                return this.careerData.RankingData.Rankings.Count;
             }
         }
 
@@ -79,10 +78,10 @@ namespace AvatarTennis.Template.Controls
 
         #region Contructor
 
-        public RankingsList(CareerData garageData, L layout)
+        public RankingsList(CareerData careerData, Layout layout)
             : base(layout)
         {
-            this.garageData = garageData;
+            this.careerData = careerData;
             Size = new Vector2(Engine.GUIWidth, Engine.GUIHeight * 0.6f);
         }
 
@@ -101,7 +100,7 @@ namespace AvatarTennis.Template.Controls
         /// </summary>
         public override void Update()
         {
-            PlayerIndex pi = PlayerIndex.One;
+            PlayerIndex pi;
 
             if (InputManager.MenuDownRepeat())
                 baseIndex = GameMath.Clamp(0, ScoreCount - ScoresPerPage, baseIndex + 1);
@@ -150,7 +149,7 @@ namespace AvatarTennis.Template.Controls
 
             for (int i = baseIndex; i < ScoreCount && i < baseIndex + ScoresPerPage; i++)
             {
-                scoreList.Add(this.garageData.RankingData.Rankings[i]);
+                scoreList.Add(this.careerData.RankingData.Rankings[i]);
             }
 
             return scoreList;
@@ -165,13 +164,13 @@ namespace AvatarTennis.Template.Controls
 
             for (int i = 0; i < ScoreCount; i++)
             {
-                IRankedPlayer score = this.garageData.RankingData.Rankings[i];
+                IRankedPlayer score = this.careerData.RankingData.Rankings[i];
                 if (score.IsAI == false)
                 {
                     // Puts the first non-AI entry in the sixth row when possible. Rank index 20 of
                     // 100 gives a start of 15. Index 3 gives max(0, -2) = 0. With fewer entries
                     // than a page the start is 0.
-                    baseIndex = Math.Max(0, Math.Min(this.garageData.RankingData.Rankings.Count - ScoresPerPage, i - 5));
+                    baseIndex = Math.Max(0, Math.Min(this.careerData.RankingData.Rankings.Count - ScoresPerPage, i - 5));
                     break;
                 }
             }

@@ -57,19 +57,19 @@ namespace AvatarTennis.Template.Controls
 			// 1.
 			for (int i = 0; i < 13; i++)
 			{
-				Layout2D.LayoutData grid, score, colScore, colName;
+				Layout2D.LayoutData grid, colPos, colScore, colName;
 
 				Layout2D.GridLayout(interior, 1, 13, 0, i, out grid);
 				// Each row has a 48-wide position column on the left, trimmed by 9 next. The rest
 				// is split into the name and a 100-wide score column on the right.
-				Layout2D.HorizontalFixedFloatLayout(grid, 48f, 0f, out score, out colName);
-				Layout2D.GrowRight(score, -9f, out score);
+				Layout2D.HorizontalFixedFloatLayout(grid, 48f, 0f, out colPos, out colName);
+				Layout2D.GrowRight(colPos, -9f, out colPos);
 				Layout2D.HorizontalFloatFixedLayout(colName, 100f, 0f, out colScore, out colName);
 
 				if (i>0)
 				{
 					RankingEntry entry = new RankingEntry();
-					entry.pos = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(score, HorizontalAlignment.Center, VerticalAlignment.Center), 8, true);
+					entry.pos = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(colPos, HorizontalAlignment.Center, VerticalAlignment.Center), 8, true);
 					entry.score = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(colScore, HorizontalAlignment.Center, VerticalAlignment.Center), 40, true);
 					entry.name = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(colName, HorizontalAlignment.Left, VerticalAlignment.Center), 40, false);
                     entry.pos.Scale = entry.score.Scale = entry.name.Scale = 0.75f;
@@ -87,7 +87,7 @@ namespace AvatarTennis.Template.Controls
 					item.addMesh(header);
 					header.Scale = 0.8f;
 
-					header = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(score, HorizontalAlignment.Right, VerticalAlignment.Center), 40, false);
+					header = new TextBoxMesh(GameTemplate.StandardFont, new TextBoxDrawProperties(colPos, HorizontalAlignment.Right, VerticalAlignment.Center), 40, false);
 					header.Diffuse = GameTemplate.DialogTitleColor;
 					header.Text = "#";
 					item.addMesh(header);
@@ -107,13 +107,13 @@ namespace AvatarTennis.Template.Controls
 			selector.OnMove += new Action<RankingsList>(selector_OnMove);
 		}
 
-		void selector_OnMove(RankingsList arg1)
+		void selector_OnMove(RankingsList list)
 		{
 			GameTemplate.MoveAudio.Start();
 		}
 
 
-		void selector_OnCancel(RankingsList arg1, PlayerIndex arg2)
+		void selector_OnCancel(RankingsList list, PlayerIndex playerIndex)
 		{
 			GameTemplate.LayoutCancelAudio.Start();
 		}
