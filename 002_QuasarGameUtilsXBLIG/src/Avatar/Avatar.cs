@@ -1,6 +1,6 @@
-// The avatar mesh. It plays custom avatar
-// animations as data through AvatarAnimationPlayer, gives bone matrices and raises the animations'
-// triggers. Its XNA renderer is ready at once and draws nothing, so drawing is the plain mesh's.
+// The avatar mesh. It plays custom avatar animations as data through AvatarAnimationPlayer, gives
+// bone matrices and raises the animations' triggers. Its XNA renderer is ready at once and draws
+// nothing, so drawing is the plain mesh's.
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
